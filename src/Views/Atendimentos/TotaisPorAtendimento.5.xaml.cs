@@ -1,0 +1,63 @@
+using System;
+using System.Linq;
+using ImoCorretor.Classes;
+using ImoCorretor.Model;
+using ImoCorretor.View.MeioContato;
+using System.Collections.ObjectModel;
+using Xamarin.Essentials;
+using ImoCorretor.IntegracoesRelatorio.EntradaDeDadosCRM;
+using Xamarin.Forms;
+using Xamarin.Forms.Internals;
+using ImoCorretor.Infra;
+using ImoCorretor.Classes.Enumeracoes;
+using ImoCorretor.Servicos;
+
+namespace ImoCorretor.Views.Atendimentos
+{
+    public partial class TotaisPorAtendimento : ContentPage
+    {
+        /// <summary>
+        /// Source records for every row filter; each tap builds a new filtered copy, so this
+        /// collection itself is never reordered here.
+        /// </summary>
+        private ObservableCollection<TabelaMsgUsuarios2> tabelamsgusuario2;
+
+        private void ClickListaMeioContato(object sender, SelectionChangedEventArgs e)
+        {
+            var mololo = e.CurrentSelection.FirstOrDefault() as Atendimento;
+            // Matches on both contact channel and access type, listed with the highest
+            // IdMsgUsuario first; the page title joins the two as "channel/type".
+            var filtrados = tabelamsgusuario2.Where(c => c.MeioContato == mololo.MeioContatoSimples && c.Acesso == mololo.TipoAcesso).OrderByDescending(c => c.IdMsgUsuario);
+            // When nothing matches, no page is pushed and the tap does nothing visible.
+            if (filtrados.Count() > 0)
+            {
+                var listaatendimentos = new ListaAtendimentos(new ObservableCollection<TabelaMsgUsuarios2>(filtrados), mololo.MeioContatoSimples + "/" + mololo.TipoAcesso);
+                Navigation.PushAsync(listaatendimentos);
+            }
+        }
+        private void ClickListaPorCorretor(object sender, SelectionChangedEventArgs e)
+        {
+            var mololo = e.CurrentSelection.FirstOrDefault() as Atendimento;
+            // The broker is matched against the message recipient (Para), with the channel taken
+            // from the full MeioContato.
+            var filtrados = tabelamsgusuario2.Where(c => c.Para == mololo.CorretorSimples && c.MeioContato == mololo.MeioContato).OrderByDescending(c => c.IdMsgUsuario);
+            if (filtrados.Count() > 0)
+            {
+                var listaatendimentos = new ListaAtendimentos(new ObservableCollection<TabelaMsgUsuarios2>(filtrados), "Corretor: " + mololo.CorretorSimples + " / " + mololo.MeioContato);
+                Navigation.PushAsync(listaatendimentos);
+            }
+        }
+        private void ClickListaPorRecepcionista(object sender, SelectionChangedEventArgs e)
+        {
+            var mololo = e.CurrentSelection.FirstOrDefault() as Atendimento;
+            // The receptionist is matched against the sender (De), using the same CorretorSimples
+            // field as the broker filter.
+            var filtrados = tabelamsgusuario2.Where(c => c.De == mololo.CorretorSimples && c.MeioContato == mololo.MeioContato).OrderByDescending(c => c.IdMsgUsuario);
+            if (filtrados.Count() > 0)
+            {
+                var listaatendimentos = new ListaAtendimentos(new ObservableCollection<TabelaMsgUsuarios2>(filtrados), "Recepcionista: " + mololo.CorretorSimples + " / " + mololo.MeioContato);
+                Navigation.PushAsync(listaatendimentos);
+            }
+        }
+    }
+}
