@@ -1,13 +1,9 @@
-using ImoCorretor.ModelSon;
-using ImoCorretor.ViewModels.Atendimentos;
-using System;
 using System.Linq;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 namespace ImoCorretor.Views.Atendimentos
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class FilaCorretores : ContentPage
     {
         private StackLayout stkHeader;
@@ -24,11 +20,6 @@ namespace ImoCorretor.Views.Atendimentos
         private Label btn2TotalLocacao;
         private Label btn3TotalLocacao;
         private ListView lstViewFilaLocacao;
-
-        public FilaCorretores()
-        {
-            InitializeComponent();
-        }
 
         /// <summary>
         /// Builds the page in code: a legend frame, then the sales and rentals frames. Each of
@@ -216,8 +207,8 @@ namespace ImoCorretor.Views.Atendimentos
                 IsGroupingEnabled = true,
                 SelectionMode = ListViewSelectionMode.None,
                 GroupDisplayBinding = new Binding("Key"),
-                GroupHeaderTemplate = new DataTemplate(CarregaCabecalhoGrupoVenda),
-                ItemTemplate = new DataTemplate(CarregaItemVenda)
+                GroupHeaderTemplate = CriarTemplateCabecalhoGrupo(),
+                ItemTemplate = new DataTemplate(CriarCelulaFila)
             };
             stkVendaConteudo.Children.Add(lstViewFilaVenda);
             frmVenda.Content = stkVendaConteudo;
@@ -313,8 +304,8 @@ namespace ImoCorretor.Views.Atendimentos
                 IsGroupingEnabled = true,
                 SelectionMode = ListViewSelectionMode.None,
                 GroupDisplayBinding = new Binding("Key"),
-                GroupHeaderTemplate = new DataTemplate(CarregaCabecalhoGrupoLocacao),
-                ItemTemplate = new DataTemplate(CarregaItemLocacao)
+                GroupHeaderTemplate = CriarTemplateCabecalhoGrupo(),
+                ItemTemplate = CriarTemplateCorretor()
             };
             stkLocacaoConteudo.Children.Add(lstViewFilaLocacao);
             frmLocacao.Content = stkLocacaoConteudo;
@@ -322,66 +313,6 @@ namespace ImoCorretor.Views.Atendimentos
             stkRaiz.Children.Add(stkLocacao);
 
             Content = stkRaiz;
-        }
-
-        async protected override void OnAppearing()
-        {
-            base.OnAppearing();
-
-            // The view model is created only on the first appearance. Later appearances reuse it
-            // and just refresh the queue.
-            if (BindingContext == null)
-                BindingContext = new ViewModelFilaCorretores();
-            
-            ViewModels.Atendimentos.ViewModelFilaCorretores vmFila = (ViewModelFilaCorretores)BindingContext;            
-            // The await must finish before the bindings below are set, because they read
-            // FilaSomaPorEquipe as AtualizaFila leaves it.
-            await vmFila.AtualizaFila(GlobalModelSon.CodigoEquipe, GlobalModelSon.UserAPI);
-            // Every summary widget binds to the first element of FilaSomaPorEquipe. If
-            // AtualizaFila leaves that list empty, FirstOrDefault yields null and
-            // newEscalaPosicaoModelSon throws on its first member access.
-            stkHeader.BindingContext = vmFila.FilaSomaPorEquipe.FirstOrDefault();
-            btn1TotalGeral.BindingContext = newEscalaPosicaoModelSon(vmFila.FilaSomaPorEquipe.FirstOrDefault(), 1);
-            btn2TotalGeral.BindingContext = newEscalaPosicaoModelSon(vmFila.FilaSomaPorEquipe.FirstOrDefault(), 2);
-            btn3TotalGeral.BindingContext = newEscalaPosicaoModelSon(vmFila.FilaSomaPorEquipe.FirstOrDefault(), 3);
-            stkVenda.BindingContext = vmFila.FilaSomaPorEquipe.FirstOrDefault();
-            btn1TotalVenda.BindingContext = newEscalaPosicaoModelSon(vmFila.FilaSomaPorEquipe.FirstOrDefault(), 1);
-            btn2TotalVenda.BindingContext = newEscalaPosicaoModelSon(vmFila.FilaSomaPorEquipe.FirstOrDefault(), 2);
-            btn3TotalVenda.BindingContext = newEscalaPosicaoModelSon(vmFila.FilaSomaPorEquipe.FirstOrDefault(), 3);
-            // The list binds to the whole view model rather than to one summary item.
-            lstViewFilaVenda.BindingContext = vmFila;
-            stkLocacao.BindingContext = vmFila.FilaSomaPorEquipe.FirstOrDefault();
-            btn1TotalLocacao.BindingContext = newEscalaPosicaoModelSon(vmFila.FilaSomaPorEquipe.FirstOrDefault(), 1);
-            btn2TotalLocacao.BindingContext = newEscalaPosicaoModelSon(vmFila.FilaSomaPorEquipe.FirstOrDefault(), 2);
-            btn3TotalLocacao.BindingContext = newEscalaPosicaoModelSon(vmFila.FilaSomaPorEquipe.FirstOrDefault(), 3);
-            lstViewFilaLocacao.BindingContext = vmFila;
-        }
-        
-        /// <summary>
-        /// Copies every field of e into a new instance and puts the rule number r (1 green, 2
-        /// yellow, 3 red) in webRegistroId. Each count widget then binds to its own object that
-        /// differs only in that field. e must not be null.
-        /// </summary>
-        public EscalaPosicaoModelSon newEscalaPosicaoModelSon(EscalaPosicaoModelSon e, int r)
-        {
-            EscalaPosicaoModelSon novaSom = new EscalaPosicaoModelSon{
-                codEquipe = e.codEquipe,
-                corCore = e.corCore,
-                corOff = e.corOff,
-                email = e.email,
-                idCorretor = e.idCorretor,
-                img = e.img,
-                img_aux = e.img_aux,
-                m2UltimaVenda = e.m2UltimaVenda,
-                nome = e.nome,
-                posEquipe = e.posEquipe,
-                qtd = e.qtd,
-                regra = e.regra,
-                statusServ = e.statusServ,
-                tipo = e.tipo,
-                webRegistroId = r
-            };
-            return novaSom;
         }
     }
 }

@@ -1,20 +1,12 @@
-using ImoCorretor.Fragments.Atendimentos;
-using ImoCorretor.Helpers;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 namespace ImoCorretor.Views.Atendimentos
 {
-	[XamlCompilation(XamlCompilationOptions.Compile)]
 	[XamlFilePath("Views\\Atendimentos\\FilaCorretores.xaml")]
 	public partial class FilaCorretores : ContentPage
 	{
-		public FilaCorretores ()
-		{
-			InitializeComponent ();
-		}
-
 		/// <summary>
 		/// Builds the row template for the agent queue: position and name share the wide first
 		/// column, and the three counters sit in narrow columns 1 to 3.
@@ -77,30 +69,6 @@ namespace ImoCorretor.Views.Atendimentos
 
 				return new ViewCell { View = grid };
 			});
-		}
-
-		/// <summary>
-		/// The column argument must fall in 0 to 3, the columns defined in the template.
-		/// </summary>
-		private static Label CriarContador (string nome, int coluna, Color fundo, Color texto, string caminho)
-		{
-			var label = new Label
-			{
-				StyleId = nome,
-				WidthRequest = 30,
-				HorizontalTextAlignment = TextAlignment.Center,
-				Padding = new Thickness (0),
-				Margin = new Thickness (3),
-				CharacterSpacing = 0,
-				FontSize = 12,
-				BackgroundColor = fundo,
-				VerticalOptions = LayoutOptions.Center,
-				HorizontalOptions = LayoutOptions.Center,
-				TextColor = texto
-			};
-			Grid.SetColumn (label, coluna);
-			label.SetBinding (Label.TextProperty, new Binding (caminho));
-			return label;
 		}
 	}
 }

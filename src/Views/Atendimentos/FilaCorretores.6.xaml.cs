@@ -2,13 +2,9 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using ImoCorretor.Model;
-using ImoCorretor.Helper;
-using ImoCorretor.Model.Auxiliar;
 
 namespace ImoCorretor.Views.Atendimentos
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class FilaCorretores : ContentPage
     {
         private static ViewCell CriarCelulaFila()

@@ -55,7 +55,7 @@ namespace ImoCorretor.Views.Atendimentos
                 Host = Application.Current.Properties["ServerMysql"]?.ToString() ?? "";
                 User = Application.Current.Properties["UserMysql"]?.ToString() ?? "";
                 Pass = Application.Current.Properties["PassMysql"]?.ToString() ?? "";
-                Database = Application.Current.Properties["DatabaseMysql"].ToString() ?? "";
+                Database = Application.Current.Properties["DatabaseMysql"]?.ToString() ?? "";
                 UsuarioLogadoSetoresAcesso = Application.Current.Properties["UsuarioLogadoSetoresAcesso"]?.ToString() ?? "";
             }
 
@@ -147,7 +147,7 @@ namespace ImoCorretor.Views.Atendimentos
                 cliente.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
 
                 var cont = new FormUrlEncodedContent(tabela);
-                var response3 = await cliente.PostAsync("https://www.acme.example/retornos_json/ConsultasGenericas.php", cont);
+                var response3 = await cliente.PostAsync(EnderecosServico.WebService + "ConsultasGenericas.php", cont);
                 if (response3.IsSuccessStatusCode)
                 {
                     var somedata = Newtonsoft.Json.JsonConvert.DeserializeObject<CamposFilaCorretores[]>(response3.Content.ReadAsStringAsync().Result);
@@ -236,7 +236,7 @@ namespace ImoCorretor.Views.Atendimentos
                 cliente.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
 
                 var cont = new FormUrlEncodedContent(tabela);
-                var response3 = await cliente.PostAsync("https://www.acme.example/retornos_json/ConsultasGenericas.php", cont);
+                var response3 = await cliente.PostAsync(EnderecosServico.WebService + "ConsultasGenericas.php", cont);
                 if (response3.IsSuccessStatusCode)
                 {
                     var somedata = Newtonsoft.Json.JsonConvert.DeserializeObject<CamposFilaCorretores[]>(response3.Content.ReadAsStringAsync().Result);

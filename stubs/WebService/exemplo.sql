@@ -1,0 +1,31 @@
+-- Sample data for a try (iniciar.sh loads it once): polo CENTRO (password 1234) on the polo
+-- database imo_polo of this machine; users JOAO / 123 (all sectors) and MARIA / 456 (LOCAÇÃO).
+SET NAMES utf8mb4;
+
+INSERT INTO imo_central.polos (polo, senha_polo_mobile, bloqueado, nome_fantasia, nome_completo, dados_servidor, porta_servidor, dados_usuario, dados_base_dados, dados_senha)
+VALUES ('CENTRO', '1234', 'N', 'IMOBILIÁRIA EXEMPLO', 'IMOBILIÁRIA EXEMPLO LTDA', '127.0.0.1', '3306', 'imocorretor', 'imo_polo', 'imocorretor'),
+       ('ANTIGO', '9999', 'S', 'POLO ANTIGO', 'POLO ANTIGO LTDA', '127.0.0.1', '3306', 'imocorretor', 'imo_polo', 'imocorretor');
+
+INSERT INTO imo_central.ceps (cep, logradouro, complemento, bairro, localidade, uf, unidade, ibge, gia)
+VALUES ('20040-020', 'Avenida Rio Branco', 'até 100 - lado par', 'Centro', 'Rio de Janeiro', 'RJ', '', '3304557', '');
+
+INSERT INTO imo_polo.usuario (`Nome do Usuario`, senha_app_imogerencia, setor, setores_acesso, Observacao, equipe, bloqueado, ver_proprietario_venda, PoderVerProprietarioTodosImoveis, PoderAlterarLaudo, perfil_corretor, poder_conferir_laudo, poder_aprovar_laudo, poder_atualizar_laudo)
+VALUES ('JOAO', '123', 'CORRETAGEM', 'TODOS', 'GERENTE', 'A', 'N', 'S', 'S', 'S', 'AVULSO', 'S', 'S', 'S'),
+       ('MARIA', '456', 'LOCAÇÃO', 'LOCAÇÃO', 'CORRETOR', 'A', 'N', 'N', 'N', 'N', 'AVULSO', 'N', 'N', 'N'),
+       ('PEDRO', '789', 'CORRETAGEM', 'VENDA', 'CORRETOR', 'B', 'S', 'N', 'N', 'N', 'AVULSO', 'N', 'N', 'N');
+
+INSERT INTO imo_polo.configuracoes (identificacao, valor)
+VALUES ('LinkFotosImovelSite', 'http://127.0.0.1:5080/imovel/'),
+       ('CampoParaComplementoLinkFotosSite', 'Codigo'),
+       ('FotosLaudosDiretorioURL', 'http://127.0.0.1:5080/fotos/');
+
+INSERT INTO imo_polo.fila_corretores (setor, fila, posicao, nome_usuario)
+VALUES ('CORRETAGEM', 'FILA 1', 1, 'JOAO'), ('CORRETAGEM', 'FILA 1', 2, 'PEDRO'),
+       ('LOCAÇÃO', 'FILA LOCAÇÃO', 1, 'MARIA');
+
+INSERT INTO imo_polo.msg_usuarios (De, Para, `Data e Hora do Envio`, `Nome Cliente`, MSG, Acesso, meio_contato, `Telefone Para Retorno`, regra3, SETOR, fila_corretor, `Status do Retorno`, status)
+VALUES ('ANA', 'JOAO', NOW(), 'CLIENTE UM', 'Procura apartamento', 'TELEFONE', 'SITE', '21988887777', 'N', 'CORRETAGEM', 'FILA 1', 'NOVO', 'ATIVO'),
+       ('ANA', 'MARIA', NOW(), 'CLIENTE DOIS', 'Procura casa para alugar', 'WHATSAPP', 'PORTAL', '21977776666', 'S', 'LOCAÇÃO', 'FILA LOCAÇÃO', 'NOVO', 'ATIVO');
+
+INSERT INTO imo_polo.bola_atendimento (setor, fila, data_hora, nome_usuario)
+VALUES ('CORRETAGEM', 'FILA 1', NOW(), 'PEDRO');
