@@ -173,7 +173,7 @@ namespace ImoCorretor.Host
         public Color GetNamedColor(string name) => Color.Default;
         public OSAppTheme RequestedTheme => OSAppTheme.Light;
         public async Task<Stream> GetStreamAsync(Uri uri, CancellationToken cancellationToken) => await new HttpClient().GetStreamAsync(uri);
-        public IIsolatedStorageFile GetUserStoreForApplication() => null;
+        public IIsolatedStorageFile GetUserStoreForApplication() => new Armazenamento();
         public void OpenUriAction(Uri uri) => Xamarin.Essentials.Launcher.OpenAsync(uri);
 
         public void StartTimer(TimeSpan interval, Func<bool> callback)
@@ -206,6 +206,20 @@ namespace ImoCorretor.Host
         {
             File.WriteAllText(arquivoPropriedades, JsonConvert.SerializeObject(properties, Formatting.Indented));
             return Task.CompletedTask;
+        }
+
+        /// <summary>The app's own storage (image cache), in a folder under the temporary one.</summary>
+        class Armazenamento : IIsolatedStorageFile
+        {
+            readonly string raiz = Path.Combine(Path.GetTempPath(), "imocorretor-armazenamento");
+            string Caminho(string path) => Path.Combine(raiz, path);
+            public Task CreateDirectoryAsync(string path) => Task.FromResult(Directory.CreateDirectory(Caminho(path)));
+            public Task<bool> GetDirectoryExistsAsync(string path) => Task.FromResult(Directory.Exists(Caminho(path)));
+            public Task<bool> GetFileExistsAsync(string path) => Task.FromResult(File.Exists(Caminho(path)));
+            public Task<DateTimeOffset> GetLastWriteTimeAsync(string path) => Task.FromResult(new DateTimeOffset(File.GetLastWriteTimeUtc(Caminho(path))));
+            public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access) => OpenFileAsync(path, mode, access, FileShare.Read);
+            public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access, FileShare share) =>
+                Task.FromResult<Stream>(new FileStream(Caminho(path), mode, access, share));
         }
 
         class Relogio : Ticker

@@ -72,7 +72,12 @@ while ((linha = Console.ReadLine()) != null)
         switch (partes[0])
         {
             case "type": tela.Digitar(partes[1], partes.Length > 2 ? partes[2] : ""); break;
-            case "tap": tela.Tocar(partes[1], partes.Length > 2 ? int.Parse(partes[2]) : (int?)null); break;
+            case "tap":
+                if (partes.Length > 2 && int.TryParse(partes[2], out int item))
+                    tela.Tocar(partes[1], item);
+                else
+                    tela.Tocar(string.Join(" ", partes.Skip(1)));
+                break;
             case "toggle": tela.Alternar(partes[1]); break;
             case "pick": tela.Escolher(partes[1], int.Parse(partes[2])); break;
             case "select": tela.Selecionar(partes[1], int.Parse(partes[2])); break;
