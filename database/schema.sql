@@ -311,13 +311,13 @@ CREATE TABLE foto_imoveis (
 CREATE TABLE codigo_imovel_configuracoes (
   `id` INT NOT NULL AUTO_INCREMENT,
   `setor` VARCHAR(50) NOT NULL,
-  `tipo` VARCHAR(100) NULL,
-  `subtipo` VARCHAR(100) NULL,
-  `categoria` VARCHAR(100) NULL,
-  `lancamento_normal` CHAR(1) NULL,
-  `prefixo_codigo_imovel` VARCHAR(20) NULL,
+  `tipo` VARCHAR(100) NOT NULL DEFAULT '',
+  `subtipo` VARCHAR(100) NOT NULL DEFAULT '',
+  `categoria` VARCHAR(100) NOT NULL DEFAULT '',
+  `lancamento_normal` CHAR(1) NOT NULL DEFAULT 'N',
+  `prefixo_codigo_imovel` VARCHAR(20) NOT NULL DEFAULT '',
   `numero_quartos_faz_parte_codigo` CHAR(1) NOT NULL DEFAULT 'N',
-  `sufixo_codigo_imovel` VARCHAR(20) NULL,
+  `sufixo_codigo_imovel` VARCHAR(20) NOT NULL DEFAULT '',
   PRIMARY KEY (id)
 );
 

@@ -88,7 +88,7 @@ namespace ImoCorretor.Host
                 var pagina = PaginaAtual();
                 if (pagina == null)
                     return "(sem página)\n";
-                nomes = NomesDosCampos(pagina, Application.Current.MainPage);
+                NovaLeitura(pagina);
                 sb.AppendLine("=== " + (pagina.Title ?? pagina.GetType().Name) + " ===");
                 if (Application.Current.MainPage is Shell shell)
                 {
@@ -124,9 +124,21 @@ namespace ImoCorretor.Host
             return resultado;
         }
 
+        int semNome;
+
+        /// <summary>The field name, else the StyleId; an input with neither is called entradaN,
+        /// N counting such inputs in screen order.</summary>
         string Nome(Element e, string alternativa = null)
         {
-            return nomes.TryGetValue(e, out var nome) ? nome : e.StyleId ?? alternativa ?? "";
+            if (!nomes.TryGetValue(e, out var nome) && e.StyleId == null && alternativa == null && e is InputView)
+                nomes[e] = nome = "entrada" + ++semNome;
+            return nome ?? e.StyleId ?? alternativa ?? "";
+        }
+
+        void NovaLeitura(Page pagina)
+        {
+            nomes = NomesDosCampos(pagina, Application.Current.MainPage);
+            semNome = 0;
         }
 
         void Linha(StringBuilder sb, string recuo, Element e, string texto)
@@ -151,7 +163,7 @@ namespace ImoCorretor.Host
                     Linha(sb, recuo, e, "[" + entrada.Text + "]");
                     return;
                 case Button botao:
-                    Linha(sb, recuo, e, "(" + botao.Text + ")");
+                    Linha(sb, recuo, e, "(" + botao.Text + ")" + (botao.IsEnabled ? "" : " desabilitado"));
                     return;
                 case Switch chave:
                     Linha(sb, recuo, e, chave.IsToggled ? "[ligado]" : "[desligado]");
@@ -226,8 +238,6 @@ namespace ImoCorretor.Host
             switch (e)
             {
                 case ScrollView rolagem: return new Element[] { rolagem.Content };
-                case ContentView conteudo when conteudo.GetType().GetProperty("Children") is PropertyInfo p && p.GetValue(e) is IEnumerable<View> vs:
-                    return new Element[] { conteudo.Content }.Concat(vs);
                 case ContentView conteudo: return new Element[] { conteudo.Content };
                 case ILayoutController layout: return layout.Children;
                 case ViewCell celula: return new Element[] { celula.View };
@@ -287,7 +297,7 @@ namespace ImoCorretor.Host
         public object Achar(string nome, int? item = null)
         {
             var pagina = PaginaAtual();
-            nomes = NomesDosCampos(pagina, Application.Current.MainPage);
+            NovaLeitura(pagina);
             var achado = pagina.ToolbarItems.FirstOrDefault(t => Nome(t, t.Text) == nome || t.Text == nome);
             if (achado != null)
                 return achado;
@@ -319,7 +329,7 @@ namespace ImoCorretor.Host
                 if (indice < linhas.Count)
                 {
                     if (Nome(e) == nome)
-                        return new ItemDaLista { Lista = e, Item = linhas[indice].item, Indice = indice };
+                        return new ItemDaLista { Lista = e, Item = linhas[indice].item, Indice = indice, Desenho = linhas[indice].desenho() };
                     if (Procurar(linhas[indice].desenho(), nome) is object achado)
                         return achado;
                 }
@@ -336,7 +346,11 @@ namespace ImoCorretor.Host
             public Element Lista;
             public object Item;
             public int Indice;
+            public Element Desenho;
         }
+
+        static View Tocavel(Element e) =>
+            e is View v && v.GestureRecognizers.OfType<TapGestureRecognizer>().Any() ? v : Filhos(e).Select(Tocavel).FirstOrDefault(t => t != null);
 
         static readonly MethodInfo enviarToque = typeof(TapGestureRecognizer).GetMethod("SendTapped", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
 
@@ -355,12 +369,20 @@ namespace ImoCorretor.Host
                 case Button botao: ((IButtonController)botao).SendClicked(); break;
                 case ToolbarItem barra: ((IMenuItemController)barra).Activate(); break;
                 case Plugin.InputKit.Shared.Controls.RadioButton radio: radio.Click(); break;
+                case ItemDaLista linha:
+                    Tocar(Tocavel(linha.Desenho));
+                    break;
                 case View vista:
-                    foreach (var toque in vista.GestureRecognizers.OfType<TapGestureRecognizer>())
-                        enviarToque.Invoke(toque, new object[] { vista });
+                    Tocar(vista);
                     break;
             }
         });
+
+        static void Tocar(View vista)
+        {
+            foreach (var toque in vista.GestureRecognizers.OfType<TapGestureRecognizer>())
+                enviarToque.Invoke(toque, new object[] { vista });
+        }
 
         public void Alternar(string nome) => Agir(nome, null, e =>
         {
@@ -415,6 +437,9 @@ namespace ImoCorretor.Host
         void Agir(string nome, int? item, Action<object> acao) => plataforma.Executar(() =>
         {
             var e = Achar(nome, item) ?? throw new ArgumentException("não há \"" + nome + "\"" + (item.HasValue ? " no item " + item : "") + " na tela");
+            for (var acima = e as Element; acima != null; acima = acima.Parent)
+                if (acima is VisualElement v && !v.IsEnabled || acima is MenuItem m && !m.IsEnabled)
+                    throw new InvalidOperationException("\"" + nome + "\" está desabilitado");
             acao(e);
         });
 

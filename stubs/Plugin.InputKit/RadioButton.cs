@@ -61,7 +61,7 @@ namespace Plugin.InputKit.Shared.Controls
     {
         public static readonly BindableProperty SelectedItemProperty =
             BindableProperty.Create(nameof(SelectedItem), typeof(object), typeof(RadioButtonGroupView), null, BindingMode.TwoWay,
-                propertyChanged: (b, o, n) => ((RadioButtonGroupView)b).CheckValue(n));
+                propertyChanged: (b, o, n) => ((RadioButtonGroupView)b).OnSelectedItemChanged(n));
 
         public object SelectedItem
         {
@@ -106,17 +106,16 @@ namespace Plugin.InputKit.Shared.Controls
                 return;
             foreach (var other in Buttons().Where(r => r != checkedButton))
                 other.IsChecked = false;
-            bool changed = !Equals(SelectedItem, checkedButton.Value);
             SelectedItem = checkedButton.Value;
-            if (changed)
-                SelectedItemChanged?.Invoke(this, EventArgs.Empty);
         }
 
-        private void CheckValue(object value)
+        // Whether a tap or the code (a binding) changed it: check the button of that value and tell.
+        private void OnSelectedItemChanged(object value)
         {
             var match = Buttons().FirstOrDefault(r => Equals(r.Value, value));
             if (match != null)
                 match.IsChecked = true;
+            SelectedItemChanged?.Invoke(this, EventArgs.Empty);
         }
     }
 }

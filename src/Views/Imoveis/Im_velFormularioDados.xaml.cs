@@ -1,10 +1,4 @@
-using System;
 using Xamarin.Forms;
-using ImoCorretor.Models;
-using ImoCorretor.Services;
-using ImoCorretor;
-using ImoCorretor.Views.Mensagens;
-using ImoCorretor.Helpers;
 
 namespace ImoCorretor.Views.Imoveis
 {

@@ -2,7 +2,6 @@ using System;
 using System.Threading.Tasks;
 using System.Net.Http;
 using Xamarin.Forms;
-using Xamarin.Forms.Xaml;
 using ImoCorretor.Classes;
 using System.Collections.ObjectModel;
 using Newtonsoft.Json;
@@ -66,10 +65,10 @@ namespace ImoCorretor.Views.Imoveis
 
                 try
                 {
-                    var response = await wc.GetStringAsync("https://viacep.com.br/ws/" + cep + "/json/");
+                    var response = await wc.GetStringAsync(EnderecosServico.Cep + "ws/" + cep + "/json/");
 
                     EnderecoCompletoBuscaCep retorno = JsonConvert.DeserializeObject<EnderecoCompletoBuscaCep>(response);
-                    if (retorno != null)
+                    if (retorno != null && retorno.logradouro != null)
                     {
                         txtLogradouro.Text= retorno.logradouro;
                         

@@ -1,14 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Net.Http;
 using System.Reflection;
 using System.Threading.Tasks;
 using Xamarin.Forms;
-using Xamarin.Forms.Xaml;
-using Plugin.Media;
-using Plugin.Media.Abstractions;
-using Plugin.InputKit.Shared.Controls;
 using ImoCorretor.Classes;
 using Newtonsoft.Json;
 using RadioButton = Plugin.InputKit.Shared.Controls.RadioButton;
@@ -147,7 +142,7 @@ namespace ImoCorretor.Views.Imoveis
                 }
 
 
-                if ((NomeDoCampoNoBD != "`Id`") && (NomeDoCampoNoBD != "`EnderecoCompleto`") && (NomeDoCampoNoBD != "`Selecionado`") && (NomeDoCampoNoBD != "`TotalRegistros`") && (NomeDoCampoNoBD != "`Editavel`") && (NomeDoCampoNoBD != "`FotoPrincipal`") && (NomeDoCampoNoBD != "`chaves_numero`") && (NomeDoCampoNoBD != "`LocalChaves`") && (NomeDoCampoNoBD != "`Visita`"))
+                if ((NomeDoCampoNoBD != "`Id`") && (NomeDoCampoNoBD != "`EnderecoCompleto`") && (NomeDoCampoNoBD != "`Selecionado`") && (NomeDoCampoNoBD != "`TotalRegistros`") && (NomeDoCampoNoBD != "`Editavel`") && (NomeDoCampoNoBD != "`FotoPrincipal`") && (NomeDoCampoNoBD != "`chaves_numero`") && (NomeDaPropriedade != "LocalChaves") && (NomeDaPropriedade != "Visita"))
                 {
 
                     if (Campos == "")
@@ -632,6 +627,21 @@ namespace ImoCorretor.Views.Imoveis
             var picker = sender as Picker;
             var SourceOpcionista = picker.SelectedItem as User;
             SourceLaudoImovel.opcionista1 = SourceOpcionista.Nome.ToString();
+        }
+
+        void comOpcionista2_SelectedIndexChanged(object sender, System.EventArgs e)
+        {
+            SourceLaudoImovel.opcionista2 = ((sender as Picker).SelectedItem as User).Nome.ToString();
+        }
+
+        void comOpcionista3_SelectedIndexChanged(object sender, System.EventArgs e)
+        {
+            SourceLaudoImovel.opcionista3 = ((sender as Picker).SelectedItem as User).Nome.ToString();
+        }
+
+        void comOpcionista4_SelectedIndexChanged(object sender, System.EventArgs e)
+        {
+            SourceLaudoImovel.opcionista4 = ((sender as Picker).SelectedItem as User).Nome.ToString();
         }
     }
 }

@@ -1,33 +1,10 @@
 using System;
 using System.Collections.ObjectModel;
 using System.Linq;
-using System.Net.NetworkInformation;
-
-using Plugin.InputKit;
-using Plugin.InputKit.Shared;
-using Plugin.InputKit.Shared.Controls;
-using System.Net.Http;
 using System.Threading.Tasks;
-using Xamarin.Essentials;
 using Xamarin.Forms;
-using System.Linq;
-
-using PanCardView;
-
 using ImoCorretor.Classes;
-
 using Newtonsoft.Json;
-using Xamarin.Essentials;
-
-using Plugin.Media;
-using Plugin.Media.Abstractions;
-
-using Xamarin.Forms.OpenWhatsApp;
-
-
-using FFImageLoading.Transformations;
-
-using System.Security.Cryptography.X509Certificates;
 
 namespace ImoCorretor.Views.Imoveis
 {
@@ -44,21 +21,21 @@ namespace ImoCorretor.Views.Imoveis
         private async Task<string> VerificaEnderecoCadastrado()
         {
             //VERIFICO INICIALMENTE SE O ENDEREÇO JA EXISTE
-            string varStrCondicoes = "Codigo<>" + "'" + EscapaValorSql(SourceLaudoImovel.Codigo.Trim()) + "'";
-            varStrCondicoes = varStrCondicoes + " AND `setor`=" + "'" + EscapaValorSql(SourceLaudoImovel.Setor.Trim()) + "'";
+            string varStrCondicoes = "Codigo<>" + "'" + EscapaValorSql(SourceLaudoImovel.Codigo?.Trim()) + "'";
+            varStrCondicoes = varStrCondicoes + " AND `setor`=" + "'" + EscapaValorSql(SourceLaudoImovel.Setor?.Trim()) + "'";
             varStrCondicoes = varStrCondicoes + " AND `OPERACAO`<>'EXCLUIDO'";
             varStrCondicoes = varStrCondicoes + " AND (`aprovado_por`<>'' and not `aprovado_por` is null)"; //ANALISO APENAS IMOVEIS QUE ESTÃO APROVADOS PARA NAO PERDER LAUDOS EM ANDAMENTO
-            varStrCondicoes = varStrCondicoes + " AND `cep` = '" + EscapaValorSql(SourceLaudoImovel.Cep.Trim()) + "'";
-            varStrCondicoes = varStrCondicoes + " AND `endereco_numero` = '" + EscapaValorSql(SourceLaudoImovel.endereco_numero.Trim()) + "'";
-            varStrCondicoes = varStrCondicoes + " AND `endereco_bloco` = '" + EscapaValorSql(SourceLaudoImovel.endereco_bloco.Trim()) + "'";
-            varStrCondicoes = varStrCondicoes + " AND `endereco_apto` = '" + EscapaValorSql(SourceLaudoImovel.endereco_apto.Trim()) + "'";
-            varStrCondicoes = varStrCondicoes + " AND `endereco_cobertura` = '" + EscapaValorSql(SourceLaudoImovel.endereco_cobertura.Trim()) + "'";
-            varStrCondicoes = varStrCondicoes + " AND `endereco_sala` = '" + EscapaValorSql(SourceLaudoImovel.endereco_sala.Trim()) + "'";
-            varStrCondicoes = varStrCondicoes + " AND `endereco_casa` = '" + EscapaValorSql(SourceLaudoImovel.endereco_casa.Trim()) + "'";
-            varStrCondicoes = varStrCondicoes + " AND `endereco_loja` = '" + EscapaValorSql(SourceLaudoImovel.endereco_loja.Trim()) + "'";
-            varStrCondicoes = varStrCondicoes + " AND `endereco_lote` = '" + EscapaValorSql(SourceLaudoImovel.endereco_lote.Trim()) + "'";
-            varStrCondicoes = varStrCondicoes + " AND `endereco_quadra` = '" + EscapaValorSql(SourceLaudoImovel.endereco_quadra.Trim()) + "'";
-            varStrCondicoes = varStrCondicoes + " AND `Bairro` = '" + EscapaValorSql(SourceLaudoImovel.Bairro.Trim()) + "'";
+            varStrCondicoes = varStrCondicoes + " AND `cep` = '" + EscapaValorSql(SourceLaudoImovel.Cep?.Trim()) + "'";
+            varStrCondicoes = varStrCondicoes + " AND `endereco_numero` = '" + EscapaValorSql(SourceLaudoImovel.endereco_numero?.Trim()) + "'";
+            varStrCondicoes = varStrCondicoes + " AND `endereco_bloco` = '" + EscapaValorSql(SourceLaudoImovel.endereco_bloco?.Trim()) + "'";
+            varStrCondicoes = varStrCondicoes + " AND `endereco_apto` = '" + EscapaValorSql(SourceLaudoImovel.endereco_apto?.Trim()) + "'";
+            varStrCondicoes = varStrCondicoes + " AND `endereco_cobertura` = '" + EscapaValorSql(SourceLaudoImovel.endereco_cobertura?.Trim()) + "'";
+            varStrCondicoes = varStrCondicoes + " AND `endereco_sala` = '" + EscapaValorSql(SourceLaudoImovel.endereco_sala?.Trim()) + "'";
+            varStrCondicoes = varStrCondicoes + " AND `endereco_casa` = '" + EscapaValorSql(SourceLaudoImovel.endereco_casa?.Trim()) + "'";
+            varStrCondicoes = varStrCondicoes + " AND `endereco_loja` = '" + EscapaValorSql(SourceLaudoImovel.endereco_loja?.Trim()) + "'";
+            varStrCondicoes = varStrCondicoes + " AND `endereco_lote` = '" + EscapaValorSql(SourceLaudoImovel.endereco_lote?.Trim()) + "'";
+            varStrCondicoes = varStrCondicoes + " AND `endereco_quadra` = '" + EscapaValorSql(SourceLaudoImovel.endereco_quadra?.Trim()) + "'";
+            varStrCondicoes = varStrCondicoes + " AND `Bairro` = '" + EscapaValorSql(SourceLaudoImovel.Bairro?.Trim()) + "'";
 
             string varStrSelectSincOrcCad = "SELECT id,tipo,Codigo,CONCAT(Endereco,', ',endereco_numero,' ',complemento) as EnderecoCompleto,OPERACAO,`Valor Aluguel` as ValorSemTaxas";
 
@@ -420,7 +397,7 @@ namespace ImoCorretor.Views.Imoveis
 
                             if (!string.IsNullOrWhiteSpace(item.registro_data))
                             {
-                                this.TxtDataUltimoMovimento.Text = "Data: " + String.Format(item.registro_data.ToString(), "{dd/MM/yyyy}");
+                                this.TxtDataUltimoMovimento.Text = "Data: " + String.Format("{0:dd/MM/yyyy}", Convert.ToDateTime(item.registro_data));
                             }
                             else
                             {

@@ -1,15 +1,4 @@
 using FFImageLoading.Forms;
-using ImoCorretor.Models.AgendaNet;
-using ImoCorretor.Models.Dominios;
-using ImoCorretor.Models.Imovel;
-using ImoCorretor.Services.Autenticacao;
-using ImoCorretor.Services.Dados;
-using ImoCorretor.Services.Parametro;
-using ImoCorretor.Utils.Interface;
-using ImoCorretor.Views.Pesquisas;
-using Newtonsoft.Json;
-using Plugin.Media;
-using Plugin.Media.Abstractions;
 using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

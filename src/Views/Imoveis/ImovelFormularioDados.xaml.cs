@@ -1,11 +1,10 @@
 using System;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 
 using Xamarin.Forms;
 using ImoCorretor.Classes;
-using ImoCorretor.Views.Imoveis;
-using Xamarin.Essentials;
 using System.Threading.Tasks;
 using Newtonsoft.Json;
 
@@ -13,6 +12,54 @@ namespace ImoCorretor.Views.Imoveis
 {
     public partial class ImovelFormularioDados : ContentPage
     {
+        List<NomesCamposMysql> varCampos = new List<NomesCamposMysql>();
+        Imovel SourceLaudoImovel = new Imovel();
+        ObservableCollection<User> ListaCorretores;
+        ObservableCollection<ImovelFoto> itenslistagemfotos;
+        int varIdImovel;
+        bool varImovelJaExiste;
+        string FotosLaudosDiretorioURL = "";
+
+        /// <summary>
+        /// The report form: Modo "INCLUINDO" (IdImovel 0) starts a new report ready to edit;
+        /// "VISUALIZANDO" shows the report IdImovel read-only until Editar.
+        /// </summary>
+        public ImovelFormularioDados(int IdImovel, string Modo)
+        {
+            InitializeComponent();
+            varIdImovel = IdImovel;
+            if (Application.Current.Properties.ContainsKey("FotosLaudosDiretorioURL"))
+                FotosLaudosDiretorioURL = Application.Current.Properties["FotosLaudosDiretorioURL"]?.ToString() ?? "";
+            BindingContext = SourceLaudoImovel;
+            AdicionaCampos();
+            CarregaTipoSubtipoCategoria("TIPO");
+            CarregaLaudo(Modo);
+        }
+
+        private async void CarregaLaudo(string Modo)
+        {
+            IsBusy = true;
+            await AtualizaUsuarios();
+            if (Modo == "VISUALIZANDO")
+            {
+                btnSalvar.IsEnabled = false;
+                await AtualizaDados();
+                PermissoesParaVisualizarDados();
+                await LoadListagemFotos();
+                LoadInformacoesChaves();
+            }
+            else
+            {
+                btnEditar_Clicked(this, EventArgs.Empty);
+            }
+            IsBusy = false;
+        }
+
+        private async void AguardaBuscaEnderecoRepetido()
+        {
+            await VerificaEnderecoCadastrado();
+        }
+
         private void AdicionaCampos()
         {
             var origemDados = new NomesCamposMysql();

@@ -1,0 +1,17 @@
+namespace ImoCorretor.Classes
+{
+    /// <summary>
+    /// The address the CEP service answers for a CEP.
+    /// </summary>
+    public class EnderecoCompletoBuscaCep
+    {
+        public string logradouro { get; set; }
+        public string complemento { get; set; }
+        public string bairro { get; set; }
+        public string localidade { get; set; }
+        public string uf { get; set; }
+        public string unidade { get; set; }
+        public string ibge { get; set; }
+        public string gia { get; set; }
+    }
+}
