@@ -69,6 +69,25 @@ namespace ImoCorretor.Tests
             }
         }
 
+        /// <summary>The first value sql answers on the test polo database, once it equals esperado
+        /// (or after limite seconds, whatever it is then).</summary>
+        public string Consultar(string sql, string esperado = null, int limite = 10)
+        {
+            string valor;
+            var fim = DateTime.Now.AddSeconds(limite);
+            do
+            {
+                using (var conexao = new MySqlConnection(Conexao + ";Database=" + BancoPolo))
+                {
+                    conexao.Open();
+                    valor = new MySqlCommand(sql, conexao).ExecuteScalar()?.ToString();
+                }
+            } while (esperado != null && valor != esperado && DateTime.Now < fim && Dormir());
+            return valor;
+        }
+
+        static bool Dormir() { Thread.Sleep(100); return true; }
+
         /// <summary>A new app signed in to the test polo database, with the given Properties.</summary>
         public void NovoApp(params (string chave, object valor)[] propriedades)
         {

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using ImoCorretor.Views.Imoveis;
-using MySqlConnector;
 using Xamarin.Forms;
 using Xunit;
 
@@ -48,8 +47,6 @@ namespace ImoCorretor.Tests
             return tela;
         }
 
-        string Campo(string sql) => new MySqlCommand(sql, new MySqlConnection("Server=127.0.0.1;User ID=imocorretor;Password=imocorretor;Database=" + Ambiente.BancoPolo).Also(c => c.Open())).ExecuteScalar()?.ToString();
-
         [Fact]
         public void NovoLaudoValidaBuscaOCepGravaEGeraOCodigo()
         {
@@ -84,12 +81,12 @@ namespace ImoCorretor.Tests
             tela.Tocar("btnSalvar");
 
             string dialogo = Responder("LAUDO CADASTRADO COM SUCESSO! - REF.: AP3");
-            int id = int.Parse(Campo("SELECT max(id) FROM imoveis_venda"));
+            int id = int.Parse(ambiente.Consultar("SELECT max(id) FROM imoveis_venda"));
             Assert.Contains("LAUDO CADASTRADO COM SUCESSO! - REF.: AP3" + id + "V  [OK]", dialogo);
             ambiente.EsperarTela(5, "=== IMÓVEIS ===");
             Assert.Equal(1, avisosDeVolta);
             Assert.Equal("AP3" + id + "V|CORRETAGEM|P/VENDA|APARTAMENTO|APARTAMENTO PADRÃO|COBERTURA|AVENIDA RIO BRANCO|200|CENTRO|BIA DONA|350000.50|MARIA",
-                Campo("SELECT CONCAT_WS('|', Codigo, setor, Operacao, Tipo, subtipo, categoria, Endereco, endereco_numero, Bairro, Proprietario, `Valor Aluguel`, opcionista2) FROM imoveis_venda WHERE id=" + id));
+                ambiente.Consultar("SELECT CONCAT_WS('|', Codigo, setor, Operacao, Tipo, subtipo, categoria, Endereco, endereco_numero, Bairro, Proprietario, `Valor Aluguel`, opcionista2) FROM imoveis_venda WHERE id=" + id));
         }
 
         [Fact]
@@ -119,7 +116,7 @@ namespace ImoCorretor.Tests
             ambiente.Tela.Tocar("btnSalvar");
             ambiente.EsperarTela(5, "=== IMÓVEIS ===");
             Assert.Equal("500000.00|transmitir|Portaria|Ligar antes|AP10V|MARIA",
-                Campo("SELECT CONCAT_WS('|', `Valor Aluguel`, Status, chaves_imovel, visita, Codigo, opcionista1) FROM imoveis_venda WHERE id=10"));
+                ambiente.Consultar("SELECT CONCAT_WS('|', `Valor Aluguel`, Status, chaves_imovel, visita, Codigo, opcionista1) FROM imoveis_venda WHERE id=10"));
         }
 
         [Fact]
@@ -157,12 +154,7 @@ namespace ImoCorretor.Tests
                 ambiente.EsperarTela(5, "(CONFERÊNCIA)\n" + carimbo.Replace(" 0", " " + DateTime.Now.ToString("dd/MM/yyyy")));
             ambiente.Tela.Tocar("btnSalvar");
             ambiente.EsperarTela(5, "=== IMÓVEIS ===");
-            Assert.Equal(carimbo?.Split(' ')[0] ?? "", Campo("SELECT conferido_por FROM imoveis_venda WHERE id=10") ?? "");
+            Assert.Equal(carimbo?.Split(' ')[0] ?? "", ambiente.Consultar("SELECT conferido_por FROM imoveis_venda WHERE id=10") ?? "");
         }
-    }
-
-    static class Extensoes
-    {
-        public static T Also<T>(this T valor, Action<T> acao) { acao(valor); return valor; }
     }
 }

@@ -10,11 +10,9 @@ using System.Net.Http.Headers;
 using Newtonsoft.Json;
 using System.Linq;
 using System.Collections.ObjectModel;
-using PanCardView.Extensions;
 
 namespace ImoCorretor.Views.Imoveis
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ImovelDetalhes : ContentPage
     {
 
@@ -132,7 +130,7 @@ namespace ImoCorretor.Views.Imoveis
 
             if (!string.IsNullOrWhiteSpace(Convert.ToString(imovel.ultima_parcela_divida)))
             {
-                TxtUltimaParcela.Text = "Data Última Parcela: " + string.Format(imovel.ultima_parcela_divida.ToString(), "{dd/MM/yyyy}");
+                TxtUltimaParcela.Text = "Data Última Parcela: " + string.Format("{0:dd/MM/yyyy}", imovel.ultima_parcela_divida);
             }
             else
             {
@@ -310,7 +308,7 @@ namespace ImoCorretor.Views.Imoveis
                 //envia os valores por aqui 
                 var content = new FormUrlEncodedContent(dictionary);
                 //CONSULTAS
-                HttpResponseMessage Res = await client.PostAsync("https://www.imobiliaria.example/retornos_json/ConsultasGenericas.php", content);
+                HttpResponseMessage Res = await client.PostAsync(EnderecosServico.WebService + "ConsultasGenericas.php", content);
 
                 //caso retorne com sucesso
                 if (Res.IsSuccessStatusCode)
@@ -471,7 +469,7 @@ namespace ImoCorretor.Views.Imoveis
                 if (ListaRetornarRespostaInsUpd.Length > 0)
                 {
                     //loga insert update delete
-                    await FuncaoWebService.FuncaoGravaHistoricoAlteracoes("A", "imoveis_venda", ImovelSelecionado.Id, "ATUALIZAÇÃO DO IMÓVEL FEITA ATRAVÉS DO APLICATIVO MÓVEL - STATUS ANTERIOR: " + StatusImovel);
+                    await FuncaoWebService.FuncaoGravaHistoricoAlteracoes("A", "imoveis_venda", ImovelSelecionado.Id, "ATUALIZAÇÃO DO IMÓVEL FEITA ATRAVÉS DO APLICATIVO MÓVEL - STATUS ANTERIOR: " + ImovelSelecionado.Operacao);
                 }
             }
             catch (Exception ex)

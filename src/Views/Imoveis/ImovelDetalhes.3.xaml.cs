@@ -1,25 +1,13 @@
-using Plugin.InputKit.Shared.Controls;
 using System;
 using System.Threading.Tasks;
 using Xamarin.Forms;
-using Xamarin.Forms.Xaml;
-using Plugin.Media;
-using Plugin.Media.Abstractions;
 using ImoCorretor.Classes;
-using FFImageLoading.Transformations;
-using FFImageLoading;
 using Xamarin.Essentials;
 
 namespace ImoCorretor.Views.Imoveis
 {
     public partial class ImovelDetalhes : ContentPage
     {
-        /// <summary>
-        /// Property whose owner's mobile number the phone handlers read; must be set before either
-        /// click handler runs, or they throw on the null dereference.
-        /// </summary>
-        public Imovel imovel;
-
         /// <summary>
         /// Opens the device's SMS composer prefilled with the text and recipient; failures are
         /// shown as an alert instead of propagating.
@@ -49,7 +37,7 @@ namespace ImoCorretor.Views.Imoveis
         /// </summary>
         private async void ClickTelefone1(object sender, EventArgs e)
         {
-            var vartelefone = imovel.ProprietarioTelefoneCelular.ToString();
+            var vartelefone = imovel.ProprietarioTelefoneResidencial.ToString();
             string action = await DisplayActionSheet("O que deseja fazer com número: "+ vartelefone, "CANCELA", null, "WHATSAPP", "SMS", "LIGAR");
             // action is "CANCELA" on cancel, or null when the sheet is dismissed, and is passed
             // through unchanged.
@@ -58,7 +46,7 @@ namespace ImoCorretor.Views.Imoveis
 
         private async void ClickTelefone3(object sender, EventArgs e)
         {
-            var vartelefone = imovel.ProprietarioTelefoneCelular.ToString();
+            var vartelefone = imovel.ProprietarioTelefoneComercial.ToString();
             string action = await DisplayActionSheet("O que deseja fazer com número: " + vartelefone, "CANCELA", null, "WHATSAPP", "SMS", "LIGAR");
             FuncaoTelefoneAposClick(vartelefone, action);
         }

@@ -1,5 +1,4 @@
 using ImoCorretor.Classes;
-using ImoCorretor.ViewModels.Imoveis;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -10,7 +9,6 @@ using Newtonsoft.Json;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Xamarin.Forms.OpenWhatsApp;
-using PanCardView.EventArgs;
 
 namespace ImoCorretor.Views.Imoveis
 {
@@ -74,7 +72,7 @@ namespace ImoCorretor.Views.Imoveis
 
             string WhereStatement2 = WhereStatement.Replace("tbIMO.", "tbIMO2.");
 
-            string strQuery = "SELECT 'false' as Selecionado,tbIMO.`Codigo`,tbIMO.`id` as Id,tbIMO.`codigo2`,tbIMO.`site`,'SITE' as link_site,tbIMO.`destaque`,tbIMO.`site_superdestaque`,tbIMO.`zap`,tbIMO.`destaque_zap`,tbIMO.`super_destaque_zap`,tbIMO.`imovelweb`,tbIMO.`destaque_imovelweb`,tbIMO.`super_destaque_imovelweb`,tbIMO.`viva_real`,tbIMO.`viva_real_destaque`,tbIMO.`viva_real_superdestaque`,tbIMO.`globoonline`,tbIMO.`globoonline_destaque`,tbIMO.`globoonline_superdestaque`,tbIMO.`olx`,tbIMO.`olx_destaque`,tbIMO.`olx_superdestaque`,tbIMO.`exclusividade`,CONCAT_WS('',IFNULL(tbIMO.`ENDERECO`,''),', ',IFNULL(tbIMO.`endereco_numero`,''),' ',IFNULL(tbIMO.`complemento`,''),' - ',IFNULL(tbIMO.`bairro`,'')) As `EnderecoCompleto`,tbIMO.`Tipo`,tbIMO.`subtipo` as SubTipo,tbIMO.`categoria` as Categoria,tbIMO.`area_total`,CONCAT(IFNULL(tbIMO.`Opcionista1`,''),'/',IFNULL(tbIMO.`Opcionista2`,''),'/',IFNULL(tbIMO.`Opcionista3`,''),'/',IFNULL(tbIMO.`Opcionista4`,'')) As `opcionistas`,tbIMO.`area_interna`,tbIMO.`area_total`,tbIMO.`Operacao`,tbIMO.`Bairro`,tbIMO.`data_atualizacao`,tbIMO.`Data Cadastro` as data_cadastro,tbIMO.`fotos_anexo`,tbIMO.`proprietario`,tbIMO.`telefone residencia` as `telefone_residencia`,tbIMO.`telefone comercial` as `telefone_comercial`,tbIMO.`telefone celular` as `telefone_celular`,tbIMO.`email`,tbIMO.`setor` as Setor";
+            string strQuery = "SELECT 'false' as Selecionado,tbIMO.`Codigo`,tbIMO.`id` as Id,tbIMO.`codigo2`,tbIMO.`site`,'SITE' as link_site,tbIMO.`destaque`,tbIMO.`site_superdestaque`,tbIMO.`zap`,tbIMO.`destaque_zap`,tbIMO.`super_destaque_zap`,tbIMO.`imovelweb`,tbIMO.`destaque_imovelweb`,tbIMO.`super_destaque_imovelweb`,tbIMO.`viva_real`,tbIMO.`viva_real_destaque`,tbIMO.`viva_real_superdestaque`,tbIMO.`globoonline`,tbIMO.`globoonline_destaque`,tbIMO.`globoonline_superdestaque`,tbIMO.`olx`,tbIMO.`olx_destaque`,tbIMO.`olx_superdestaque`,IF(MID(tbIMO.`exclusividade`,1,1) = 'S','true','false') as exclusividade,CONCAT_WS('',IFNULL(tbIMO.`ENDERECO`,''),', ',IFNULL(tbIMO.`endereco_numero`,''),' ',IFNULL(tbIMO.`complemento`,''),' - ',IFNULL(tbIMO.`bairro`,'')) As `EnderecoCompleto`,tbIMO.`Tipo`,tbIMO.`subtipo` as SubTipo,tbIMO.`categoria` as Categoria,tbIMO.`area_total`,CONCAT(IFNULL(tbIMO.`Opcionista1`,''),'/',IFNULL(tbIMO.`Opcionista2`,''),'/',IFNULL(tbIMO.`Opcionista3`,''),'/',IFNULL(tbIMO.`Opcionista4`,'')) As `opcionistas`,tbIMO.`area_interna`,tbIMO.`area_total`,tbIMO.`Operacao`,tbIMO.`Bairro`,tbIMO.`data_atualizacao`,tbIMO.`Data Cadastro` as data_cadastro,tbIMO.`fotos_anexo`,tbIMO.`proprietario`,tbIMO.`telefone residencia` as `telefone_residencia`,tbIMO.`telefone comercial` as `telefone_comercial`,tbIMO.`telefone celular` as `telefone_celular`,tbIMO.`email`,tbIMO.`setor` as Setor";
 
 
             strQuery += ",tbIMO.`chaves_numero` as NumeroChaves,tbIMO.`chaves_data_entrega`,tbIMO.`chaves_imovel` as LocalChaves,tbIMO.`visita` as Visita";
@@ -96,7 +94,7 @@ namespace ImoCorretor.Views.Imoveis
             strQuery += ",IF(MID(tbIMO.`varandao`,1,1) = 'S','true','false') as Varandao,tbIMO.`obs_varandao` as ObsVarandao";
 
             strQuery += ",tbIMO.`andar` as Andar,tbIMO.`obs_andar` as ObsAndar";
-            strQuery += ",if(ISNULL(tbIMO.`Numero Vagas`),'0',tbIMO.`Numero Vagas`) as NumeroVagas,tbIMO.`Piscina`,tbIMO.`Sauna`,tbIMO.`Salao Festa` as SalaoFesta,tbIMO.`seguranca` as Seguranca";
+            strQuery += ",if(ISNULL(tbIMO.`Numero Vagas`),'0',tbIMO.`Numero Vagas`) as NumeroVagas,IF(MID(tbIMO.`Piscina`,1,1) = 'S','true','false') as Piscina,IF(MID(tbIMO.`Sauna`,1,1) = 'S','true','false') as Sauna,IF(MID(tbIMO.`Salao Festa`,1,1) = 'S','true','false') as SalaoFesta,IF(MID(tbIMO.`seguranca`,1,1) = 'S','true','false') as Seguranca";
 
             strQuery += ",IF(MID(tbIMO.`permuta`,1,1) = 'S','true','false') as AceitaPermuta";
             strQuery += ",IF(MID(tbIMO.`financiamento_bancario`,1,1) = 'S','true','false') as FinanciamentoBancario";
@@ -105,13 +103,13 @@ namespace ImoCorretor.Views.Imoveis
             strQuery += ",IF(MID(tbIMO.`seguro_fianca`,1,1) = 'S','true','false') as SeguroFianca";
             strQuery += ",IF(MID(tbIMO.`fiador`,1,1) = 'S','true','false') as Fiador";
             strQuery += ",IF(MID(tbIMO.`deposito`,1,1) = 'S','true','false') as Deposito";
-            strQuery += ",IF(MID(tbIMO.`titulo_capitalizacao`,1,1) = 'S','true','false') as TituloCapitalizacao,tbIMO.`obs_condicoes_locacao` as ObservacoesCondicoesLocacao";
+            strQuery += ",IF(MID(tbIMO.`titulo_capitalizacao`,1,1) = 'S','true','false') as TituloCapitalizacao,tbIMO.`obs_condicoes_locacao` as obs_condicoes_locacao";
 
             strQuery += ",IF(MID(tbIMO.`possui_divida`,1,1) = 'S','true','false') as PossuiDivida";
-            strQuery += ",tbIMO.`saldo_divida` as SaldoDivida";
-            strQuery += ",tbIMO.`valor_mensal_divida` as ValorMensalDivida";
-            strQuery += ",tbIMO.`qtd_parcelas_restantes_divida` as ParcelasRestantesDivida";
-            strQuery += ",tbIMO.`ultima_parcela_divida` as UltimaParcelaDivida";
+            strQuery += ",tbIMO.`saldo_divida` as saldo_divida";
+            strQuery += ",tbIMO.`valor_mensal_divida` as valor_mensal_divida";
+            strQuery += ",tbIMO.`qtd_parcelas_restantes_divida` as qtd_parcelas_restantes_divida";
+            strQuery += ",tbIMO.`ultima_parcela_divida` as ultima_parcela_divida";
 
             strQuery += ",tbIMO.`Proprietario` as ProprietarioNome";
             strQuery += ",tbIMO.`Telefone Residencia` as ProprietarioTelefoneResidencial";
@@ -125,7 +123,7 @@ namespace ImoCorretor.Views.Imoveis
             strQuery += ",tbIMO.`opcionista4` as Opcionista4";
 
             strQuery += ",tbIMO.`area_total` as MetragemTotal";
-            strQuery += ",tbIMO.`nome_condominio` as NomeCondominio,tbIMO.`nome_edificio` as NomeEdificio,tbIMO.`contato` as Contato";
+            strQuery += ",tbIMO.`nome_condominio` as NomeCondominio,tbIMO.`nome_edificio` as NomeEdificio,tbIMO.`contato` as ContatoCondominio";
             strQuery += ",tbIMO.`Referencia Localizacao` as Localizacao, tbIMO.gleba as Gleba";
 
 
@@ -149,7 +147,7 @@ namespace ImoCorretor.Views.Imoveis
                 httpClient.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
 
                 var content = new FormUrlEncodedContent(postData);
-                var response = await httpClient.PostAsync("https://www.imobiliaria.example/retornos_json/ConsultasGenericas.php", content);
+                var response = await httpClient.PostAsync(EnderecosServico.WebService + "ConsultasGenericas.php", content);
                 if (response.IsSuccessStatusCode)
                 {
                     var json = response.Content.ReadAsStringAsync().Result;
@@ -189,19 +187,19 @@ namespace ImoCorretor.Views.Imoveis
             {
                 bool ExibirDados = false;
 
-                if (NomeUsuario.Trim().ToUpper() == imovel.opcionista1.Trim().ToUpper())
+                if (NomeUsuario.Trim().ToUpper() == imovel.opcionista1?.Trim().ToUpper())
                 {
                     ExibirDados = true;
                 }
-                else if (NomeUsuario.Trim().ToUpper() == imovel.opcionista2.Trim().ToUpper())
+                else if (NomeUsuario.Trim().ToUpper() == imovel.opcionista2?.Trim().ToUpper())
                 {
                     ExibirDados = true;
                 }
-                else if (NomeUsuario.Trim().ToUpper() == imovel.opcionista3.Trim().ToUpper())
+                else if (NomeUsuario.Trim().ToUpper() == imovel.opcionista3?.Trim().ToUpper())
                 {
                     ExibirDados = true;
                 }
-                else if (NomeUsuario.Trim().ToUpper() == imovel.opcionista4.Trim().ToUpper())
+                else if (NomeUsuario.Trim().ToUpper() == imovel.opcionista4?.Trim().ToUpper())
                 {
                     ExibirDados = true;
                 }

@@ -464,19 +464,19 @@ namespace ImoCorretor.Views.Imoveis
 
                 bool varLiberarVisualizacaoProprietario = false;
 
-                if (Application.Current.Properties["Login"].ToString().Trim().ToUpper() == SourceLaudoImovel.opcionista1.Trim().ToUpper())
+                if (Application.Current.Properties["Login"].ToString().Trim().ToUpper() == SourceLaudoImovel.opcionista1?.Trim().ToUpper())
                 {
                     varLiberarVisualizacaoProprietario = true;
                 }
-                else if (Application.Current.Properties["Login"].ToString().Trim().ToUpper() == SourceLaudoImovel.opcionista2.Trim().ToUpper())
+                else if (Application.Current.Properties["Login"].ToString().Trim().ToUpper() == SourceLaudoImovel.opcionista2?.Trim().ToUpper())
                 {
                     varLiberarVisualizacaoProprietario = true;
                 }
-                else if (Application.Current.Properties["Login"].ToString().Trim().ToUpper() == SourceLaudoImovel.opcionista3.Trim().ToUpper())
+                else if (Application.Current.Properties["Login"].ToString().Trim().ToUpper() == SourceLaudoImovel.opcionista3?.Trim().ToUpper())
                 {
                     varLiberarVisualizacaoProprietario = true;
                 }
-                else if (Application.Current.Properties["Login"].ToString().Trim().ToUpper() == SourceLaudoImovel.opcionista4.Trim().ToUpper())
+                else if (Application.Current.Properties["Login"].ToString().Trim().ToUpper() == SourceLaudoImovel.opcionista4?.Trim().ToUpper())
                 {
                     varLiberarVisualizacaoProprietario = true;
                 }
