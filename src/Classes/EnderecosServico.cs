@@ -11,5 +11,8 @@ namespace ImoCorretor.Classes
 
         /// <summary>Root of the public CEP service (ws/&lt;cep&gt;/json/).</summary>
         public static string Cep = "https://viacep.com.br/";
+
+        /// <summary>Root of the agency's REST API (controller/action/parameter), read by ASApi.</summary>
+        public static string Api = "";
     }
 }

@@ -6,6 +6,7 @@
 // Settings (environment, or --name value arguments):
 //   IMO_WEBSERVICE / --webservice    the agency's web service (default http://127.0.0.1:5080/retornos_json/)
 //   IMO_CEP / --cep                  the CEP service (default http://127.0.0.1:5080/)
+//   IMO_API / --api                  the agency's REST API (default http://127.0.0.1:5080/)
 //   IMO_PROPRIEDADES / --propriedades the file that keeps Application.Properties (default propriedades.json)
 //   IMO_FOTO / --foto                the picture the camera takes and the gallery gives (none: cancelled)
 using System;
@@ -24,6 +25,7 @@ string Ajuste(string nome, string variavel, string padrao)
 
 EnderecosServico.WebService = Ajuste("webservice", "IMO_WEBSERVICE", "http://127.0.0.1:5080/retornos_json/");
 EnderecosServico.Cep = Ajuste("cep", "IMO_CEP", "http://127.0.0.1:5080/");
+EnderecosServico.Api = Ajuste("api", "IMO_API", "http://127.0.0.1:5080/");
 Plugin.Media.CrossMedia.PictureFile = Ajuste("foto", "IMO_FOTO", null);
 string paginaInicial = args.Where((a, i) => !a.StartsWith("--") && (i == 0 || !args[i - 1].StartsWith("--"))).FirstOrDefault();
 

@@ -102,7 +102,7 @@ namespace ImoCorretor.Host
                     }
                 }
                 if (pagina.ToolbarItems.Count > 0)
-                    sb.AppendLine("barra: " + string.Join("  ", pagina.ToolbarItems.Select(t => "(" + Nome(t, t.Text) + ") " + t.Text)));
+                    sb.AppendLine("barra: " + string.Join("  ", pagina.ToolbarItems.Select(t => "(" + Nome(t, t.Text ?? Fonte(t.IconImageSource)) + ") " + t.Text)));
                 if (pagina is ContentPage conteudo && conteudo.Content != null)
                     Elemento(conteudo.Content, sb, "");
                 if (pagina.IsBusy)
@@ -149,7 +149,7 @@ namespace ImoCorretor.Host
 
         void Elemento(Element e, StringBuilder sb, string recuo)
         {
-            if (e is VisualElement v && !v.IsVisible)
+            if (e == null || e is VisualElement v && !v.IsVisible)
                 return;
             switch (e)
             {
@@ -196,6 +196,8 @@ namespace ImoCorretor.Host
             if (Itens(e) is IList<(object item, Func<Element> desenho, bool cabecalho)> itens)
             {
                 Linha(sb, recuo, e, "lista");
+                foreach (var cabecalho in Filhos(e))
+                    Elemento(cabecalho, sb, recuo + "  ");
                 int indice = 0;
                 foreach (var (item, desenho, cabecalho) in itens)
                 {
@@ -227,6 +229,7 @@ namespace ImoCorretor.Host
         {
             switch (fonte)
             {
+                case null: return null;
                 case FileImageSource arquivo: return arquivo.File;
                 case UriImageSource uri: return uri.Uri?.ToString();
                 default: return fonte.GetType().Name;
@@ -241,6 +244,8 @@ namespace ImoCorretor.Host
                 case ContentView conteudo: return new Element[] { conteudo.Content };
                 case ILayoutController layout: return layout.Children;
                 case ViewCell celula: return new Element[] { celula.View };
+                case StructuredItemsView itens: return new[] { itens.Header, itens.Footer }.OfType<Element>();
+                case ListView lista: return new[] { lista.Header, lista.Footer }.OfType<Element>();
                 default: return new Element[0];
             }
         }
@@ -298,7 +303,7 @@ namespace ImoCorretor.Host
         {
             var pagina = PaginaAtual();
             NovaLeitura(pagina);
-            var achado = pagina.ToolbarItems.FirstOrDefault(t => Nome(t, t.Text) == nome || t.Text == nome);
+            var achado = pagina.ToolbarItems.FirstOrDefault(t => Nome(t, t.Text ?? Fonte(t.IconImageSource)) == nome || t.Text == nome);
             if (achado != null)
                 return achado;
             var raiz = (pagina as ContentPage)?.Content;
@@ -333,7 +338,7 @@ namespace ImoCorretor.Host
                     if (Procurar(linhas[indice].desenho(), nome) is object achado)
                         return achado;
                 }
-                return null;
+                return Filhos(e).Select(f => NoItem(f, nome, indice)).FirstOrDefault(a => a != null);
             }
             foreach (var filho in Filhos(e))
                 if (NoItem(filho, nome, indice) is object achado)

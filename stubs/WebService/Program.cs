@@ -1,8 +1,11 @@
-// Stand-in for the agency's web service (retornos_json/ConsultasGenericas.php) and for the public
-// CEP service. ConsultasGenericas.php runs the posted SQL on the MariaDB server the form names
-// (Host, User, Pass, Database, port 3306) and answers JSON; TipoConsulta=Polos runs it on this
-// stand-in's own central database (central.sql). GET ws/<cep>/json/ answers an address from the
-// central table ceps. Settings: CENTRAL_CONNECTION (the central database), --urls (where it listens).
+// Stand-in for the agency's web service (retornos_json/ConsultasGenericas.php), the public CEP
+// service and the agency's REST API. ConsultasGenericas.php runs the posted SQL on the MariaDB
+// server the form names (Host, User, Pass, Database, port 3306) and answers JSON;
+// TipoConsulta=Polos runs it on this stand-in's own central database (central.sql).
+// GET ws/<cep>/json/ answers an address from the central table ceps;
+// GET atendimento/agrupadoStatus/<n>?dataVenda=MM/yyyy answers the attendances of a status group
+// in a month from the central table atendimentos.
+// Settings: CENTRAL_CONNECTION (the central database), --urls (where it listens).
 using System.Globalization;
 using System.Text.Json;
 using MySqlConnector;
@@ -56,6 +59,25 @@ app.MapGet("/ws/{cep}/json", async (string cep) =>
     comando.Parameters.AddWithValue("@cep", cep.Substring(0, 5) + "-" + cep.Substring(5));
     var linhas = await Linhas(comando);
     return linhas.Count == 0 ? Results.Json(new { erro = true }) : Results.Json(linhas[0]);
+});
+
+// The agency's REST API as ListaAtendimentosPorSatus reads it: the attendances of a status group
+// in the month dataVenda ("MM/yyyy"), from the central table atendimentos.
+app.MapGet("/atendimento/agrupadoStatus/{grupo}", async (int grupo, string dataVenda) =>
+{
+    var mes = DateTime.ParseExact(dataVenda, "MM/yyyy", CultureInfo.InvariantCulture);
+    using var banco = new MySqlConnection(central);
+    await banco.OpenAsync();
+    using var comando = new MySqlCommand("SELECT cliente_nome_completo, cliente_telefone1 FROM atendimentos"
+        + " WHERE status_agrupado=@grupo AND data_venda >= @inicio AND data_venda < @fim ORDER BY id", banco);
+    comando.Parameters.AddWithValue("@grupo", grupo);
+    comando.Parameters.AddWithValue("@inicio", mes);
+    comando.Parameters.AddWithValue("@fim", mes.AddMonths(1));
+    var atendimentos = (await Linhas(comando)).Select(l => new
+    {
+        Cliente = new { NomeCompleto = l["cliente_nome_completo"], Telefone1 = l["cliente_telefone1"] }
+    }).ToList();
+    return Results.Json(new { Total = atendimentos.Count, Atendimentos = atendimentos });
 });
 
 app.Run();

@@ -1,5 +1,6 @@
 -- The web service stand-in's own central database: the polos that the polo sign-in looks up
--- (TipoConsulta=Polos) and the addresses that the CEP lookup answers.
+-- (TipoConsulta=Polos), the addresses that the CEP lookup answers and the attendances that the
+-- REST API answers by status group and month.
 SET NAMES utf8mb4;
 
 CREATE TABLE polos (
@@ -29,4 +30,13 @@ CREATE TABLE ceps (
   `ibge` VARCHAR(10) NULL,
   `gia` VARCHAR(10) NULL,
   PRIMARY KEY (cep)
+);
+
+CREATE TABLE atendimentos (
+  `id` INT NOT NULL AUTO_INCREMENT,
+  `status_agrupado` INT NOT NULL,
+  `data_venda` DATE NOT NULL,
+  `cliente_nome_completo` VARCHAR(255) NOT NULL,
+  `cliente_telefone1` VARCHAR(50) NULL,
+  PRIMARY KEY (id)
 );

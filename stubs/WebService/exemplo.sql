@@ -29,3 +29,6 @@ VALUES ('ANA', 'JOAO', NOW(), 'CLIENTE UM', 'Procura apartamento', 'TELEFONE', '
 
 INSERT INTO imo_polo.bola_atendimento (setor, fila, data_hora, nome_usuario)
 VALUES ('CORRETAGEM', 'FILA 1', NOW(), 'PEDRO');
+
+INSERT INTO imo_central.atendimentos (status_agrupado, data_venda, cliente_nome_completo, cliente_telefone1)
+VALUES (1, CURDATE(), 'CLIENTE UM', '21988887777'), (2, CURDATE(), 'CLIENTE DOIS', '21977776666');

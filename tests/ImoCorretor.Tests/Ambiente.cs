@@ -55,6 +55,7 @@ namespace ImoCorretor.Tests
 
             EnderecosServico.WebService = "http://127.0.0.1:5091/retornos_json/";
             EnderecosServico.Cep = "http://127.0.0.1:5091/";
+            EnderecosServico.Api = "http://127.0.0.1:5091/";
             Plataforma = new Plataforma(Path.Combine(Path.GetTempPath(), "imocorretor-testes-" + Guid.NewGuid() + ".json"));
             Tela = new Tela(Plataforma);
         }

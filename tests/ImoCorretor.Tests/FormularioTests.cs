@@ -125,10 +125,13 @@ namespace ImoCorretor.Tests
             Abrir(0, "INCLUINDO", "");
             ambiente.EsperarTela(10, "<Nenhum> ");
             ambiente.Tela.Escolher("optGrupoSetor", 0);
+            // each field that loses focus runs the check; let each answer arrive before the next
             ambiente.Tela.Digitar("txtCep", "20040020");
-            ambiente.Tela.Digitar("endereco_numero", "100");
+            ambiente.EsperarTela(5, "txtBairro: [Centro]");
+            ambiente.Tela.Digitar("endereco_numero", "101");
+            System.Threading.Thread.Sleep(500);
             Assert.DoesNotContain("ESTE ENDEREÇO JÁ ESTÁ CADASTRADO", ambiente.Tela.Desenhar());
-            ambiente.Tela.Digitar("txtBairro", "Centro");
+            ambiente.Tela.Digitar("endereco_numero", "100");
             ambiente.EsperarTela(5, "ESTE ENDEREÇO JÁ ESTÁ CADASTRADO");
             ambiente.Tela.Tocar("btnSalvar");
             Responder("Endereço digitado já existe no cadastro!");

@@ -8,8 +8,7 @@ using Plugin.Media.Abstractions;
 
 namespace ImoCorretor.Views.Atendimentos
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
-    public partial class ListaAtendimentosPorSatus : ContentPage
+    public partial class ListaAtendimentosPorSatus : PaginaAtendimentos
     {
         /// <summary>
         /// Builds the per-record card template. The factory lambda runs once for each card the list

@@ -8,7 +8,7 @@ using Xamarin.Forms.Xaml;
 namespace ImoCorretor.Views.Atendimentos
 {
     [XamlCompilation(XamlCompilationOptions.Compile)]
-    public partial class ListaAtendimentosPorSatus : ContentPage
+    public partial class ListaAtendimentosPorSatus : PaginaAtendimentos
     {
         private InfoApresentacao ApresentandoTela = new InfoApresentacao();
 
@@ -176,7 +176,7 @@ namespace ImoCorretor.Views.Atendimentos
             string NomeCliente = TxtFiltroNomeCliente.Text;
             string Telefone = TxtFiltroTelefone.Text;
 
-            var response = await ASApi.Utils.Conexao.RecuperaDadosInternet("atendimento", "agrupadoStatus", "1?dataVenda=" + Globals.PonteiroMesAno);
+            var response = await ASApi.Utils.Conexao.RecuperaDadosInternet("atendimento", "agrupadoStatus", ApresentandoTela.InfoConsulta.StatusAtendimentoAGRUPADO + "?dataVenda=" + Globals.PonteiroMesAno);
 
             if (response.Item1)
             {
@@ -224,7 +224,7 @@ namespace ImoCorretor.Views.Atendimentos
                                 }
                             }
                         }
-
+                        LblTotalAtendimentos.Text = "TOTAL DE " + (ListaRetornarCorretores.Count) + " CLIENTE(s)";
 
                         lstConsultaSimples.ItemTemplate = ASApi.Utils.Adicionais.DataTemplateSelectors.ListViewCelulasDosAtendimentos();
                         lstConsultaSimples.ItemsSource = ListaRetornarCorretores;

@@ -10,7 +10,7 @@ using Xamarin.Forms;
 // 		-> Campos: Nome cliente e telefone.
 namespace ImoCorretor.Views.Atendimentos
 {
-    public partial class ListaAtendimentos : ContentPage
+    public partial class ListaAtendimentos : PaginaAtendimentos
     {
         /// <summary>
         /// Both overlays start hidden; the page stacks loading, filter and list in that order, so
@@ -315,7 +315,7 @@ namespace ImoCorretor.Views.Atendimentos
                 VerticalOptions = LayoutOptions.FillAndExpand,
                 ItemsLayout = LayoutGradeConsultaSimples,
                 Header = gradeCabecalho,
-                ItemTemplate = new DataTemplate(LoadDataTemplate)
+                ItemTemplate = new DataTemplate(CarregarTemplateAtendimento)
             };
             lstConsultaSimples.SelectionChanged += SelecaoAtendimentoNaConsultaSimples;
 
