@@ -1,20 +1,8 @@
 using Xamarin.Forms;
-using Xamarin.Forms.OpenWhatsApp;
-
-using ImoCorretor.Service.Entities;
-using ImoCorretor.Service.Repository.Connection;
-using ImoCorretor.Service.Repository;
-using Xamarin.Essentials;
-using FFImageLoading.Transformations;
-
-using ImoCorretor.Helper;
-using ImoCorretor.Resources.Style;
-using ImoCorretor.Resources.Localization;
-
 
 namespace ImoCorretor.Views.Atendimentos
 {
-    public partial class TotaisPorAtendimento : ContentPage
+    public partial class TotaisPorAtendimento : PaginaAtendimentos
     {
         private static DataTemplate CreateTotalTipoAcessoTemplate()
         {

@@ -1,62 +1,9 @@
-using System;
-using System.Linq;
-using System.Threading.Tasks;
-using ImoCorretor.Services;
-using ImoCorretor.Services.Interfaces;
-using ImoCorretor.ViewModels.Atendimentos;
 using Xamarin.Forms;
-using Xamarin.Forms.Xaml;
 
 namespace ImoCorretor.Views.Atendimentos
 {
-  [XamlCompilation(XamlCompilationOptions.Compile)]
-  public partial class TotaisPorAtendimento : ContentPage
+  public partial class TotaisPorAtendimento : PaginaAtendimentos
   {
-      public TotaisPorAtendimento()
-      {
-          InitializeComponent();
-                   
-          lblTitulo.Text = string.Concat("Personagens por \natendimento ");
-      }
-
-      protected override void OnAppearing()
-      {
-          base.OnAppearing();
-                    
-          // Called on every appearance, so returning to the page always resets the period to
-          // today; the returned task is not awaited, so OnAppearing returns before the data
-          // arrives.
-          ObterAtendimentoPessoa(DateTime.Now.Date, DateTime.Now.Date);
-      }
-
-      /// <summary>
-      /// dtInicio and dtFim are passed through unchanged; OnAppearing passes the same date for both
-      /// to cover a single day.
-      /// </summary>
-      public async Task ObterAtendimentoPessoa(DateTime dtInicio, DateTime dtFim)
-      {
-          // Totals are cleared first so that an empty result, which skips the block below, does
-          // not leave the previous period's totals on screen.
-          lblTotalPersonagem.Text = lblTotalMeio.Text = string.Empty;
-         
-          // A new view model per query, so TotalPersonagem and TotalMeio belong only to this
-          // call's result.
-          AtendimentoPessoaViewModel atendimentoPessoaViewModel = new AtendimentoPessoaViewModel();
-          var retorno = await atendimentoPessoaViewModel.ObterAtendimentoPessoasAsync(dtInicio, dtFim);
-
-          lsvAtendimentoPessoa.ItemsSource = retorno;
-          // Clears any selection carried over from the previous list contents.
-          lsvAtendimentoPessoa.SelectedItem = null;
-
-          // The totals are read only after the await, since they come from the same view model
-          // call that produced the list.
-          if (retorno.Count() > 0)
-          {
-              lblTotalPersonagem.Text = atendimentoPessoaViewModel.TotalPersonagem.ToString();
-              lblTotalMeio.Text = atendimentoPessoaViewModel.TotalMeio.ToString();
-          }
-      }
-
       private static DataTemplate CriarTemplateMeioContato()
       {
           return new DataTemplate(() =>

@@ -12,7 +12,7 @@ using Xamarin.Essentials;
 
 namespace ImoCorretor.Views.Atendimentos {
 
-    public partial class TotaisPorAtendimento : ContentPage {
+    public partial class TotaisPorAtendimento : PaginaAtendimentos {
 
         private static string EscapaSql(string valor) {
             return (valor ?? "").Replace("\\", "\\\\").Replace("'", "''");
@@ -68,7 +68,7 @@ namespace ImoCorretor.Views.Atendimentos {
                     if (TxtFiltroId.Text.Trim().ToString() != "") {
                         ProcuraFiltroAtendimentosPadrao2 = "tbMSG2.`status`<>'EXCLUIDO' AND tbMSG2.id = '" + EscapaSql(TxtFiltroId.Text.Trim().ToString()) + "'";
                         if (CorretorSelecionadoNoFiltro != "<TODOS>") {
-                            ProcuraFiltroAtendimentosPadrao = ProcuraFiltroAtendimentosPadrao + " AND tbMSG.`Para`='" + EscapaSql(CorretorSelecionadoNoFiltro) + "'";
+                            ProcuraFiltroAtendimentosPadrao = ProcuraFiltroAtendimentosPadrao + " AND tbMSGUltimo.`Para`='" + EscapaSql(CorretorSelecionadoNoFiltro) + "'";
                         }
                     }
 
@@ -111,7 +111,7 @@ namespace ImoCorretor.Views.Atendimentos {
                         HttpClient httpClient2 = new HttpClient();
                         httpClient2.DefaultRequestHeaders.Accept.Add(new System.Net.Http.Headers.MediaTypeWithQualityHeaderValue("application/json"));
                         var content2 = new FormUrlEncodedContent(parametros2);
-                        var response2 = await httpClient2.PostAsync("https://www.imobiliaria.example/retornos_json/ConsultasGenericas.php", content2);
+                        var response2 = await httpClient2.PostAsync(EnderecosServico.WebService + "ConsultasGenericas.php", content2);
                         if (response2.IsSuccessStatusCode) {
                             var json2 = response2.Content.ReadAsStringAsync().Result;
                             tabelamsgusuario = JsonConvert.DeserializeObject<ObservableCollection<TabelaMsgUsuarios>>(json2);
@@ -262,7 +262,7 @@ namespace ImoCorretor.Views.Atendimentos {
                         HttpClient httpClient2 = new HttpClient();
                         httpClient2.DefaultRequestHeaders.Accept.Add(new System.Net.Http.Headers.MediaTypeWithQualityHeaderValue("application/json"));
                         var content2 = new FormUrlEncodedContent(parametros2);
-                        var response2 = await httpClient2.PostAsync("https://www.imobiliaria.example/retornos_json/ConsultasGenericas.php", content2);
+                        var response2 = await httpClient2.PostAsync(EnderecosServico.WebService + "ConsultasGenericas.php", content2);
                         if (response2.IsSuccessStatusCode) {
                             var json2 = response2.Content.ReadAsStringAsync().Result;
                             

@@ -1,7 +1,5 @@
 using ImoCorretor.Classes;
 using Newtonsoft.Json;
-using PanCardView;
-using PanCardView.Extensions;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -15,7 +13,7 @@ using System.Net.Http.Headers;
 
 namespace ImoCorretor.Views.Atendimentos
 {
-    public partial class TotaisPorAtendimento : ContentPage
+    public partial class TotaisPorAtendimento : PaginaAtendimentos
     {
         private static string EscaparSql(string valor)
         {
@@ -119,7 +117,7 @@ namespace ImoCorretor.Views.Atendimentos
                         HttpClient httpClient = new HttpClient();
                         httpClient.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
                         var req = new FormUrlEncodedContent(keyValues);
-                        var response = await httpClient.PostAsync($"https://www.imobiliaria.example/retornos_json/ConsultasGenericas.php", req);
+                        var response = await httpClient.PostAsync(EnderecosServico.WebService + "ConsultasGenericas.php", req);
 
                         if (response.IsSuccessStatusCode)
                         {
@@ -140,14 +138,14 @@ namespace ImoCorretor.Views.Atendimentos
                         }
                         else
                         {
-                            var consulta = Enumerable.Empty<Atendimento>();
+                            lstAtendimentoMeioContato.ItemsSource = Enumerable.Empty<Atendimento>();
                             ImagemTituloMeioContato.Source = "chorando36.png";
                             LblTotalAtendimentosMeioContato.Text = "Nenhum atendimento foi realizado!";
                         }
                     }
                     catch (Exception ex)
                     {
-                        var consulta = Enumerable.Empty<Atendimento>();
+                        lstAtendimentoMeioContato.ItemsSource = Enumerable.Empty<Atendimento>();
                         ImagemTituloMeioContato.Source = "chorando36.png";
                         LblTotalAtendimentosMeioContato.Text = "Nenhum atendimento foi realizado!";
                         
@@ -268,7 +266,7 @@ namespace ImoCorretor.Views.Atendimentos
                         HttpClient httpClient = new HttpClient();
                         httpClient.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
                         var req = new FormUrlEncodedContent(keyValues);
-                        var response = await httpClient.PostAsync($"https://www.imobiliaria.example/retornos_json/ConsultasGenericas.php", req);
+                        var response = await httpClient.PostAsync(EnderecosServico.WebService + "ConsultasGenericas.php", req);
 
                         if (response.IsSuccessStatusCode)
                         {
@@ -289,14 +287,14 @@ namespace ImoCorretor.Views.Atendimentos
                         }
                         else
                         {
-                            var consulta = Enumerable.Empty<Atendimento>();
+                            lstAtendimentoPorCorretor.ItemsSource = Enumerable.Empty<Atendimento>();
                             ImagemTituloPorCorretor.Source = "chorando36.png";
                             LblTotalAtendimentosPorCorretor.Text = "Nenhum atendimento foi realizado!";
                         }
                     }
                     catch (Exception ex)
                     {
-                        var consulta = Enumerable.Empty<Atendimento>();
+                        lstAtendimentoPorCorretor.ItemsSource = Enumerable.Empty<Atendimento>();
                         ImagemTituloPorCorretor.Source = "chorando36.png";
                         LblTotalAtendimentosPorCorretor.Text = "Nenhum atendimento foi realizado!";
                         

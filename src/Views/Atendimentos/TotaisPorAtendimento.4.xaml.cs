@@ -10,21 +10,14 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using Plugin.InputKit.Shared.Controls;
 using Xamarin.Forms.OpenWhatsApp;
 using System.Runtime.CompilerServices;
 using Xamarin.Essentials;
-using ImoCorretor.Views.ViewsPadrao.ControlsReutilizaveis;
 
 namespace ImoCorretor.Views.Atendimentos
 {
-    public partial class TotaisPorAtendimento : ContentPage
+    public partial class TotaisPorAtendimento : PaginaAtendimentos
     {
-        private static string EscapaSql(string valor)
-        {
-            return (valor ?? "").Replace("\\", "\\\\").Replace("'", "''");
-        }
-
         public async void LoadDataAtendimentosPorRecepcionista()
         {
             string FazConsulta = "S";
@@ -83,7 +76,7 @@ namespace ImoCorretor.Views.Atendimentos
 
                     string va1 = ProcuraFiltroAtendimentosPadrao.Replace("tbMSG.", "tbMSG1.");
                     va1 = va1.Replace("tbUSU.", "tbUSU1.");
-                    va1 = va1 + "AND tbMSG1.De = tbMSG.De";
+                    va1 = va1 + " AND tbMSG1.De = tbMSG.De";
                     string va = "SELECT CONCAT(De,' - ',";
                     va += " (SELECT COUNT(tbMSG1.id) as t1";
                     va += " FROM `msg_usuarios` tbMSG1";
@@ -120,7 +113,7 @@ namespace ImoCorretor.Views.Atendimentos
 
                         var contento = new FormUrlEncodedContent(parametros);
 
-                        var response1 = await client.PostAsync("https://www.imobiliaria.example/retornos_json/ConsultasGenericas.php", contento);
+                        var response1 = await client.PostAsync(EnderecosServico.WebService + "ConsultasGenericas.php", contento);
                         if (response1.IsSuccessStatusCode)
                         {
                             Classes.Atendimento[] ListaFeita = JsonConvert.DeserializeObject<Classes.Atendimento[]>(response1.Content.ReadAsStringAsync().Result);
@@ -151,14 +144,14 @@ namespace ImoCorretor.Views.Atendimentos
                         }
                         else
                         {
-                            Enumerable.Empty<Atendimento>();
+                            lstAtendimentoPorRecepcionista.ItemsSource = Enumerable.Empty<Atendimento>();
                             ImagemTituloPorRecepcionista.Source = "chorando36.png";
                             LblTotalAtendimentosPorRecepcionista.Text = "Nenhum atendimento foi realizado!";
                         }
                     }
                     catch (Exception)
                     {
-                        Enumerable.Empty<Atendimento>();
+                        lstAtendimentoPorRecepcionista.ItemsSource = Enumerable.Empty<Atendimento>();
                         ImagemTituloPorRecepcionista.Source = "chorando36.png";
                         LblTotalAtendimentosPorRecepcionista.Text = "Nenhum atendimento foi realizado!";
 
@@ -406,10 +399,10 @@ namespace ImoCorretor.Views.Atendimentos
                 var Consulta3 = from table1 in tabelamsgusuario
                                 orderby table1.OrdemFase ascending
                                 group table1 by table1.DescricaoFase into Grupo
-                                select new { Descricao = Grupo.Key,
-                                    TotAtendimentos = Grupo.Count(x2 => x2.IdMsgUsuario > 0),
-                                    Histori = Grupo.Select(x3 => x3.ObsFase).ToList()[0].ToString(),
-                                    visibleFase = true };
+                                select new { VarDescricaoFase = Grupo.Key,
+                                    VarTotal = Grupo.Count(x2 => x2.IdMsgUsuario > 0),
+                                    VarObsFase = Grupo.Select(x3 => x3.ObsFase).ToList()[0].ToString(),
+                                    VarVisualizaObsFase = true };
                 lstAtendimentoPorStatus.ItemsSource = Consulta3;
             }
         }

@@ -1,27 +1,15 @@
 using System;
 using System.Linq;
 using ImoCorretor.Classes;
-using ImoCorretor.Model;
-using ImoCorretor.View.MeioContato;
 using System.Collections.ObjectModel;
 using Xamarin.Essentials;
-using ImoCorretor.IntegracoesRelatorio.EntradaDeDadosCRM;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
-using ImoCorretor.Infra;
-using ImoCorretor.Classes.Enumeracoes;
-using ImoCorretor.Servicos;
 
 namespace ImoCorretor.Views.Atendimentos
 {
-    public partial class TotaisPorAtendimento : ContentPage
+    public partial class TotaisPorAtendimento : PaginaAtendimentos
     {
-        /// <summary>
-        /// Source records for every row filter; each tap builds a new filtered copy, so this
-        /// collection itself is never reordered here.
-        /// </summary>
-        private ObservableCollection<TabelaMsgUsuarios2> tabelamsgusuario2;
-
         private void ClickListaMeioContato(object sender, SelectionChangedEventArgs e)
         {
             var mololo = e.CurrentSelection.FirstOrDefault() as Atendimento;

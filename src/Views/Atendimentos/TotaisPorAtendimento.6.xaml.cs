@@ -1,9 +1,3 @@
-using ImoCorretor.Auxiliar.AuxiliarConnection;
-using ImoCorretor.Auxiliar.AuxiliarPermissions;
-using ImoCorretor.Base;
-using ImoCorretor.Models;
-using ImoCorretor.Models.Classes;
-using ImoCorretor.Translate.Languaje;
 using Newtonsoft.Json;
 using Xamarin.Essentials;
 using Xamarin.Forms;
@@ -11,8 +5,7 @@ using Xamarin.Forms.Xaml;
 
 namespace ImoCorretor.Views.Atendimentos
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
-    public partial class TotaisPorAtendimento : ContentPage
+    public partial class TotaisPorAtendimento : PaginaAtendimentos
     {
         /// <summary>
         /// Builds the item template for a selectable option: a 30-unit icon column beside a label

@@ -2,15 +2,8 @@ using Xamarin.Forms;
 
 namespace ImoCorretor.Views.Atendimentos
 {
-    public partial class TotaisPorAtendimento : ContentPage
+    public partial class TotaisPorAtendimento : PaginaAtendimentos
     {
-        private static DataTemplate CriarTemplateSelecao()
-        {
-            // The factory runs once per realized list cell, so each cell gets its own view tree;
-            // the 3-unit margin spaces the selection cards apart.
-            return new DataTemplate(() => CriarItemSelecao(3d, "TextoSelecao"));
-        }
-
         private static DataTemplate CriarTemplateLogin()
         {
             // Same layout as the selection item, but with zero card margin, so login cards sit

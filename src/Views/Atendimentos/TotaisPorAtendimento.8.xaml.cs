@@ -1,18 +1,8 @@
-using ImoCorretor.BLL;
-using ImoCorretor.DAL;
-using ImoCorretor.Helper;
-using ImoCorretor.Views.Imoveis;
-using ImoCorretor.Views.Imoveis.Cadastrar;
-using ImoCorretor.Views.Pessoas;
-using ImoCorretor.Views.Pessoas.Cadastrar;
 using Xamarin.Forms;
-using Xamarin.Forms.Xaml;
-using static ImoCorretor.Helper.Functions;
 
 namespace ImoCorretor.Views.Atendimentos
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
-    public partial class TotaisPorAtendimento : ContentPage
+    public partial class TotaisPorAtendimento : PaginaAtendimentos
     {
 
         /// <summary>
@@ -147,10 +137,10 @@ namespace ImoCorretor.Views.Atendimentos
                     // from adding space.
                     buttonTelefone1.HeightRequest = 20;
                     buttonTelefone1.SetBinding(Button.CommandProperty, new Binding("ClickTelefone1"));
-                    // The empty Binding passes the card's own binding context, the whole record,
+                    // The "." Binding passes the card's own binding context, the whole record,
                     // as the command parameter, so the command sees every field and not just the
                     // phone text.
-                    buttonTelefone1.SetBinding(Button.CommandParameterProperty, new Binding());
+                    buttonTelefone1.SetBinding(Button.CommandParameterProperty, new Binding("."));
                     buttonTelefone1.BorderWidth = 0;
                     // A tap both runs the command bound from the record and calls this page's
                     // ClickTelefone1 handler. Both paths fire, so work placed in one of them runs
@@ -174,7 +164,7 @@ namespace ImoCorretor.Views.Atendimentos
                     buttonTelefone2.ImageSource = "phone1.png";
                     buttonTelefone2.HeightRequest = 20;
                     buttonTelefone2.SetBinding(Button.CommandProperty, new Binding("ClickTelefone2"));
-                    buttonTelefone2.SetBinding(Button.CommandParameterProperty, new Binding());
+                    buttonTelefone2.SetBinding(Button.CommandParameterProperty, new Binding("."));
                     buttonTelefone2.BorderWidth = 0;
                     buttonTelefone2.Clicked += this.ClickTelefone2;
                     stackTelefones.Children.Add(buttonTelefone2);
@@ -194,7 +184,7 @@ namespace ImoCorretor.Views.Atendimentos
                     buttonTelefone3.ImageSource = "phone1.png";
                     buttonTelefone3.HeightRequest = 20;
                     buttonTelefone3.SetBinding(Button.CommandProperty, new Binding("ClickTelefone3"));
-                    buttonTelefone3.SetBinding(Button.CommandParameterProperty, new Binding());
+                    buttonTelefone3.SetBinding(Button.CommandParameterProperty, new Binding("."));
                     buttonTelefone3.SetBinding(Button.IsVisibleProperty, new Binding("Telefone3Visivel"));
                     buttonTelefone3.BorderWidth = 0;
                     buttonTelefone3.Clicked += this.ClickTelefone3;
@@ -217,7 +207,7 @@ namespace ImoCorretor.Views.Atendimentos
                     buttonEmailCliente.SetBinding(Button.IsVisibleProperty, new Binding("EmailVisivel"));
                     buttonEmailCliente.HeightRequest = 20;
                     buttonEmailCliente.SetBinding(Button.CommandProperty, new Binding("ClickEmail"));
-                    buttonEmailCliente.SetBinding(Button.CommandParameterProperty, new Binding());
+                    buttonEmailCliente.SetBinding(Button.CommandParameterProperty, new Binding("."));
                     buttonEmailCliente.BorderWidth = 0;
                     buttonEmailCliente.Clicked += this.ClickEmail;
                     stackExternoGeral.Children.Add(buttonEmailCliente);
@@ -260,7 +250,7 @@ namespace ImoCorretor.Views.Atendimentos
                     buttonCodigoImovel.SetBinding(Button.IsVisibleProperty, new Binding("CodigoImovelVisivel"));
                     buttonCodigoImovel.HeightRequest = 20;
                     buttonCodigoImovel.SetBinding(Button.CommandProperty, new Binding("ClickCodigoImovel"));
-                    buttonCodigoImovel.SetBinding(Button.CommandParameterProperty, new Binding());
+                    buttonCodigoImovel.SetBinding(Button.CommandParameterProperty, new Binding("."));
                     buttonCodigoImovel.BorderWidth = 0;
                     buttonCodigoImovel.Clicked += this.ClickCodigoImovel;
                     stackImovel.Children.Add(buttonCodigoImovel);

@@ -1,6 +1,5 @@
 using ImoCorretor.Classes;
 using Newtonsoft.Json;
-using PanCardView.EventArgsClasses;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -13,7 +12,7 @@ using Xamarin.Forms.Xaml;
 namespace ImoCorretor.Views.Atendimentos
 {
   [XamlCompilation(XamlCompilationOptions.Compile)]
-  public partial class TotaisPorAtendimento : ContentPage
+  public partial class TotaisPorAtendimento : PaginaAtendimentos
   {
     private ObservableCollection<ModelGrupoPorStatus> grupoporstatus;
     public ObservableCollection<ModelGrupoPorStatus> GrupoPorStatus
@@ -357,7 +356,7 @@ namespace ImoCorretor.Views.Atendimentos
         var httpClient = new HttpClient();
         httpClient.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
         FormUrlEncodedContent content1 = new FormUrlEncodedContent(nameValueCollection);
-        HttpResponseMessage response1 = await httpClient.PostAsync("https://www.imobiliaria.example/retornos_json/ConsultasGenericas.php", content1);
+        HttpResponseMessage response1 = await httpClient.PostAsync(EnderecosServico.WebService + "ConsultasGenericas.php", content1);
 
         if (response1.IsSuccessStatusCode)
         {
