@@ -9,7 +9,7 @@ namespace ImoCorretor.Classes
     /// Value-type fields start at 0 or false and strings at null. An untouched field therefore
     /// reads the same as one set to zero, false or nothing.
     /// </summary>
-    public class FiltrosParaLaudos
+    public class FiltrosParaLaudos : INotifyPropertyChanged
     {
 		/// <summary>
 		/// The backing field is named id rather than _Id, but the setter still reports "Id", the

@@ -1,7 +1,7 @@
 // Stand-in for the phone: starts the app's App class (or, before App exists or when one is named
 // on the command line, one page of the app) on the platform of Plataforma.cs, prints its screen
 // (Tela.cs) whenever it changes, and reads a person's commands from stdin, one a line:
-//   type NAME TEXT | tap NAME [ITEM] | toggle NAME | pick NAME INDEX | select NAME INDEX
+//   type NAME TEXT | tap NAME [ITEM] | toggle NAME [ITEM] | pick NAME INDEX | select NAME INDEX
 //   date NAME yyyy-MM-dd | go ROUTE | back | answer TEXT | show | quit
 // Settings (environment, or --name value arguments):
 //   IMO_WEBSERVICE / --webservice    the agency's web service (default http://127.0.0.1:5080/retornos_json/)
@@ -75,12 +75,13 @@ while ((linha = Console.ReadLine()) != null)
         {
             case "type": tela.Digitar(partes[1], partes.Length > 2 ? partes[2] : ""); break;
             case "tap":
-                if (partes.Length > 2 && int.TryParse(partes[2], out int item))
-                    tela.Tocar(partes[1], item);
+                var palavras = linha.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries).Skip(1).ToList();
+                if (palavras.Count > 1 && int.TryParse(palavras[^1], out int item))
+                    tela.Tocar(string.Join(" ", palavras.Take(palavras.Count - 1)), item);
                 else
-                    tela.Tocar(string.Join(" ", partes.Skip(1)));
+                    tela.Tocar(string.Join(" ", palavras));
                 break;
-            case "toggle": tela.Alternar(partes[1]); break;
+            case "toggle": tela.Alternar(partes[1], partes.Length > 2 ? int.Parse(partes[2]) : (int?)null); break;
             case "pick": tela.Escolher(partes[1], int.Parse(partes[2])); break;
             case "select": tela.Selecionar(partes[1], int.Parse(partes[2])); break;
             case "date": tela.Data(partes[1], DateTime.ParseExact(partes[2], "yyyy-MM-dd", CultureInfo.InvariantCulture)); break;
@@ -92,7 +93,7 @@ while ((linha = Console.ReadLine()) != null)
                 break;
             case "show": break;
             case "quit": return;
-            default: Escrever("comandos: type NAME TEXT | tap NAME [ITEM] | toggle NAME | pick NAME INDEX | select NAME INDEX | date NAME yyyy-MM-dd | go ROUTE | back | answer TEXT | show | quit\n"); continue;
+            default: Escrever("comandos: type NAME TEXT | tap NAME [ITEM] | toggle NAME [ITEM] | pick NAME INDEX | select NAME INDEX | date NAME yyyy-MM-dd | go ROUTE | back | answer TEXT | show | quit\n"); continue;
         }
     }
     catch (Exception ex)

@@ -285,7 +285,23 @@ namespace ImoCorretor.Host
             return resultado;
         }
 
+        // A list keeps the cell it made for an item, as a phone's list does while the item shows:
+        // the template runs once per item, not at every look at the screen.
+        static readonly System.Runtime.CompilerServices.ConditionalWeakTable<Element, Dictionary<(object, DataTemplate), Element>> celulas =
+            new System.Runtime.CompilerServices.ConditionalWeakTable<Element, Dictionary<(object, DataTemplate), Element>>();
+
         static Element Celula(Element lista, DataTemplate modelo, object item, string texto)
+        {
+            var daLista = celulas.GetOrCreateValue(lista);
+            if (item != null && daLista.TryGetValue((item, modelo), out var feita))
+                return feita;
+            var nova = NovaCelula(lista, modelo, item, texto);
+            if (item != null)
+                daLista[(item, modelo)] = nova;
+            return nova;
+        }
+
+        static Element NovaCelula(Element lista, DataTemplate modelo, object item, string texto)
         {
             if (modelo is DataTemplateSelector seletor)
                 modelo = seletor.SelectTemplate(item, lista);
@@ -389,7 +405,7 @@ namespace ImoCorretor.Host
                 enviarToque.Invoke(toque, new object[] { vista });
         }
 
-        public void Alternar(string nome) => Agir(nome, null, e =>
+        public void Alternar(string nome, int? item = null) => Agir(nome, item, e =>
         {
             if (e is Switch chave) chave.IsToggled = !chave.IsToggled;
             else ((CheckBox)e).IsChecked = !((CheckBox)e).IsChecked;

@@ -14,7 +14,6 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using System.ComponentModel;
 using ImoCorretor.Views.Atendimentos;
-using ImoCorretor.Views.Clientes;
 
 namespace ImoCorretor.Views.Imoveis
 {
@@ -456,13 +455,13 @@ namespace ImoCorretor.Views.Imoveis
                         }
                         catch (Exception)
                         {
-                            Enumerable.Empty<Imovel>();
+                            listView.ItemsSource = Enumerable.Empty<Imovel>();
                             lblTotalGeral.Text = "Total Imóveis listados: 0";
                         }
                     }
                     catch (Exception)
                     {
-                        Enumerable.Empty<Imovel>();
+                        listView.ItemsSource = Enumerable.Empty<Imovel>();
                         lblTotalGeral.Text = "Total Imóveis listados: 0";
                     }
 
@@ -636,6 +635,7 @@ namespace ImoCorretor.Views.Imoveis
             else if (OpcaoSelecionada.Titulo == "LIMPAR LISTA")
             {
                 ListaSelecionado = new ObservableCollection<Imovel>();
+                fraBotoesSelecionados.IsVisible = false;
                 MessagingCenter.Send<ObservableCollection<Imovel>>(ListaSelecionado, "MsgSelecaoImoveis");
                 LoadListagemImoveis();
             }

@@ -8,9 +8,6 @@ namespace ImoCorretor.Views.Imoveis
 {   
     public partial class ImoveisFiltros : ContentPage
     {
-        
-        public FiltrosParaLaudos SourceFiltroImovel;
-        
         /// <summary>
         /// Rebuilds one level of the cascading filter: "TIPO", "SUBTIPO" or "CATEGORIA". Any other
         /// argument changes nothing. Subtype options depend on the type selection and category

@@ -94,7 +94,7 @@ namespace ImoCorretor.Views.Imoveis
                 {
                     ListaCorretores.Add(new User {Id = 0, Nome = ""});
                     var customerNames = ListaCorretores.Select(x => x.Nome).ToList();
-                    comOpcionista1.ItemsSource = customerNames;
+                    comOpcionista1.ItemsSource = ListaCorretores;
 
                     return "ok";
                 }
