@@ -273,7 +273,6 @@ namespace ImoCorretor.Views
         {
             if (Application.Current.Properties.ContainsKey("IdUsuario"))
             {
-                Application.Current.Properties.Remove("IdUsuario");
                 Application.Current.Properties.Remove("Senha");
                 Application.Current.Properties.Remove("SalvarLogin");
                 Application.Current.SavePropertiesAsync();

@@ -1,5 +1,5 @@
-// Stand-in for the phone: starts the app's App class (or, before App exists or when one is named
-// on the command line, one page of the app) on the platform of Plataforma.cs, prints its screen
+// Stand-in for the phone: starts the app's App class (or, when one is named on the command line,
+// one page of the app alone) on the platform of Plataforma.cs, prints its screen
 // (Tela.cs) whenever it changes, and reads a person's commands from stdin, one a line:
 //   type NAME TEXT | tap NAME [ITEM] | toggle NAME [ITEM] | pick NAME INDEX | select NAME INDEX
 //   date NAME yyyy-MM-dd | go ROUTE | back | answer TEXT | show | quit
@@ -39,9 +39,8 @@ var tela = new Tela(plataforma);
 
 plataforma.Executar(() =>
 {
-    var tipoApp = typeof(EnderecosServico).Assembly.GetType("ImoCorretor.App");
-    if (paginaInicial == null && tipoApp != null)
-        Application.Current = (Application)Activator.CreateInstance(tipoApp);
+    if (paginaInicial == null)
+        Application.Current = new ImoCorretor.App();
     else
     {
         var tipo = typeof(EnderecosServico).Assembly.GetType(paginaInicial ?? "") ?? throw new ArgumentException("página desconhecida: " + paginaInicial);

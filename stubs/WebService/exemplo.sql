@@ -23,9 +23,28 @@ INSERT INTO imo_polo.fila_corretores (setor, fila, posicao, nome_usuario)
 VALUES ('CORRETAGEM', 'FILA 1', 1, 'JOAO'), ('CORRETAGEM', 'FILA 1', 2, 'PEDRO'),
        ('LOCAÇÃO', 'FILA LOCAÇÃO', 1, 'MARIA');
 
-INSERT INTO imo_polo.msg_usuarios (De, Para, `Data e Hora do Envio`, `Nome Cliente`, MSG, Acesso, meio_contato, `Telefone Para Retorno`, regra3, SETOR, fila_corretor, `Status do Retorno`, status)
-VALUES ('ANA', 'JOAO', NOW(), 'CLIENTE UM', 'Procura apartamento', 'TELEFONE', 'SITE', '21988887777', 'N', 'CORRETAGEM', 'FILA 1', 'NOVO', 'ATIVO'),
-       ('ANA', 'MARIA', NOW(), 'CLIENTE DOIS', 'Procura casa para alugar', 'WHATSAPP', 'PORTAL', '21977776666', 'S', 'LOCAÇÃO', 'FILA LOCAÇÃO', 'NOVO', 'ATIVO');
+INSERT INTO imo_polo.clientes (CODIGO, NOMEFIR) VALUES (1, 'CLIENTE UM'), (2, 'CLIENTE DOIS');
+
+INSERT INTO imo_polo.atendimento_cliente_fases (setor, ordem, identificacao_fase, descricao_fase, obs_fase)
+VALUES ('CORRETAGEM', 1, 'NOVO', 'Novo contato', 'Ligar em até 24h'), ('CORRETAGEM', 2, 'VISITA', 'Visita marcada', 'Confirmar na véspera'),
+       ('LOCAÇÃO', 1, 'NOVO', 'Novo contato', 'Ligar em até 24h');
+
+INSERT INTO imo_polo.msg_usuarios (De, Para, `Data e Hora do Envio`, id_clientes, `Nome Cliente`, MSG, Acesso, meio_contato, `Telefone Para Retorno`, email_cliente, codigo_imovel, regra3, SETOR, fila_corretor, `Status do Retorno`, status)
+VALUES ('ANA', 'JOAO', NOW(), 1, 'CLIENTE UM', 'Procura apartamento', 'TELEFONE', 'SITE', '21988887777', 'um@exemplo.com', 'AP2V', 'N', 'CORRETAGEM', 'FILA 1', 'NOVO', 'ATIVO'),
+       ('ANA', 'MARIA', NOW(), 2, 'CLIENTE DOIS', 'Procura casa para alugar', 'WHATSAPP', 'PORTAL', '21977776666', NULL, NULL, 'S', 'LOCAÇÃO', 'FILA LOCAÇÃO', 'NOVO', 'ATIVO');
+
+INSERT INTO imo_polo.imoveis_venda (id, Codigo, setor, Operacao, aprovado_por, terreno_especial, Tipo, subtipo, categoria, Cep, Endereco, endereco_numero,
+  Bairro, Cidade, Estado, `Valor Aluguel`, `Numero Quartos`, area_total, Proprietario, `Telefone Celular`, email, opcionista1, chaves_numero, chaves_imovel, visita)
+VALUES (1, 'CA1', 'LOCAÇÃO', 'P/ALUGUEL', 'JOAO', 'N', 'CASA', 'CASA PADRÃO', 'TÉRREA', '20040020', 'RUA DA ALFÂNDEGA', '10', 'CENTRO', 'RIO DE JANEIRO', 'RJ',
+        2500, 2, 80, 'DONA CASA', '21966665555', 'dona@exemplo.com', 'MARIA', 0, NULL, NULL),
+       (2, 'AP2V', 'CORRETAGEM', 'P/VENDA', 'JOAO', 'N', 'APARTAMENTO', 'APARTAMENTO PADRÃO', 'PADRÃO', '20040020', 'AVENIDA RIO BRANCO', '100', 'CENTRO',
+        'RIO DE JANEIRO', 'RJ', 450000, 2, 70, 'DONO APTO', '21955554444', 'dono@exemplo.com', 'JOAO', 7, 'PORTARIA', 'LIGAR ANTES');
+
+INSERT INTO imo_polo.foto_imoveis (codigo_imovel, nome_foto, ordem, excluido)
+VALUES ('AP2V', 'sala.jpg', 1, 'N'), ('AP2V', 'quarto.jpg', 2, 'N');
+
+INSERT INTO imo_polo.codigo_imovel_configuracoes (setor, tipo, prefixo_codigo_imovel, numero_quartos_faz_parte_codigo, sufixo_codigo_imovel)
+VALUES ('CORRETAGEM', 'APARTAMENTO', 'AP', 'S', 'V'), ('LOCAÇÃO', '', 'CA', 'N', '');
 
 INSERT INTO imo_polo.bola_atendimento (setor, fila, data_hora, nome_usuario)
 VALUES ('CORRETAGEM', 'FILA 1', NOW(), 'PEDRO');

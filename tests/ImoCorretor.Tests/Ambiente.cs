@@ -21,8 +21,12 @@ namespace ImoCorretor.Tests
         public const string BancoPolo = "imo_teste_polo";
         public const string BancoCentral = "imo_teste_central";
         const string Conexao = "Server=127.0.0.1;Port=3306;User ID=imocorretor;Password=imocorretor;AllowUserVariables=true";
+        const string ConexaoCentral = Conexao + ";Database=" + BancoCentral;
 
         public Plataforma Plataforma { get; }
+        public string ArquivoPropriedades { get; } = Path.Combine(Path.GetTempPath(), "imocorretor-testes-" + Guid.NewGuid() + ".json");
+        public string Raiz { get; }
+        public string Configuracao { get; }
         public Tela Tela { get; }
         readonly Process servico;
 
@@ -31,18 +35,19 @@ namespace ImoCorretor.Tests
             string raiz = AppContext.BaseDirectory;
             while (!File.Exists(Path.Combine(raiz, "ImoCorretor.sln")))
                 raiz = Path.GetDirectoryName(raiz);
+            Raiz = raiz;
             Executar("DROP DATABASE IF EXISTS " + BancoPolo + "; CREATE DATABASE " + BancoPolo + " CHARACTER SET utf8mb4;"
                 + "DROP DATABASE IF EXISTS " + BancoCentral + "; CREATE DATABASE " + BancoCentral + " CHARACTER SET utf8mb4;");
             Executar(File.ReadAllText(Path.Combine(raiz, "database", "schema.sql")), BancoPolo);
             Executar(File.ReadAllText(Path.Combine(raiz, "stubs", "WebService", "central.sql")), BancoCentral);
 
-            string configuracao = Path.GetFileName(Path.GetDirectoryName(AppContext.BaseDirectory.TrimEnd('/')));
+            string configuracao = Configuracao = Path.GetFileName(Path.GetDirectoryName(AppContext.BaseDirectory.TrimEnd('/')));
             var inicio = new ProcessStartInfo("dotnet", Path.Combine(raiz, "stubs", "WebService", "bin", configuracao, "net10.0", "WebService.dll") + " --urls http://127.0.0.1:5091")
             {
                 RedirectStandardOutput = true,
                 RedirectStandardError = true
             };
-            inicio.Environment["CENTRAL_CONNECTION"] = Conexao + ";Database=" + BancoCentral;
+            inicio.Environment["CENTRAL_CONNECTION"] = ConexaoCentral;
             servico = Process.Start(inicio);
             servico.BeginOutputReadLine();
             servico.BeginErrorReadLine();
@@ -56,7 +61,7 @@ namespace ImoCorretor.Tests
             EnderecosServico.WebService = "http://127.0.0.1:5091/retornos_json/";
             EnderecosServico.Cep = "http://127.0.0.1:5091/";
             EnderecosServico.Api = "http://127.0.0.1:5091/";
-            Plataforma = new Plataforma(Path.Combine(Path.GetTempPath(), "imocorretor-testes-" + Guid.NewGuid() + ".json"));
+            Plataforma = new Plataforma(ArquivoPropriedades);
             Tela = new Tela(Plataforma);
         }
 
