@@ -4,6 +4,5 @@ namespace FFImageLoading.Transformations
 {
     public class CircleTransformation : FFImageLoading.Work.ITransformation
     {
-        public string Key => "Circle";
     }
 }

@@ -14,8 +14,7 @@ namespace PanCardView
         public static readonly BindableProperty ItemsSourceProperty =
             BindableProperty.Create(nameof(ItemsSource), typeof(IEnumerable), typeof(CarouselView));
         public static readonly BindableProperty SelectedIndexProperty =
-            BindableProperty.Create(nameof(SelectedIndex), typeof(int), typeof(CarouselView), -1, BindingMode.TwoWay,
-                propertyChanged: (b, o, n) => ((CarouselView)b).SelectedIndexChanged?.Invoke(b, EventArgs.Empty));
+            BindableProperty.Create(nameof(SelectedIndex), typeof(int), typeof(CarouselView), -1, BindingMode.TwoWay);
 
         public IEnumerable ItemsSource
         {
@@ -32,8 +31,6 @@ namespace PanCardView
         public DataTemplate ItemTemplate { get; set; }
 
         public IList<View> Children { get; } = new List<View>();
-
-        public event EventHandler SelectedIndexChanged;
     }
 }
 

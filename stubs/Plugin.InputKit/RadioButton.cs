@@ -46,14 +46,12 @@ namespace Plugin.InputKit.Shared.Controls
 
         public object Value { get; set; }
 
-        public event EventHandler Clicked;
         public event EventHandler CheckChanged;
 
         /// <summary>What a tap on the button does: checks it.</summary>
         public void Click()
         {
             IsChecked = true;
-            Clicked?.Invoke(this, EventArgs.Empty);
         }
     }
 

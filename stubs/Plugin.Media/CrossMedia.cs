@@ -17,7 +17,6 @@ namespace Plugin.Media.Abstractions
 {
     public class Media
     {
-        public Task<bool> Initialize() => Task.FromResult(true);
         public bool IsCameraAvailable => true;
         public bool IsTakePhotoSupported => true;
         public bool IsPickPhotoSupported => true;
@@ -33,7 +32,6 @@ namespace Plugin.Media.Abstractions
     {
         public bool SaveToAlbum { get; set; }
         public string Name { get; set; }
-        public string Directory { get; set; }
     }
 
     public class MediaFile : System.IDisposable

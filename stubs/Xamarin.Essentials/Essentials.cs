@@ -27,13 +27,10 @@ namespace Xamarin.Essentials
 
     public class FeatureNotSupportedException : NotSupportedException
     {
-        public FeatureNotSupportedException() { }
-        public FeatureNotSupportedException(string message) : base(message) { }
     }
 
     public class SmsMessage
     {
-        public SmsMessage() { }
         public SmsMessage(string body, string recipient)
         {
             Body = body;
@@ -70,6 +67,5 @@ namespace Xamarin.Essentials
     public static class Launcher
     {
         public static Task OpenAsync(Uri uri) => DeviceRequests.Send("ABRIR " + uri.AbsoluteUri);
-        public static Task OpenAsync(string uri) => OpenAsync(new Uri(uri));
     }
 }

@@ -71,8 +71,8 @@ namespace ImoCorretor.Tests
             ambiente.EsperarTela(5, "txtLogradouro: [Avenida Rio Branco]", "txtBairro: [Centro]", "txtCidade: [Rio de Janeiro]", "txtEstado: [RJ]");
             tela.Digitar("endereco_numero", "200");
             tela.Digitar("NumeroQuartos", "3");
-            tela.Digitar("txtFixoResidencialProprietario", "");
-            Assert.Contains("txtFixoResidencialProprietario: []", tela.Desenhar());
+            tela.Digitar("txtFixoResidencialProprietario", "21");
+            Assert.Contains("txtFixoResidencialProprietario: [] (TELEFONE RESIDENCIAL)", tela.Desenhar());
             tela.Digitar("Proprietario", "Bia Dona");
             tela.Tocar("btnSalvar");
             Responder("VALOR DO IMÓVEL não foi informado!");
@@ -87,6 +87,34 @@ namespace ImoCorretor.Tests
             Assert.Equal(1, avisosDeVolta);
             Assert.Equal("AP3" + id + "V|CORRETAGEM|P/VENDA|APARTAMENTO|APARTAMENTO PADRÃO|COBERTURA|AVENIDA RIO BRANCO|200|CENTRO|BIA DONA|350000.50|MARIA",
                 ambiente.Consultar("SELECT CONCAT_WS('|', Codigo, setor, Operacao, Tipo, subtipo, categoria, Endereco, endereco_numero, Bairro, Proprietario, `Valor Aluguel`, opcionista2) FROM imoveis_venda WHERE id=" + id));
+        }
+
+        [Theory]
+        [InlineData("", false, "{id}")]
+        [InlineData("('CORRETAGEM', 'APARTAMENTO', 'APARTAMENTO PADRÃO', 'COBERTURA', 'S', 'lc', 'N', ''), ('CORRETAGEM', 'APARTAMENTO', 'APARTAMENTO PADRÃO', 'COBERTURA', 'N', 'nc', 'N', '')", true, "LC{id}")]
+        [InlineData("('CORRETAGEM', 'APARTAMENTO', 'APARTAMENTO PADRÃO', 'COBERTURA', 'S', 'lc', 'N', ''), ('CORRETAGEM', 'APARTAMENTO', 'APARTAMENTO PADRÃO', 'COBERTURA', 'N', 'nc', 'N', '')", false, "NC{id}")]
+        [InlineData("('CORRETAGEM', 'CASA', '', '', 'N', 'ca', 'N', ''), ('CORRETAGEM', 'APARTAMENTO', '', '', 'N', 'ap', 'S', 'v')", false, "AP2{id}V")]
+        [InlineData("('CORRETAGEM', '', '', '', 'N', 'vd', 'N', ' x '), ('LOCAÇÃO', 'APARTAMENTO', '', '', 'N', 'LO', 'N', '')", false, "VD{id}X")]
+        public void CodigoAutomaticoPelaRegraMaisJusta(string regras, bool lancamento, string codigo)
+        {
+            ambiente.Executar("DELETE FROM codigo_imovel_configuracoes;" + (regras == "" ? "" : "INSERT INTO codigo_imovel_configuracoes (setor, tipo, subtipo, categoria, lancamento_normal,"
+                + " prefixo_codigo_imovel, numero_quartos_faz_parte_codigo, sufixo_codigo_imovel) VALUES " + regras), Ambiente.BancoPolo);
+            Abrir(0, "INCLUINDO", "");
+            ambiente.EsperarTela(10, "<Nenhum> ");
+            var tela = ambiente.Tela;
+            tela.Escolher("optGrupoSetor", 0);
+            tela.Escolher("optGrupoSituacao", 0);
+            tela.Escolher("optGrupoTipoImovel", 0);
+            tela.Escolher("optGrupoSubTipoImovel", 1);
+            tela.Escolher("optGrupoCategoria", 0);
+            if (lancamento)
+                tela.Alternar("cheLancamento");
+            foreach (var (campo, valor) in new[] { ("txtCep", "11111111"), ("txtLogradouro", "RUA"), ("NumeroQuartos", "2"), ("Proprietario", "DONO"), ("txtValor", "1") })
+                tela.Digitar(campo, valor);
+            tela.Tocar("btnSalvar");
+            string dialogo = Responder("LAUDO CADASTRADO COM SUCESSO!");
+            string id = ambiente.Consultar("SELECT max(id) FROM imoveis_venda");
+            Assert.True(dialogo.Contains("REF.: " + codigo.Replace("{id}", id) + "  [OK]"), dialogo.Substring(dialogo.IndexOf("***")));
         }
 
         [Fact]
