@@ -88,6 +88,17 @@ namespace ImoCorretor.Tests
             ambiente.Tela.Responder("SIM");
             const string gravado = "VENDIDO|JOAO|1|ATUALIZAÇÃO DO IMÓVEL FEITA ATRAVÉS DO APLICATIVO MÓVEL - STATUS ANTERIOR: P/VENDA";
             Assert.Equal(gravado, ambiente.Consultar("SELECT CONCAT_WS('|', Operacao, atualizado_por, data_atualizacao > NOW() - INTERVAL 1 MINUTE, (SELECT descricao FROM historico_alteracoes WHERE id_registro=10)) FROM imoveis_venda WHERE id=10", gravado));
+
+            // a second change in the same visit names the status the first one wrote
+            ambiente.Tela.Tocar("TxtProprietarioTelefoneComercial");
+            ambiente.EsperarTela(5, "O que deseja fazer com número: 2133334444");
+            ambiente.Tela.Responder("LIGAR");
+            ambiente.EsperarTela(5, "Após confirmar com o responsável o imóvel se encontra ?");
+            ambiente.Tela.Responder("Fora de Venda");
+            ambiente.EsperarTela(5, "Atualização do IMÓVEL AP10V com STATUS: FORA DE VENDA");
+            ambiente.Tela.Responder("SIM");
+            const string segundo = "FORA DE VENDA|ATUALIZAÇÃO DO IMÓVEL FEITA ATRAVÉS DO APLICATIVO MÓVEL - STATUS ANTERIOR: VENDIDO";
+            Assert.Equal(segundo, ambiente.Consultar("SELECT CONCAT_WS('|', Operacao, (SELECT descricao FROM historico_alteracoes WHERE id_registro=10 ORDER BY id DESC LIMIT 1)) FROM imoveis_venda WHERE id=10", segundo));
         }
 
         [Fact]

@@ -20,10 +20,10 @@ namespace ImoCorretor.Tests
                 + "INSERT INTO usuario (id, `Nome do Usuario`, senha_app_imogerencia, bloqueado, poder_conferir_laudo) VALUES (1, 'JOAO', '123', 'N', 'S'), (2, 'MARIA', '456', 'N', 'N');"
                 + "INSERT INTO codigo_imovel_configuracoes (setor, tipo, prefixo_codigo_imovel, numero_quartos_faz_parte_codigo, sufixo_codigo_imovel) VALUES"
                 + " ('CORRETAGEM', 'APARTAMENTO', 'ap', 'S', 'v'), ('CORRETAGEM', 'CASA', 'CA', 'N', '');"
-                + "INSERT INTO imoveis_venda (id, Codigo, setor, Operacao, Tipo, subtipo, categoria, Cep, Endereco, endereco_numero, endereco_bloco, endereco_apto, endereco_cobertura,"
-                + " endereco_sala, endereco_casa, endereco_loja, endereco_lote, endereco_quadra, Bairro, Proprietario, `Valor Aluguel`, opcionista1, opcionista2, opcionista3, opcionista4,"
+                + "INSERT INTO imoveis_venda (id, Codigo, setor, Operacao, Tipo, subtipo, categoria, Cep, Endereco, endereco_numero,"
+                + " Bairro, Proprietario, `Valor Aluguel`, opcionista1, opcionista2, opcionista3, opcionista4,"
                 + " aprovado_por, chaves_numero, chaves_imovel, visita)"
-                + " VALUES (10, 'AP10V', 'CORRETAGEM', 'P/VENDA', 'APARTAMENTO', 'LOFT', 'DUPLEX', '20040020', 'AVENIDA RIO BRANCO', '100', '', '', '', '', '', '', '', '', 'CENTRO',"
+                + " VALUES (10, 'AP10V', 'CORRETAGEM', 'P/VENDA', 'APARTAMENTO', 'LOFT', 'DUPLEX', '20040020', 'AVENIDA RIO BRANCO', '100', 'CENTRO',"
                 + " 'ANA DONA', 250000, 'MARIA', '', '', '', 'JOAO', 5, 'Portaria', 'Ligar antes');"
                 + "INSERT INTO foto_imoveis (codigo_imovel, nome_foto, ordem, excluido) VALUES ('AP10V', 'sala.jpg', 2, 'N'), ('AP10V', 'fachada.jpg', 1, 'N'), ('AP10V', 'velha.jpg', 0, 'S');"
                 + "INSERT INTO movimentacao_chaves (tipo, registro_data, obs, setor, nome_usuario, numero_chave, codigo_imovel) VALUES ('EMPRÉSTIMO', '2026-03-04 10:22:00', 'Com o corretor', 'CORRETAGEM', 2, 5, 'AP10V');",
@@ -85,8 +85,8 @@ namespace ImoCorretor.Tests
             Assert.Contains("LAUDO CADASTRADO COM SUCESSO! - REF.: AP3" + id + "V  [OK]", dialogo);
             ambiente.EsperarTela(5, "=== IMÓVEIS ===");
             Assert.Equal(1, avisosDeVolta);
-            Assert.Equal("AP3" + id + "V|CORRETAGEM|P/VENDA|APARTAMENTO|APARTAMENTO PADRÃO|COBERTURA|AVENIDA RIO BRANCO|200|CENTRO|BIA DONA|350000.50|MARIA",
-                ambiente.Consultar("SELECT CONCAT_WS('|', Codigo, setor, Operacao, Tipo, subtipo, categoria, Endereco, endereco_numero, Bairro, Proprietario, `Valor Aluguel`, opcionista2) FROM imoveis_venda WHERE id=" + id));
+            Assert.Equal("AP3" + id + "V|CORRETAGEM|P/VENDA|APARTAMENTO|APARTAMENTO PADRÃO|COBERTURA|AVENIDA RIO BRANCO|200|CENTRO|BIA DONA|350000.50|MARIA|N",
+                ambiente.Consultar("SELECT CONCAT_WS('|', Codigo, setor, Operacao, Tipo, subtipo, categoria, Endereco, endereco_numero, Bairro, Proprietario, `Valor Aluguel`, opcionista2, terreno_especial) FROM imoveis_venda WHERE id=" + id));
         }
 
         [Theory]

@@ -90,10 +90,10 @@ namespace ImoCorretor.Tests
         [Fact]
         public void FiltroGuardadoLimparECancelar()
         {
-            Filtrar(tela => tela.Digitar("Codigo", "V7"));
+            Filtrar(tela => { tela.Digitar("Codigo", "V7"); tela.Escolher("comOpcionista1", 1); });
             ambiente.EsperarTela(10, "Total Imóveis listados: 1\n");
             ambiente.Tela.Tocar("btnFiltro");
-            ambiente.EsperarTela(5, "Codigo: [V7]", "optGrupoSituacao: {0:(o) DISPONÍVEIS");
+            ambiente.EsperarTela(5, "Codigo: [V7]", "optGrupoSituacao: {0:(o) DISPONÍVEIS", "comOpcionista1: OPCIONISTA <MARIA>");
             ambiente.Tela.Digitar("Codigo", "V8");
             ambiente.Tela.Tocar("btnCancelar");
             ambiente.EsperarTela(5, "=== IMÓVEIS ===", "[0] REF.: V7 |");

@@ -95,6 +95,7 @@ namespace ImoCorretor.Views.Imoveis
                     ListaCorretores.Add(new User {Id = 0, Nome = ""});
                     var customerNames = ListaCorretores.Select(x => x.Nome).ToList();
                     comOpcionista1.ItemsSource = ListaCorretores;
+                    comOpcionista1.SelectedItem = ListaCorretores.FirstOrDefault(x => x.Nome == SourceFiltroImovel.opcionista1);
 
                     return "ok";
                 }

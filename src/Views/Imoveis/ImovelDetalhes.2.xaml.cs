@@ -470,6 +470,7 @@ namespace ImoCorretor.Views.Imoveis
                 {
                     //loga insert update delete
                     await FuncaoWebService.FuncaoGravaHistoricoAlteracoes("A", "imoveis_venda", ImovelSelecionado.Id, "ATUALIZAÇÃO DO IMÓVEL FEITA ATRAVÉS DO APLICATIVO MÓVEL - STATUS ANTERIOR: " + ImovelSelecionado.Operacao);
+                    ImovelSelecionado.Operacao = StatusImovel;
                 }
             }
             catch (Exception ex)
