@@ -1,5 +1,6 @@
 // Stand-in for the phone: starts the app's App class (or, when one is named on the command line,
-// one page of the app alone) on the platform of Plataforma.cs, prints its screen
+// one page of the app alone, in a NavigationPage, given the enum values that follow the class name
+// as its constructor's arguments) on the platform of Plataforma.cs, prints its screen
 // (Tela.cs) whenever it changes, and reads a person's commands from stdin, one a line:
 //   type NAME TEXT | tap NAME [ITEM] | toggle NAME [ITEM] | pick NAME INDEX | select NAME INDEX
 //   date NAME yyyy-MM-dd | go ROUTE | back | answer TEXT | show | quit
@@ -27,7 +28,8 @@ EnderecosServico.WebService = Ajuste("webservice", "IMO_WEBSERVICE", "http://127
 EnderecosServico.Cep = Ajuste("cep", "IMO_CEP", "http://127.0.0.1:5080/");
 EnderecosServico.Api = Ajuste("api", "IMO_API", "http://127.0.0.1:5080/");
 Plugin.Media.CrossMedia.PictureFile = Ajuste("foto", "IMO_FOTO", null);
-string paginaInicial = args.Where((a, i) => !a.StartsWith("--") && (i == 0 || !args[i - 1].StartsWith("--"))).FirstOrDefault();
+var posicionais = args.Where((a, i) => !a.StartsWith("--") && (i == 0 || !args[i - 1].StartsWith("--"))).ToList();
+string paginaInicial = posicionais.FirstOrDefault();
 
 var saida = new object();
 void Escrever(string texto) { lock (saida) Console.Write(texto); }
@@ -45,7 +47,9 @@ plataforma.Executar(() =>
     {
         var tipo = typeof(EnderecosServico).Assembly.GetType(paginaInicial ?? "") ?? throw new ArgumentException("página desconhecida: " + paginaInicial);
         Application.Current = new Application();
-        Application.Current.MainPage = (Page)Activator.CreateInstance(tipo);
+        var construtor = tipo.GetConstructors().First(c => c.GetParameters().Length == posicionais.Count - 1);
+        var valores = construtor.GetParameters().Select((p, i) => Enum.Parse(p.ParameterType, posicionais[i + 1]));
+        Application.Current.MainPage = new NavigationPage((Page)construtor.Invoke(valores.ToArray()));
     }
 });
 

@@ -36,7 +36,7 @@ CREATE TABLE atendimentos (
   `id` INT NOT NULL AUTO_INCREMENT,
   `status_agrupado` INT NOT NULL,
   `data_venda` DATE NOT NULL,
-  `cliente_nome_completo` VARCHAR(255) NOT NULL,
+  `cliente_nome_completo` VARCHAR(255) NULL,
   `cliente_telefone1` VARCHAR(50) NULL,
   PRIMARY KEY (id)
 );

@@ -15,7 +15,7 @@ namespace ImoCorretor.Tests
             this.ambiente = ambiente;
             ambiente.Executar("DELETE FROM atendimentos; INSERT INTO atendimentos (status_agrupado, data_venda, cliente_nome_completo, cliente_telefone1) VALUES"
                 + " (1, CURDATE(), 'João Silva', '21988887777'), (1, CURDATE(), 'Maria Souza', '21977776666'), (1, CURDATE() - INTERVAL 2 MONTH, 'Antigo', '1'),"
-                + " (2, CURDATE(), 'Pedro Lima', '21966665555'), (3, CURDATE(), 'Ana Reis', '21955554444'), (3, CURDATE(), 'Rui Melo', '21944443333'),"
+                + " (2, CURDATE(), 'Pedro Lima', '21966665555'), (3, CURDATE(), NULL, NULL), (3, CURDATE(), 'Rui Melo', '21944443333'),"
                 + " (3, CURDATE(), 'Eva Dias', '21933332222')", Ambiente.BancoCentral);
             ambiente.NovoApp();
         }
@@ -49,6 +49,11 @@ namespace ImoCorretor.Tests
             ambiente.Tela.Tocar("btnOkFiltro");
             string tela = ambiente.EsperarTela(5, "TOTAL DE 1 CLIENTE(s)");
             Assert.Contains("[0] Rui Melo | 21944443333", tela);
+
+            ambiente.Tela.Tocar("lupa24.png");
+            ambiente.Tela.Digitar("TxtFiltroTelefone", "3333");
+            ambiente.Tela.Tocar("btnOkFiltro");
+            ambiente.EsperarTela(5, "TOTAL DE 2 CLIENTE(s)");
 
             ambiente.Tela.Tocar("lupa24.png");
             ambiente.Tela.Digitar("TxtFiltroTelefone", "0000");

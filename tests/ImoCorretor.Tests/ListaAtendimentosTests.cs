@@ -43,6 +43,10 @@ namespace ImoCorretor.Tests
             ambiente.Tela.Voltar();
             ambiente.Tela.Selecionar("lstConsultaSimples", 2);
             ambiente.EsperarTela(5, "lblInfo: Ficha Atendimento: 1");
+            ambiente.Tela.Voltar();
+            ambiente.EsperarTela(5, "LblStatus: SITE/TELEFONE");
+            ambiente.Tela.Selecionar("lstConsultaSimples", 2);
+            ambiente.EsperarTela(5, "lblInfo: Ficha Atendimento: 1");
         }
 
         [Theory]

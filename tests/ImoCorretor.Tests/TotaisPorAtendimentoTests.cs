@@ -78,6 +78,10 @@ namespace ImoCorretor.Tests
             ambiente.Tela.Selecionar(lista, linha);
             string tela = ambiente.EsperarTela(5, "LblStatus: " + titulo, "Total de 1 cliente(s)");
             Assert.Contains("CLIENTE: " + cliente, tela);
+            ambiente.Tela.Voltar();
+            ambiente.EsperarTela(5, grupo);
+            ambiente.Tela.Selecionar(lista, linha);
+            ambiente.EsperarTela(5, "LblStatus: " + titulo);
         }
 
         [Theory]

@@ -39,13 +39,15 @@ namespace ImoCorretor.Views.Atendimentos
 
 
 
-        void SelecaoAtendimentoNaConsultaSimples(object sender, SelectionChangedEventArgs e)
+        async void SelecaoAtendimentoNaConsultaSimples(object sender, SelectionChangedEventArgs e)
         {
 
             var selectedItem =  (e.CurrentSelection).FirstOrDefault() as TabelaMsgUsuarios;
+            if (selectedItem == null) return;
             ObservableCollection<TabelaMsgUsuarios> tbms = new ObservableCollection<TabelaMsgUsuarios>();
             tbms.Add(selectedItem);
-            Navigation.PushAsync(new FichaCompletaAtendimento(tbms));
+            await Navigation.PushAsync(new FichaCompletaAtendimento(tbms));
+            lstConsultaSimples.SelectedItem = null;
         }
 
         public bool LimpaFiltro()

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using ImoCorretor.Classes;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
@@ -204,7 +205,7 @@ namespace ImoCorretor.Views.Atendimentos
                             {
                                 // Matching is a case-insensitive substring test. For example,
                                 // "silva" matches "JOÃO SILVA".
-                                if (item.Cliente.NomeCompleto.ToUpper().Contains(NomeCliente.ToUpper()))
+                                if (item.Cliente.NomeCompleto.Contains(NomeCliente, StringComparison.OrdinalIgnoreCase))
                                 {
                                     ListaRetornarCorretores.Add(item);
                                     // The total is rewritten on each match, so after the loop it
@@ -217,7 +218,7 @@ namespace ImoCorretor.Views.Atendimentos
                         {
                             foreach (Atendimento item in _atendimentornar.Atendimentos)
                             {
-                                if (item.Cliente.Telefone1.ToUpper().Contains(Telefone.ToUpper()))
+                                if (item.Cliente.Telefone1.Contains(Telefone, StringComparison.OrdinalIgnoreCase))
                                 {
                                     ListaRetornarCorretores.Add(item);
                                     LblTotalAtendimentos.Text = "TOTAL DE " + (ListaRetornarCorretores.Count) + " CLIENTE(s)";

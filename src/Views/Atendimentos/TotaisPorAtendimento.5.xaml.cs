@@ -10,9 +10,10 @@ namespace ImoCorretor.Views.Atendimentos
 {
     public partial class TotaisPorAtendimento : PaginaAtendimentos
     {
-        private void ClickListaMeioContato(object sender, SelectionChangedEventArgs e)
+        private async void ClickListaMeioContato(object sender, SelectionChangedEventArgs e)
         {
             var mololo = e.CurrentSelection.FirstOrDefault() as Atendimento;
+            if (mololo == null) return;
             // Matches on both contact channel and access type, listed with the highest
             // IdMsgUsuario first; the page title joins the two as "channel/type".
             var filtrados = tabelamsgusuario2.Where(c => c.MeioContato == mololo.MeioContatoSimples && c.Acesso == mololo.TipoAcesso).OrderByDescending(c => c.IdMsgUsuario);
@@ -20,31 +21,36 @@ namespace ImoCorretor.Views.Atendimentos
             if (filtrados.Count() > 0)
             {
                 var listaatendimentos = new ListaAtendimentos(new ObservableCollection<TabelaMsgUsuarios2>(filtrados), mololo.MeioContatoSimples + "/" + mololo.TipoAcesso);
-                Navigation.PushAsync(listaatendimentos);
+                await Navigation.PushAsync(listaatendimentos);
+                lstAtendimentoMeioContato.SelectedItem = null;
             }
         }
-        private void ClickListaPorCorretor(object sender, SelectionChangedEventArgs e)
+        private async void ClickListaPorCorretor(object sender, SelectionChangedEventArgs e)
         {
             var mololo = e.CurrentSelection.FirstOrDefault() as Atendimento;
+            if (mololo == null) return;
             // The broker is matched against the message recipient (Para), with the channel taken
             // from the full MeioContato.
             var filtrados = tabelamsgusuario2.Where(c => c.Para == mololo.CorretorSimples && c.MeioContato == mololo.MeioContato).OrderByDescending(c => c.IdMsgUsuario);
             if (filtrados.Count() > 0)
             {
                 var listaatendimentos = new ListaAtendimentos(new ObservableCollection<TabelaMsgUsuarios2>(filtrados), "Corretor: " + mololo.CorretorSimples + " / " + mololo.MeioContato);
-                Navigation.PushAsync(listaatendimentos);
+                await Navigation.PushAsync(listaatendimentos);
+                lstAtendimentoPorCorretor.SelectedItem = null;
             }
         }
-        private void ClickListaPorRecepcionista(object sender, SelectionChangedEventArgs e)
+        private async void ClickListaPorRecepcionista(object sender, SelectionChangedEventArgs e)
         {
             var mololo = e.CurrentSelection.FirstOrDefault() as Atendimento;
+            if (mololo == null) return;
             // The receptionist is matched against the sender (De), using the same CorretorSimples
             // field as the broker filter.
             var filtrados = tabelamsgusuario2.Where(c => c.De == mololo.CorretorSimples && c.MeioContato == mololo.MeioContato).OrderByDescending(c => c.IdMsgUsuario);
             if (filtrados.Count() > 0)
             {
                 var listaatendimentos = new ListaAtendimentos(new ObservableCollection<TabelaMsgUsuarios2>(filtrados), "Recepcionista: " + mololo.CorretorSimples + " / " + mololo.MeioContato);
-                Navigation.PushAsync(listaatendimentos);
+                await Navigation.PushAsync(listaatendimentos);
+                lstAtendimentoPorRecepcionista.SelectedItem = null;
             }
         }
     }
