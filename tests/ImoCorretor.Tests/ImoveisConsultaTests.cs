@@ -98,8 +98,9 @@ namespace ImoCorretor.Tests
             ambiente.Tela.Tocar("btnCancelar");
             ambiente.EsperarTela(5, "=== IMÓVEIS ===", "[0] REF.: V7 |");
             ambiente.Tela.Tocar("btnFiltro");
+            ambiente.EsperarTela(5, "comOpcionista1: OPCIONISTA <MARIA>");
             ambiente.Tela.Tocar("btnLimpar");
-            ambiente.EsperarTela(5, "Codigo: []");
+            ambiente.EsperarTela(5, "Codigo: []", "comOpcionista1: OPCIONISTA <>");
             ambiente.Tela.Tocar("btnOk");
             ambiente.EsperarTela(10, "Total Imóveis listados: 205");
         }

@@ -146,6 +146,7 @@ namespace ImoCorretor.Views.Imoveis
             SourceFiltroImovel.Codigo = "";
 
             BindingContext = SourceFiltroImovel;
+            comOpcionista1.SelectedItem = ListaCorretores?.FirstOrDefault(x => x.Nome == "");
 
             return true;
         }
