@@ -28,13 +28,13 @@ namespace ImoCorretor
             dadospolo = DadosPolo;
             NomeEmpresa = dadospolo.NomeFantasia;
 
-            // The other login keys are read unchecked, so they must exist and be non-null whenever
-            // IdUsuario does.
+            // The other login keys are read unchecked, so they must exist whenever IdUsuario does;
+            // the sectors and function are null for a user who has none.
             if (Application.Current.Properties.ContainsKey("IdUsuario"))
             {
                 UsuarioLogado = Application.Current.Properties["Login"].ToString();
-                UsuarioSetor = Application.Current.Properties["UsuarioLogadoSetoresAcesso"].ToString();
-                UsuarioFuncao = Application.Current.Properties["UsuarioFuncao"].ToString();
+                UsuarioSetor = Application.Current.Properties["UsuarioLogadoSetoresAcesso"]?.ToString() ?? "";
+                UsuarioFuncao = Application.Current.Properties["UsuarioFuncao"]?.ToString() ?? "";
             }
 
 

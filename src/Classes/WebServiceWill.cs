@@ -33,19 +33,23 @@ namespace ImoCorretor.Classes
             }
         }
 
-        public Task<string> ConsultaWebServicePolos(string query)
+        /// <summary>
+        /// Each query may name values as @nome; parametros carries them (nome, value), and the web
+        /// service binds them.
+        /// </summary>
+        public Task<string> ConsultaWebServicePolos(string query, Dictionary<string, object> parametros = null)
         {
-            return EnviaConsulta("Polos", query, null);
+            return EnviaConsulta("Polos", query, parametros);
         }
 
-        public Task<string> ConsultaGenericaWebService(string query)
+        public Task<string> ConsultaGenericaWebService(string query, Dictionary<string, object> parametros = null)
         {
-            return EnviaConsulta("Generica", query, null);
+            return EnviaConsulta("Generica", query, parametros);
         }
 
-        public Task<string> InsertUpdateDeleteWebService(string sql)
+        public Task<string> InsertUpdateDeleteWebService(string sql, Dictionary<string, object> parametros = null)
         {
-            return EnviaConsulta("InsertUpdateDelete", sql, null);
+            return EnviaConsulta("InsertUpdateDelete", sql, parametros);
         }
 
         /// <summary>

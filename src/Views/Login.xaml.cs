@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using ImoCorretor.Classes;
@@ -83,10 +84,10 @@ namespace ImoCorretor.Views
             IsBusy = true;
             var queryString = "SELECT id as Id,polo as NomePolo,bloqueado as Bloqueado,bloqueado_motivo as BloqueadoMotivo,nome_fantasia as NomeFantasia,nome_completo as RazaoSocial,senha_polo_mobile as Senha, dados_servidor as ServerMysql, porta_servidor as PortaMysql, dados_usuario as UserMysql, dados_base_dados as DatabaseMysql, dados_senha as PassMysql";
             queryString += " FROM `polos`";
-            queryString += " WHERE `polo`='" + EscapaSql(PoloNome) + "' AND `senha_polo_mobile`='" + EscapaSql(PoloSenha) + "'";
+            queryString += " WHERE `polo`=@polo AND `senha_polo_mobile`=@senha";
 
             WebServiceWill FuncaoWebService = new WebServiceWill();
-            string WsRetorno = await FuncaoWebService.ConsultaWebServicePolos(queryString);
+            string WsRetorno = await FuncaoWebService.ConsultaWebServicePolos(queryString, new Dictionary<string, object> { { "polo", PoloNome }, { "senha", PoloSenha } });
 
             try
             {
@@ -140,11 +141,6 @@ namespace ImoCorretor.Views
                 return false;
             }
 
-        }
-
-        private static string EscapaSql(string valor)
-        {
-            return valor == null ? null : valor.Replace("\\", "\\\\").Replace("'", "''");
         }
 
         private static Task<string> InputBox(INavigation navigation)
@@ -300,7 +296,7 @@ namespace ImoCorretor.Views
             IsBusy = true;
 
             string whereLogin = "(`status`<>'EXCLUIDO' or `status` IS NULL)";
-            whereLogin += " AND `Nome do Usuario`='" + EscapaSql(txtLogin.Text) + "' AND `senha_app_imogerencia`='" + EscapaSql(txtSenha.Text) + "'";
+            whereLogin += " AND `Nome do Usuario`=@login AND `senha_app_imogerencia`=@senha";
             string queryString = "SELECT id,`Nome do Usuario` as Nome,setor as Setor, setores_acesso as SetoresAcesso,Observacao as Funcao, bloqueado as Bloqueado, ONLINE as Online";
             queryString += ",ver_proprietario_venda as UsuarioVerProprietario, PoderVerProprietarioTodosImoveis, perfil_corretor as PerfilCorretor, PoderAlterarLaudo";
             queryString += " ,(SELECT tbCONF.valor FROM configuracoes tbCONF WHERE identificacao='FotosLaudosDiretorioURL') as FotosLaudosDiretorioURL";
@@ -308,7 +304,7 @@ namespace ImoCorretor.Views
             queryString += " WHERE " + whereLogin;
 
             WebServiceWill FuncaoWebService = new WebServiceWill();
-            string WsRetorno = await FuncaoWebService.ConsultaGenericaWebService(queryString);
+            string WsRetorno = await FuncaoWebService.ConsultaGenericaWebService(queryString, new Dictionary<string, object> { { "login", txtLogin.Text ?? "" }, { "senha", txtSenha.Text ?? "" } });
 
             try
             {

@@ -20,7 +20,8 @@ namespace ImoCorretor.Tests
                 + " `Telefone Residencia`, `Telefone Celular`, `Telefone Comercial`, email, opcionista1, aprovado_por)"
                 + " VALUES (10, 'AP10V', 'CORRETAGEM', 'P/VENDA', 'APARTAMENTO', 'LOFT', 'DUPLEX', 'RUA A', '100', 'CENTRO', 250000, 'SIM', 'NÃO', NULL,"
                 + " 'ACEITA PROPOSTA', 1000, 100, 10, '2027-01-05', 'SÍNDICO ZÉ', 'ANA DONA', '2122223333', '21988887777', '2133334444', 'dona@exemplo.com', 'MARIA', 'JOAO'),"
-                + " (11, 'AP11V', 'CORRETAGEM', 'P/VENDA', 'CASA', '', '', 'RUA B', '1', 'CENTRO', 1, '', '', '', '', 0, 0, 0, NULL, '', '', '', '', '', '', '', NULL);"
+                + " (11, 'AP11V', 'CORRETAGEM', 'P/VENDA', 'CASA', '', '', 'RUA B', '1', 'CENTRO', 1, '', '', '', '', 0, 0, 0, NULL, '', '', '', '', '', '', '', NULL),"
+                + " (12, 'AP12V', 'CORRETAGEM', 'P/VENDA', 'CASA', '', '', 'RUA C', '2', 'CENTRO', 1, '', '', '', '', 0, 0, 0, NULL, '', 'SEM CONTATO', NULL, NULL, NULL, NULL, 'JOAO', 'JOAO');"
                 + "INSERT INTO foto_imoveis (codigo_imovel, nome_foto, ordem, excluido) VALUES ('AP10V', 'sala.jpg', 1, 'N');",
                 Ambiente.BancoPolo);
             Xamarin.Essentials.DeviceRequests.Received += pedidos.Add;
@@ -99,6 +100,21 @@ namespace ImoCorretor.Tests
             ambiente.Tela.Responder("SIM");
             const string segundo = "FORA DE VENDA|ATUALIZAÇÃO DO IMÓVEL FEITA ATRAVÉS DO APLICATIVO MÓVEL - STATUS ANTERIOR: VENDIDO";
             Assert.Equal(segundo, ambiente.Consultar("SELECT CONCAT_WS('|', Operacao, (SELECT descricao FROM historico_alteracoes WHERE id_registro=10 ORDER BY id DESC LIMIT 1)) FROM imoveis_venda WHERE id=10", segundo));
+        }
+
+        [Fact]
+        public void DonoSemTelefonesNemEmailAindaAbreAsOpcoes()
+        {
+            Abrir("AP12V", "JOAO", "N", "=== Detalhes Ref.: AP12V ===", "SEM CONTATO");
+            foreach (var campo in new[] { "TxtProprietarioTelefoneResidencial", "TxtProprietarioTelefoneCelular", "TxtProprietarioTelefoneComercial" })
+            {
+                ambiente.Tela.Tocar(campo);
+                ambiente.EsperarTela(5, "*** OPCOES: O que deseja fazer com número:  ");
+                ambiente.Tela.Responder("CANCELA");
+            }
+            ambiente.Tela.Tocar("TxtProprietarioEmail");
+            ambiente.Plataforma.AguardarQuieto();
+            Assert.Equal(new[] { "E-MAIL para  | assunto:  | " }, pedidos);
         }
 
         [Fact]

@@ -45,6 +45,23 @@ namespace ImoCorretor.Tests
             ambiente.EsperarTela(12, "[0] 1º | - ANA | btnNormalLista: 1", "btn1TotalVenda: 2");
         }
 
+        [Fact]
+        public void ORelogioParaEnquantoAFilaNaoApareceEVoltaComEla()
+        {
+            var fila = Abrir("VENDA");
+            ambiente.EsperarTela(15, "btn1TotalVenda: 1\n");
+            ambiente.Plataforma.Executar(() => Application.Current.MainPage = new ContentPage { Title = "OUTRA" });
+            ambiente.EsperarTela(5, "=== OUTRA ===");
+            System.Threading.Thread.Sleep(1000);
+            var escondida = ambiente.Plataforma.Executar(() => fila.ItensListagemFilaVenda);
+            System.Threading.Thread.Sleep(6000);
+            Assert.Same(escondida, ambiente.Plataforma.Executar(() => fila.ItensListagemFilaVenda));
+
+            ambiente.Executar("INSERT INTO msg_usuarios (Para, setor, fila_corretor, `Data e Hora do Envio`, regra3) VALUES ('ANA','CORRETAGEM','FILA A',NOW(),'N')", Ambiente.BancoPolo);
+            ambiente.Plataforma.Executar(() => Application.Current.MainPage = fila);
+            ambiente.EsperarTela(12, "btn1TotalVenda: 2");
+        }
+
         [Theory]
         [InlineData("LOCAÇÃO", false, true)]
         [InlineData("TODOS", true, true)]

@@ -118,6 +118,31 @@ namespace ImoCorretor.Tests
         }
 
         [Fact]
+        public void CamposVaziosOuComPontoNoCelularBrasileiroNaoDerrubamNemErramOValor()
+        {
+            var erros = new System.Collections.Generic.List<Exception>();
+            ambiente.Plataforma.Erro += erros.Add;
+            var cultura = ambiente.Plataforma.Executar(() => System.Globalization.CultureInfo.CurrentCulture);
+            try
+            {
+                Abrir(0, "INCLUINDO", "");
+                ambiente.EsperarTela(10, "<Nenhum> ");
+                ambiente.Plataforma.Executar(() => System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("pt-BR"));
+                ambiente.Tela.Digitar("txtCep", null);
+                ambiente.Tela.Digitar("txtCondominio", "");
+                ambiente.Tela.Digitar("txtValor", "350000.5");
+                ambiente.Plataforma.AguardarQuieto();
+                Assert.Empty(erros);
+                Assert.Contains("txtValor: [350000.5]\ntxtCondominio: []", ambiente.Tela.Desenhar());
+            }
+            finally
+            {
+                ambiente.Plataforma.Executar(() => System.Globalization.CultureInfo.CurrentCulture = cultura);
+                ambiente.Plataforma.Erro -= erros.Add;
+            }
+        }
+
+        [Fact]
         public void LaudoExistenteAbreSoParaLerEditarGravaOUpdate()
         {
             Abrir(10, "VISUALIZANDO", "");

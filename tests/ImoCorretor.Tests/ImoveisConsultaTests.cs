@@ -143,6 +143,10 @@ namespace ImoCorretor.Tests
             ambiente.EsperarTela(5, "=== IMÓVEIS ===", "Total Imóveis listados: 204");
             ambiente.Tela.Selecionar("listView", 0);
             ambiente.EsperarTela(10, "=== REF.: V204 ===");
+            ambiente.Tela.Voltar();
+            ambiente.EsperarTela(5, "=== IMÓVEIS ===");
+            ambiente.Tela.Selecionar("listView", 0);
+            ambiente.EsperarTela(10, "=== REF.: V204 ===");
         }
     }
 }

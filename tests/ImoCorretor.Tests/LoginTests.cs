@@ -23,7 +23,8 @@ namespace ImoCorretor.Tests
                 + " ('VELHO', 'v1', 'S', 'VELHO', 'VELHO LTDA', '127.0.0.1', 'imocorretor', 'imo_teste_polo', 'imocorretor')", Ambiente.BancoCentral);
             ambiente.Executar("DELETE FROM usuario; DELETE FROM configuracoes;"
                 + "INSERT INTO usuario (id, `Nome do Usuario`, senha_app_imogerencia, setor, setores_acesso, Observacao, bloqueado, ver_proprietario_venda, perfil_corretor) VALUES"
-                + " (1, 'JOAO', '123', 'CORRETAGEM', 'TODOS', 'GERENTE', 'N', 'S', 'AVULSO'), (2, 'PEDRO', '789', 'CORRETAGEM', 'VENDA', 'CORRETOR', 'S', 'N', 'AVULSO');"
+                + " (1, 'JOAO', '123', 'CORRETAGEM', 'TODOS', 'GERENTE', 'N', 'S', 'AVULSO'), (2, 'PEDRO', '789', 'CORRETAGEM', 'VENDA', 'CORRETOR', 'S', 'N', 'AVULSO'),"
+                + " (3, 'ANA', '456', 'CORRETAGEM', NULL, NULL, 'N', 'N', NULL);"
                 + "INSERT INTO configuracoes (identificacao, valor) VALUES ('LinkFotosImovelSite', 'http://site/'), ('CampoParaComplementoLinkFotosSite', 'Codigo'), ('FotosLaudosDiretorioURL', 'http://fotos/')",
                 Ambiente.BancoPolo);
         }
@@ -66,6 +67,21 @@ namespace ImoCorretor.Tests
             ambiente.EsperarTela(5, "=== Posição Corretor na Escala ===");
             ambiente.Tela.Ir("Clientes");
             ambiente.EsperarTela(5, "=== Atendimentos Clientes ===", "optConsultaSimples");
+        }
+
+        [Fact]
+        public void UsuarioSemSetoresNemPerfilEntraEFiltraImoveis()
+        {
+            Iniciar("{\"PoloId\":1,\"PoloNome\":\"SUL\",\"PoloSenha\":\"s3\"}");
+            ambiente.EsperarTela(5, "lblEmpresa: IMOBILIÁRIA SUL LTDA");
+            ambiente.Tela.Digitar("txtLogin", "ANA");
+            ambiente.Tela.Digitar("txtSenha", "456");
+            ambiente.Tela.Tocar("BtnLogin");
+            ambiente.EsperarTela(10, "=== IMÓVEIS ===", "lblUsuarioLogado: ANA", "lblSetor: Setor: \n", "lblTotalGeral: Total Imóveis listados: ");
+            ambiente.Tela.Tocar("btnFiltro");
+            ambiente.EsperarTela(5, "=== FILTROS ===", "comOpcionista1: OPCIONISTA <> {0:ANA | 1:JOAO | 2:PEDRO | 3:}");
+            ambiente.Tela.Tocar("btnOk");
+            ambiente.EsperarTela(10, "=== IMÓVEIS ===", "lblTotalGeral: Total Imóveis listados: ");
         }
 
         [Theory]

@@ -142,6 +142,20 @@ namespace ImoCorretor.Tests
         }
 
         [Fact]
+        public void FiltroPorIdComTodosOsCorretoresNosTotais()
+        {
+            Abrir("GERENTE", "TODOS", "JOAO", "Total de 3 atendimento(s)");
+            ambiente.Tela.Tocar("lupa24.png");
+            ambiente.Tela.Digitar("TxtFiltroId", "3");
+            ambiente.Tela.Tocar("btnOkFiltro");
+            ambiente.EsperarTela(5, "LblTotalAtendimentos: Total de 1 atendimento(s)", "optTotaisFormasAtendimento");
+            ambiente.Tela.Tocar("optTotaisFormasAtendimento");
+            ambiente.EsperarTela(5, "== PORTAL - 1");
+            ambiente.Tela.Tocar("optTotaisRecepcionista");
+            ambiente.EsperarTela(5, "== BIA - 1");
+        }
+
+        [Fact]
         public void AvisoDeAtendimentosPendentes()
         {
             Abrir("GERENTE", "TODOS", "JOAO", "Total de 3 atendimento(s)");

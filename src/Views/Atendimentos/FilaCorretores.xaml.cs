@@ -83,10 +83,32 @@ namespace ImoCorretor.Views.Atendimentos
             StartTime1();
         }
 
+        // Each start of the refresh timer gets a new number; a timer whose number is no longer
+        // the current one stops. The page stops its timer while hidden and starts one on showing.
+        private int TimerAtual = 0;
+
+        protected override void OnAppearing()
+        {
+            base.OnAppearing();
+            StartTime1();
+        }
+
+        protected override void OnDisappearing()
+        {
+            base.OnDisappearing();
+            TimerAtual++;
+        }
+
         private void StartTime1()
         {
+            int timer = ++TimerAtual;
             Device.StartTimer(TimeSpan.FromSeconds(5), () =>
             {
+                if (timer != TimerAtual)
+                {
+                    return false;
+                }
+
                 TotalGeralNormais = 0;
                 TotalGeralRegra3 = 0;
                 TotalGeralBola = 0;
@@ -188,12 +210,12 @@ namespace ImoCorretor.Views.Atendimentos
                 }
                 else
                 {
-                    Enumerable.Empty<CamposFilaCorretores>();
+                    lstViewFilaLocacao.ItemsSource = Enumerable.Empty<CamposFilaCorretores>();
                 }
             }
             catch (System.Exception)
             {
-                Enumerable.Empty<CamposFilaCorretores>();
+                lstViewFilaLocacao.ItemsSource = Enumerable.Empty<CamposFilaCorretores>();
             }
         }
 
@@ -243,7 +265,10 @@ namespace ImoCorretor.Views.Atendimentos
 
                     ItensListagemFilaVenda = new ObservableCollection<CamposFilaCorretores>();
                     if (somedata == null)
+                    {
+                        lstViewFilaVenda.ItemsSource = (from c in ItensListagemFilaVenda orderby c.Posicao group c by c.DescricaoFila into descricaofila select new Group<string, CamposFilaCorretores>(descricaofila.Key, descricaofila.ToList())).ToList();
                         return;
+                    }
 
                     foreach (var item in somedata)
                     {
@@ -274,12 +299,12 @@ namespace ImoCorretor.Views.Atendimentos
                 }
                 else
                 {
-                    Enumerable.Empty<CamposFilaCorretores>();
+                    lstViewFilaVenda.ItemsSource = Enumerable.Empty<CamposFilaCorretores>();
                 }
             }
             catch (System.Exception)
             {
-                Enumerable.Empty<CamposFilaCorretores>();
+                lstViewFilaVenda.ItemsSource = Enumerable.Empty<CamposFilaCorretores>();
             }
         }
     }

@@ -14,8 +14,15 @@ namespace ImoCorretor.Views.Atendimentos {
 
     public partial class TotaisPorAtendimento : PaginaAtendimentos {
 
-        private static string EscapaSql(string valor) {
-            return (valor ?? "").Replace("\\", "\\\\").Replace("'", "''");
+        /// <summary>
+        /// The filter's values, posted beside each query as the web service's Parametros and read
+        /// in it as @setor, @corretor, @equipe, @telefone, @nome and @id.
+        /// </summary>
+        private string ParametrosFiltro() {
+            return JsonConvert.SerializeObject(new Dictionary<string, object> {
+                { "setor", VarSetor ?? "" }, { "corretor", CorretorSelecionadoNoFiltro ?? "" }, { "equipe", VarEquipe ?? "" },
+                { "telefone", TxtFiltroTelefone.Text.ToString().Trim() }, { "nome", TxtFiltroNomeCliente.Text.ToString() }, { "id", TxtFiltroId.Text.Trim().ToString() }
+            });
         }
 
         public async void LoadDataPorStatus() {
@@ -43,32 +50,31 @@ namespace ImoCorretor.Views.Atendimentos {
                     string dataIncial = txtDataIncial.Date.Year.ToString() + "-" + txtDataIncial.Date.Month.ToString() + "-" + txtDataIncial.Date.Day.ToString();
                     string dataFinal = txtDataFinal.Date.Year.ToString() + "-" + txtDataFinal.Date.Month.ToString() + "-" + txtDataFinal.Date.Day.ToString();
 
-                    ProcuraFiltroAtendimentosPadrao = "tbMSGUltimo.SETOR ='" + EscapaSql(VarSetor) + "'";
+                    ProcuraFiltroAtendimentosPadrao = "tbMSGUltimo.SETOR =@setor";
                     if (CorretorSelecionadoNoFiltro != "<TODOS>") {
-                        ProcuraFiltroAtendimentosPadrao = ProcuraFiltroAtendimentosPadrao + " AND tbMSGUltimo.`Para`='" + EscapaSql(CorretorSelecionadoNoFiltro) + "'";
+                        ProcuraFiltroAtendimentosPadrao = ProcuraFiltroAtendimentosPadrao + " AND tbMSGUltimo.`Para`=@corretor";
                     }
 
                     if (VarEquipe != "<TODOS>") {
-                        ProcuraFiltroAtendimentosPadrao = ProcuraFiltroAtendimentosPadrao + " AND tbMSGUltimo.`Equipe`='" + EscapaSql(VarEquipe) + "'";
+                        ProcuraFiltroAtendimentosPadrao = ProcuraFiltroAtendimentosPadrao + " AND tbMSGUltimo.`Equipe`=@equipe";
                     }
 
                     string TxTfILTROtelefone = TxtFiltroTelefone.Text.ToString().Trim();
                     if (TxTfILTROtelefone != "") {
-                        string telefoneSql = EscapaSql(TxTfILTROtelefone);
-                        ProcuraFiltroAtendimentosPadrao = ProcuraFiltroAtendimentosPadrao + " AND (tbMSGUltimo.`Telefone para Retorno` LIKE '%" + telefoneSql + "%' OR tbMSGUltimo.`telefone_retorno2` LIKE '%" + telefoneSql + "%' OR tbMSGUltimo.`telefone_retorno3` LIKE '%" + telefoneSql + "%') ";
+                        ProcuraFiltroAtendimentosPadrao = ProcuraFiltroAtendimentosPadrao + " AND (tbMSGUltimo.`Telefone para Retorno` LIKE CONCAT('%', @telefone, '%') OR tbMSGUltimo.`telefone_retorno2` LIKE CONCAT('%', @telefone, '%') OR tbMSGUltimo.`telefone_retorno3` LIKE CONCAT('%', @telefone, '%')) ";
                     }
 
                     if (TxtFiltroNomeCliente.Text.ToString() != "") {
-                        ProcuraFiltroAtendimentosPadrao = ProcuraFiltroAtendimentosPadrao + " AND tbMSGUltimo.`Nome Cliente` LIKE '%" + EscapaSql(TxtFiltroNomeCliente.Text.ToString()) + "%'";
+                        ProcuraFiltroAtendimentosPadrao = ProcuraFiltroAtendimentosPadrao + " AND tbMSGUltimo.`Nome Cliente` LIKE CONCAT('%', @nome, '%')";
                     }
 
                     string ProcuraFiltroAtendimentosPadrao2 = "tbMSG2.`status`<>'EXCLUIDO'";
                     ProcuraFiltroAtendimentosPadrao2 = ProcuraFiltroAtendimentosPadrao2 + " AND ((tbMSG2.`Data Retorno` BETWEEN '" + dataIncial + " 00:00:00' AND '" + dataFinal + " 23:59:59') or (tbMSG2.`Data e Hora do Envio` BETWEEN '" + dataIncial + " 00:00:00' AND '" + dataFinal + " 23:59:59' and tbMSG2.`Data Retorno` is NULL))";
 
                     if (TxtFiltroId.Text.Trim().ToString() != "") {
-                        ProcuraFiltroAtendimentosPadrao2 = "tbMSG2.`status`<>'EXCLUIDO' AND tbMSG2.id = '" + EscapaSql(TxtFiltroId.Text.Trim().ToString()) + "'";
+                        ProcuraFiltroAtendimentosPadrao2 = "tbMSG2.`status`<>'EXCLUIDO' AND tbMSG2.id = @id";
                         if (CorretorSelecionadoNoFiltro != "<TODOS>") {
-                            ProcuraFiltroAtendimentosPadrao = ProcuraFiltroAtendimentosPadrao + " AND tbMSGUltimo.`Para`='" + EscapaSql(CorretorSelecionadoNoFiltro) + "'";
+                            ProcuraFiltroAtendimentosPadrao = ProcuraFiltroAtendimentosPadrao + " AND tbMSGUltimo.`Para`=@corretor";
                         }
                     }
 
@@ -95,7 +101,7 @@ namespace ImoCorretor.Views.Atendimentos {
                     Query1 += " LEFT JOIN repique_clientes tbRepique ON tbRepique.id = (SELECT max(tbRepique2.id) AS maxidrepique FROM `repique_clientes` tbRepique2 WHERE b.maxid = tbRepique2.id_ficha GROUP BY tbRepique2.id_ficha ) ";
                     Query1 += " LEFT JOIN  `clientes` tbClientes ON tbClientes.`CODIGO`= tbMSG.`id_clientes`";
                     Query1 += " LEFT JOIN  `usuario` tbUSU ON tbUSU.`Nome do Usuario`= tbMSG.`Para`";
-                    Query1 += " WHERE tbFASES.setor = '" + EscapaSql(VarSetor) + "'";
+                    Query1 += " WHERE tbFASES.setor = @setor";
                     Query1 += " ORDER BY tbFASES.ordem";
 
 
@@ -106,6 +112,7 @@ namespace ImoCorretor.Views.Atendimentos {
                     parametros2.Add(new KeyValuePair<string, string>("Pass", Pass ?? ""));
                     parametros2.Add(new KeyValuePair<string, string>("TipoConsulta", "Generica"));
                     parametros2.Add(new KeyValuePair<string, string>("Query", Query1));
+                    parametros2.Add(new KeyValuePair<string, string>("Parametros", ParametrosFiltro()));
 
                     try {
                         HttpClient httpClient2 = new HttpClient();
@@ -200,30 +207,29 @@ namespace ImoCorretor.Views.Atendimentos {
                     string dataFinal = txtDataFinal.Date.Year.ToString() + "-" + txtDataFinal.Date.Month.ToString() + "-" + txtDataFinal.Date.Day.ToString();
                     ProcuraFiltroAtendimentosPadrao = "tbMSG.`status`<>'EXCLUIDO'";
                     if (CorretorSelecionadoNoFiltro != "<TODOS>") {
-                        ProcuraFiltroAtendimentosPadrao = ProcuraFiltroAtendimentosPadrao + " AND tbMSG.`Para`='" + EscapaSql(CorretorSelecionadoNoFiltro) + "'";
+                        ProcuraFiltroAtendimentosPadrao = ProcuraFiltroAtendimentosPadrao + " AND tbMSG.`Para`=@corretor";
                     }
 
                     if (VarEquipe != "<TODOS>") {
-                        ProcuraFiltroAtendimentosPadrao = ProcuraFiltroAtendimentosPadrao + " AND tbUSU.`Equipe`='" + EscapaSql(VarEquipe) + "'";
+                        ProcuraFiltroAtendimentosPadrao = ProcuraFiltroAtendimentosPadrao + " AND tbUSU.`Equipe`=@equipe";
                     }
 
                     string TxTfILTROtelefone = TxtFiltroTelefone.Text.ToString().Trim();
                     if (TxTfILTROtelefone != "") {
-                        string telefoneSql = EscapaSql(TxTfILTROtelefone);
-                        ProcuraFiltroAtendimentosPadrao = ProcuraFiltroAtendimentosPadrao + " AND (tbMSG.`Telefone para Retorno` LIKE '%" + telefoneSql + "%' OR tbMSG.`telefone_retorno2` LIKE '%" + telefoneSql + "%' OR tbMSG.`telefone_retorno3` LIKE '%" + telefoneSql + "%') ";
+                        ProcuraFiltroAtendimentosPadrao = ProcuraFiltroAtendimentosPadrao + " AND (tbMSG.`Telefone para Retorno` LIKE CONCAT('%', @telefone, '%') OR tbMSG.`telefone_retorno2` LIKE CONCAT('%', @telefone, '%') OR tbMSG.`telefone_retorno3` LIKE CONCAT('%', @telefone, '%')) ";
                     }
 
                     if (TxtFiltroNomeCliente.Text.ToString() != "") {
-                        ProcuraFiltroAtendimentosPadrao = ProcuraFiltroAtendimentosPadrao + " AND tbMSG.`Nome Cliente` LIKE '%" + EscapaSql(TxtFiltroNomeCliente.Text.ToString()) + "%'";
+                        ProcuraFiltroAtendimentosPadrao = ProcuraFiltroAtendimentosPadrao + " AND tbMSG.`Nome Cliente` LIKE CONCAT('%', @nome, '%')";
                     }
 
-                    ProcuraFiltroAtendimentosPadrao = ProcuraFiltroAtendimentosPadrao + " AND tbMSG.SETOR ='" + EscapaSql(VarSetor) + "'";
+                    ProcuraFiltroAtendimentosPadrao = ProcuraFiltroAtendimentosPadrao + " AND tbMSG.SETOR =@setor";
                     ProcuraFiltroAtendimentosPadrao = ProcuraFiltroAtendimentosPadrao + " AND tbMSG.`Data e Hora do Envio` BETWEEN '" + dataIncial + " 00:00:00' AND '" + dataFinal + " 23:59:59'";
 
                     if (TxtFiltroId.Text.Trim().ToString() != "") {
-                        ProcuraFiltroAtendimentosPadrao = "tbMSG.`status`<>'EXCLUIDO' AND tbMSG.id = '" + EscapaSql(TxtFiltroId.Text.Trim().ToString()) + "'";
+                        ProcuraFiltroAtendimentosPadrao = "tbMSG.`status`<>'EXCLUIDO' AND tbMSG.id = @id";
                         if (CorretorSelecionadoNoFiltro != "<TODOS>") {
-                            ProcuraFiltroAtendimentosPadrao = ProcuraFiltroAtendimentosPadrao + " AND tbMSG.`Para`='" + EscapaSql(CorretorSelecionadoNoFiltro) + "'";
+                            ProcuraFiltroAtendimentosPadrao = ProcuraFiltroAtendimentosPadrao + " AND tbMSG.`Para`=@corretor";
                         }
 
                     }
@@ -257,6 +263,7 @@ namespace ImoCorretor.Views.Atendimentos {
                     parametros2.Add(new KeyValuePair<string, string>("Pass", Pass ?? ""));
                     parametros2.Add(new KeyValuePair<string, string>("TipoConsulta", "Generica"));
                     parametros2.Add(new KeyValuePair<string, string>("Query", Query1));
+                    parametros2.Add(new KeyValuePair<string, string>("Parametros", ParametrosFiltro()));
 
                     try {
                         HttpClient httpClient2 = new HttpClient();

@@ -15,11 +15,6 @@ namespace ImoCorretor.Views.Atendimentos
 {
     public partial class TotaisPorAtendimento : PaginaAtendimentos
     {
-        private static string EscaparSql(string valor)
-        {
-            return (valor ?? "").Replace("\\", "\\\\").Replace("'", "''");
-        }
-
         public async void LoadDataAtendimentos()
         {
             string FazConsulta = "S";
@@ -46,45 +41,45 @@ namespace ImoCorretor.Views.Atendimentos
 
                     if (CorretorSelecionadoNoFiltro != "<TODOS>")
                     {
-                        ProcuraFiltroAtendimentosPadrao = ProcuraFiltroAtendimentosPadrao + " AND tbMSG.`Para`='" + EscaparSql(CorretorSelecionadoNoFiltro) + "'";
+                        ProcuraFiltroAtendimentosPadrao = ProcuraFiltroAtendimentosPadrao + " AND tbMSG.`Para`=@corretor";
                     }
 
                     if (VarEquipe != "<TODOS>")
                     {
-                        ProcuraFiltroAtendimentosPadrao = ProcuraFiltroAtendimentosPadrao + " AND tbUSU.`Equipe`='" + EscaparSql(VarEquipe) + "'";
+                        ProcuraFiltroAtendimentosPadrao = ProcuraFiltroAtendimentosPadrao + " AND tbUSU.`Equipe`=@equipe";
                     }
 
-                    var varNum = EscaparSql(TxtFiltroTelefone.Text.ToString().Trim());
+                    var varNum = TxtFiltroTelefone.Text.ToString().Trim();
                     if (varNum != "")
                     {
-                        ProcuraFiltroAtendimentosPadrao = ProcuraFiltroAtendimentosPadrao + " AND (tbMSG.`Telefone para Retorno` LIKE '%" + varNum + "%' OR tbMSG.`telefone_retorno2` LIKE '%" + varNum + "%' OR tbMSG.`telefone_retorno3` LIKE '%" + varNum + "%') ";
+                        ProcuraFiltroAtendimentosPadrao = ProcuraFiltroAtendimentosPadrao + " AND (tbMSG.`Telefone para Retorno` LIKE CONCAT('%', @telefone, '%') OR tbMSG.`telefone_retorno2` LIKE CONCAT('%', @telefone, '%') OR tbMSG.`telefone_retorno3` LIKE CONCAT('%', @telefone, '%')) ";
                     }
 
 
                     if (TxtFiltroNomeCliente.Text.ToString() != "")
                     {
-                        ProcuraFiltroAtendimentosPadrao = ProcuraFiltroAtendimentosPadrao + " AND tbMSG.`Nome Cliente` LIKE '%" + EscaparSql(TxtFiltroNomeCliente.Text.ToString()) + "%'";
+                        ProcuraFiltroAtendimentosPadrao = ProcuraFiltroAtendimentosPadrao + " AND tbMSG.`Nome Cliente` LIKE CONCAT('%', @nome, '%')";
                     }
 
 
 
-                    ProcuraFiltroAtendimentosPadrao = ProcuraFiltroAtendimentosPadrao + " AND tbMSG.SETOR ='" + EscaparSql(VarSetor) + "'";
+                    ProcuraFiltroAtendimentosPadrao = ProcuraFiltroAtendimentosPadrao + " AND tbMSG.SETOR =@setor";
 
 
                     ProcuraFiltroAtendimentosPadrao = ProcuraFiltroAtendimentosPadrao + " AND tbMSG.`Data e Hora do Envio` BETWEEN '" + varIniDate + " 00:00:00' AND '" + varFinDate + " 23:59:59'";
 
                     if (TxtFiltroId.Text.Trim().ToString() != "" )
                     {
-                        ProcuraFiltroAtendimentosPadrao = "tbMSG.`status`<>'EXCLUIDO' AND tbMSG.id = '" + EscaparSql(TxtFiltroId.Text.Trim().ToString()) + "'";
+                        ProcuraFiltroAtendimentosPadrao = "tbMSG.`status`<>'EXCLUIDO' AND tbMSG.id = @id";
                         if (CorretorSelecionadoNoFiltro != "<TODOS>")
                         {
-                            ProcuraFiltroAtendimentosPadrao = ProcuraFiltroAtendimentosPadrao + " AND tbMSG.`Para`='" + EscaparSql(CorretorSelecionadoNoFiltro) + "'";
+                            ProcuraFiltroAtendimentosPadrao = ProcuraFiltroAtendimentosPadrao + " AND tbMSG.`Para`=@corretor";
                         }
                     }
 
                     var ProcuraFiltroAtendimentosPadraoTotalMeioContato = ProcuraFiltroAtendimentosPadrao.Replace("tbMSG.", "tbMSG1.");
                     ProcuraFiltroAtendimentosPadraoTotalMeioContato = ProcuraFiltroAtendimentosPadraoTotalMeioContato.Replace("tbUSU.", "tbUSU1.");
-                    ProcuraFiltroAtendimentosPadraoTotalMeioContato =  ProcuraFiltroAtendimentosPadraoTotalMeioContato + "AND tbMSG1.meio_contato = tbMSG.meio_contato";
+                    ProcuraFiltroAtendimentosPadraoTotalMeioContato =  ProcuraFiltroAtendimentosPadraoTotalMeioContato + " AND tbMSG1.meio_contato = tbMSG.meio_contato";
 
                     var Sql_Geral = "SELECT CONCAT(meio_contato,' - ',"; 
                     Sql_Geral = Sql_Geral + " (SELECT COUNT(tbMSG1.id) as t1";
@@ -111,6 +106,7 @@ namespace ImoCorretor.Views.Atendimentos
                     keyValues.Add(new KeyValuePair<string, string>("Pass", Pass ?? ""));
                     keyValues.Add(new KeyValuePair<string, string>("TipoConsulta", "Generica"));
                     keyValues.Add(new KeyValuePair<string, string>("Query", Sql_Geral));
+                    keyValues.Add(new KeyValuePair<string, string>("Parametros", ParametrosFiltro()));
 
                     try
                     {
@@ -195,45 +191,45 @@ namespace ImoCorretor.Views.Atendimentos
 
                     if (CorretorSelecionadoNoFiltro != "<TODOS>")
                     {
-                        ProcuraFiltroAtendimentosPadrao = ProcuraFiltroAtendimentosPadrao + " AND tbMSG.`Para`='" + EscaparSql(CorretorSelecionadoNoFiltro) + "'";
+                        ProcuraFiltroAtendimentosPadrao = ProcuraFiltroAtendimentosPadrao + " AND tbMSG.`Para`=@corretor";
                     }
 
                     if (VarEquipe != "<TODOS>")
                     {
-                        ProcuraFiltroAtendimentosPadrao = ProcuraFiltroAtendimentosPadrao + " AND tbUSU.`Equipe`='" + EscaparSql(VarEquipe) + "'";
+                        ProcuraFiltroAtendimentosPadrao = ProcuraFiltroAtendimentosPadrao + " AND tbUSU.`Equipe`=@equipe";
                     }
 
-                    var varNum = EscaparSql(TxtFiltroTelefone.Text.ToString().Trim());
+                    var varNum = TxtFiltroTelefone.Text.ToString().Trim();
                     if (varNum != "")
                     {
-                        ProcuraFiltroAtendimentosPadrao = ProcuraFiltroAtendimentosPadrao + " AND (tbMSG.`Telefone para Retorno` LIKE '%" + varNum + "%' OR tbMSG.`telefone_retorno2` LIKE '%" + varNum + "%' OR tbMSG.`telefone_retorno3` LIKE '%" + varNum + "%') ";
+                        ProcuraFiltroAtendimentosPadrao = ProcuraFiltroAtendimentosPadrao + " AND (tbMSG.`Telefone para Retorno` LIKE CONCAT('%', @telefone, '%') OR tbMSG.`telefone_retorno2` LIKE CONCAT('%', @telefone, '%') OR tbMSG.`telefone_retorno3` LIKE CONCAT('%', @telefone, '%')) ";
                     }
 
 
                     if (TxtFiltroNomeCliente.Text.ToString() != "")
                     {
-                        ProcuraFiltroAtendimentosPadrao = ProcuraFiltroAtendimentosPadrao + " AND tbMSG.`Nome Cliente` LIKE '%" + EscaparSql(TxtFiltroNomeCliente.Text.ToString()) + "%'";
+                        ProcuraFiltroAtendimentosPadrao = ProcuraFiltroAtendimentosPadrao + " AND tbMSG.`Nome Cliente` LIKE CONCAT('%', @nome, '%')";
                     }
 
 
 
-                    ProcuraFiltroAtendimentosPadrao = ProcuraFiltroAtendimentosPadrao + " AND tbMSG.SETOR ='" + EscaparSql(VarSetor) + "'";
+                    ProcuraFiltroAtendimentosPadrao = ProcuraFiltroAtendimentosPadrao + " AND tbMSG.SETOR =@setor";
 
 
                     ProcuraFiltroAtendimentosPadrao = ProcuraFiltroAtendimentosPadrao + " AND tbMSG.`Data e Hora do Envio` BETWEEN '" + varIniDate + " 00:00:00' AND '" + varFinDate + " 23:59:59'";
 
                     if (TxtFiltroId.Text.Trim().ToString() != "" )
                     {
-                        ProcuraFiltroAtendimentosPadrao = "tbMSG.`status`<>'EXCLUIDO' AND tbMSG.id = '" + EscaparSql(TxtFiltroId.Text.Trim().ToString()) + "'";
+                        ProcuraFiltroAtendimentosPadrao = "tbMSG.`status`<>'EXCLUIDO' AND tbMSG.id = @id";
                         if (CorretorSelecionadoNoFiltro != "<TODOS>")
                         {
-                            ProcuraFiltroAtendimentosPadrao = ProcuraFiltroAtendimentosPadrao + " AND tbMSG.`Para`='" + EscaparSql(CorretorSelecionadoNoFiltro) + "'";
+                            ProcuraFiltroAtendimentosPadrao = ProcuraFiltroAtendimentosPadrao + " AND tbMSG.`Para`=@corretor";
                         }
                     }
 
                     var ProcuraFiltroAtendimentosPadraoTotalCorretor = ProcuraFiltroAtendimentosPadrao.Replace("tbMSG.", "tbMSG1.");
                     ProcuraFiltroAtendimentosPadraoTotalCorretor = ProcuraFiltroAtendimentosPadraoTotalCorretor.Replace("tbUSU.", "tbUSU1.");
-                    ProcuraFiltroAtendimentosPadraoTotalCorretor =  ProcuraFiltroAtendimentosPadraoTotalCorretor + "AND tbMSG1.Para = tbMSG.Para";
+                    ProcuraFiltroAtendimentosPadraoTotalCorretor =  ProcuraFiltroAtendimentosPadraoTotalCorretor + " AND tbMSG1.Para = tbMSG.Para";
 
                     var Sql_Geral = "SELECT CONCAT(Para,' - ',"; 
                     Sql_Geral = Sql_Geral + " (SELECT COUNT(tbMSG1.id) as t1";
@@ -260,6 +256,7 @@ namespace ImoCorretor.Views.Atendimentos
                     keyValues.Add(new KeyValuePair<string, string>("Pass", Pass ?? ""));
                     keyValues.Add(new KeyValuePair<string, string>("TipoConsulta", "Generica"));
                     keyValues.Add(new KeyValuePair<string, string>("Query", Sql_Geral));
+                    keyValues.Add(new KeyValuePair<string, string>("Parametros", ParametrosFiltro()));
 
                     try
                     {

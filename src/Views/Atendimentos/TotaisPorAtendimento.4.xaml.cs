@@ -40,27 +40,26 @@ namespace ImoCorretor.Views.Atendimentos
                     ProcuraFiltroAtendimentosPadrao = "tbMSG.`status`<>'EXCLUIDO'";
                     if (CorretorSelecionadoNoFiltro != "<TODOS>")
                     {
-                        ProcuraFiltroAtendimentosPadrao = ProcuraFiltroAtendimentosPadrao + " AND tbMSG.`Para`='" + EscapaSql(CorretorSelecionadoNoFiltro) + "'";
+                        ProcuraFiltroAtendimentosPadrao = ProcuraFiltroAtendimentosPadrao + " AND tbMSG.`Para`=@corretor";
                     }
 
                     if (VarEquipe != "<TODOS>")
                     {
-                        ProcuraFiltroAtendimentosPadrao = ProcuraFiltroAtendimentosPadrao + " AND tbUSU.`Equipe`='" + EscapaSql(VarEquipe) + "'";
+                        ProcuraFiltroAtendimentosPadrao = ProcuraFiltroAtendimentosPadrao + " AND tbUSU.`Equipe`=@equipe";
                     }
 
                     string TelefonePesquisa = TxtFiltroTelefone.Text.ToString().Trim();
                     if (TelefonePesquisa != "")
                     {
-                        TelefonePesquisa = EscapaSql(TelefonePesquisa);
-                        ProcuraFiltroAtendimentosPadrao = ProcuraFiltroAtendimentosPadrao + " AND (tbMSG.`Telefone para Retorno` LIKE '%" + TelefonePesquisa + "%' OR tbMSG.`telefone_retorno2` LIKE '%" + TelefonePesquisa + "%' OR tbMSG.`telefone_retorno3` LIKE '%" + TelefonePesquisa + "%') ";
+                        ProcuraFiltroAtendimentosPadrao = ProcuraFiltroAtendimentosPadrao + " AND (tbMSG.`Telefone para Retorno` LIKE CONCAT('%', @telefone, '%') OR tbMSG.`telefone_retorno2` LIKE CONCAT('%', @telefone, '%') OR tbMSG.`telefone_retorno3` LIKE CONCAT('%', @telefone, '%')) ";
                     }
 
                     if (TxtFiltroNomeCliente.Text.ToString() != "")
                     {
-                        ProcuraFiltroAtendimentosPadrao = ProcuraFiltroAtendimentosPadrao + " AND tbMSG.`Nome Cliente` LIKE '%" + EscapaSql(TxtFiltroNomeCliente.Text.ToString()) + "%'";
+                        ProcuraFiltroAtendimentosPadrao = ProcuraFiltroAtendimentosPadrao + " AND tbMSG.`Nome Cliente` LIKE CONCAT('%', @nome, '%')";
                     }
 
-                    ProcuraFiltroAtendimentosPadrao = ProcuraFiltroAtendimentosPadrao + " AND tbMSG.SETOR ='" + EscapaSql(VarSetor) + "'";
+                    ProcuraFiltroAtendimentosPadrao = ProcuraFiltroAtendimentosPadrao + " AND tbMSG.SETOR =@setor";
                     ProcuraFiltroAtendimentosPadrao = ProcuraFiltroAtendimentosPadrao + " AND tbMSG.`Data e Hora do Envio` BETWEEN '" + VarDataInicial + " 00:00:00' AND '" + VarDataFinal + " 23:59:59'";
 
                     if (TxtFiltroId.Text.Trim().ToString() != "")
@@ -70,7 +69,7 @@ namespace ImoCorretor.Views.Atendimentos
                         ProcuraFiltroAtendimentosPadrao = "tbMSG.`status`<>'EXCLUIDO' AND tbMSG.id = " + IdFiltro.ToString();
                         if (CorretorSelecionadoNoFiltro != "<TODOS>")
                         {
-                            ProcuraFiltroAtendimentosPadrao = ProcuraFiltroAtendimentosPadrao + " AND tbMSG.`Para`='" + EscapaSql(CorretorSelecionadoNoFiltro) + "'";
+                            ProcuraFiltroAtendimentosPadrao = ProcuraFiltroAtendimentosPadrao + " AND tbMSG.`Para`=@corretor";
                         }
                     }
 
@@ -105,6 +104,7 @@ namespace ImoCorretor.Views.Atendimentos
                     parametros.Add(new KeyValuePair<string, string>("Pass", Pass ?? ""));
                     parametros.Add(new KeyValuePair<string, string>("TipoConsulta", "Generica"));
                     parametros.Add(new KeyValuePair<string, string>("Query", va));
+                    parametros.Add(new KeyValuePair<string, string>("Parametros", ParametrosFiltro()));
 
                     try
                     {
@@ -382,6 +382,12 @@ namespace ImoCorretor.Views.Atendimentos
 
         private void ClickOptTotaisLancamento(object sender, EventArgs e)
         {
+            optConsultaSimples.TextColor = Color.Black;
+            optConsultaSimples.BackgroundColor = Color.FromHex("#bdbdbd");
+            optTotaisPorStatus.TextColor = Color.Black;
+            optTotaisFormasAtendimento.TextColor = Color.Black;
+            optTotaisCorretor.TextColor = Color.Black;
+            optTotaisRecepcionista.TextColor = Color.Black;
             optTotaisPorStatus.BackgroundColor = Color.FromHex("#bdbdbd");
             optTotaisFormasAtendimento.BackgroundColor = Color.FromHex("#bdbdbd");
             optTotaisCorretor.BackgroundColor = Color.FromHex("#bdbdbd");

@@ -151,9 +151,9 @@ namespace ImoCorretor.Views.Imoveis
                 Pass = Application.Current.Properties["PassMysql"].ToString();
                 Database = Application.Current.Properties["DatabaseMysql"].ToString();
 
-                UsuarioLogadoSetoresAcesso = Application.Current.Properties["UsuarioLogadoSetoresAcesso"].ToString();
+                UsuarioLogadoSetoresAcesso = Application.Current.Properties["UsuarioLogadoSetoresAcesso"]?.ToString() ?? "";
                 FotosLaudosDiretorioURL = Application.Current.Properties["FotosLaudosDiretorioURL"].ToString();
-                UsuarioPerfilImovel = Application.Current.Properties["UsuarioPerfilImovel"].ToString();
+                UsuarioPerfilImovel = Application.Current.Properties["UsuarioPerfilImovel"]?.ToString() ?? "";
 
                 if (Application.Current.Properties.ContainsKey("LinkFotosImovelSite"))
                 {
@@ -254,7 +254,7 @@ namespace ImoCorretor.Views.Imoveis
                         strSQL += " AND tbIMO.terreno_especial ='N'";
                     }
 
-                    FiltroSetor = filtros.Setor.ToString();
+                    FiltroSetor = filtros.Setor?.ToString();
                     if (FiltroSetor == "VENDA")
                         strSQL += " AND tbIMO.setor ='CORRETAGEM'";
                     if (FiltroSetor == "LOCAÇÃO")
@@ -602,9 +602,13 @@ namespace ImoCorretor.Views.Imoveis
 
         private async void ClickItemImovel(object sender, SelectedItemChangedEventArgs e)
         {
+            // the selection is cleared after each push (so the same property opens again), which
+            // raises this event with no item
+            if (e.SelectedItem == null) return;
             IsBusy = true;
             var ImovelFormularioDados = new ImovelFormularioDados((e.SelectedItem as Imovel).Id, "VISUALIZANDO");
             await Navigation.PushAsync(ImovelFormularioDados);
+            listView.SelectedItem = null;
             IsBusy = false;
         }
 

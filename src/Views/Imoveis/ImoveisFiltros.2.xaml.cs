@@ -333,10 +333,10 @@ namespace ImoCorretor.Views.Imoveis
         private void comOpcionista1_SelectedIndexChanged(object sender, EventArgs e)
         {
             // The picker's items are expected to be User instances. The "as" cast yields null for
-            // any other item type.
+            // any other item type, and SelectedItem is null when nothing is chosen: no agent then.
             User Opcionista = ((Picker)sender).SelectedItem as User;
 
-            SourceFiltroImovel.opcionista1 = Opcionista.Nome.ToString();
+            SourceFiltroImovel.opcionista1 = Opcionista?.Nome.ToString();
         }
     }
 }

@@ -40,11 +40,11 @@ namespace ImoCorretor.Views.Imoveis
 
         private async void AguardaMontaDados()
         {
-            UsuarioLogadoSetoresAcesso = Application.Current.Properties["UsuarioLogadoSetoresAcesso"].ToString() ??
+            UsuarioLogadoSetoresAcesso = Application.Current.Properties["UsuarioLogadoSetoresAcesso"]?.ToString() ??
                                          "";
 
             UsuarioPerfilImovel =
-                Application.Current.Properties["UsuarioPerfilImovel"].ToString() ??
+                Application.Current.Properties["UsuarioPerfilImovel"]?.ToString() ??
                 "";
 
             CarregaTipoSubtipoCategoria("TIPO");

@@ -272,20 +272,15 @@ namespace ImoCorretor.Views.Imoveis
                 
         }
 
-        private static string EscapaSql(string valor)
-        {
-            return valor?.Replace("\\", "\\\\").Replace("'", "''");
-        }
-
         public async void LoadListagemFotos()
         {
             string varWhereF = "";
             varWhereF = "tbFOT.excluido='N'";
-            varWhereF = varWhereF + " AND tbFOT.codigo_imovel='" + EscapaSql(Convert.ToString(imovel.Codigo)) + "'";
+            varWhereF = varWhereF + " AND tbFOT.codigo_imovel=@codigo";
 
             string varSqlFoto = "";
             varSqlFoto = "SELECT 0 as Posicao,'N' as selecionar, tbFOT.id_foto as IdFoto,tbFOT.codigo_imovel as CodigoImovel,tbFOT.nome_foto as NomeFoto,tbFOT.Status,tbFOT.titulo_grupo as TituloGrupo";
-            varSqlFoto = varSqlFoto + ",CONCAT('" + FotosLaudosDiretorioURL + "',tbFOT.nome_foto) as UrlFoto";
+            varSqlFoto = varSqlFoto + ",CONCAT(@url,tbFOT.nome_foto) as UrlFoto";
             varSqlFoto = varSqlFoto + " FROM `foto_imoveis` tbFOT ";
             varSqlFoto = varSqlFoto + " WHERE " + varWhereF;
             varSqlFoto = varSqlFoto + " ORDER BY tbFOT.ordem;";
@@ -298,6 +293,7 @@ namespace ImoCorretor.Views.Imoveis
             dictionary.Add(new KeyValuePair<string, string>("Pass", Pass ?? ""));
             dictionary.Add(new KeyValuePair<string, string>("TipoConsulta", "Generica"));
             dictionary.Add(new KeyValuePair<string, string>("Query", varSqlFoto));
+            dictionary.Add(new KeyValuePair<string, string>("Parametros", JsonConvert.SerializeObject(new Dictionary<string, object> { { "codigo", Convert.ToString(imovel.Codigo) }, { "url", FotosLaudosDiretorioURL } })));
 
             try
             {
@@ -383,6 +379,7 @@ namespace ImoCorretor.Views.Imoveis
                 varTelWhatSapp = varTelWhatSapp.Replace("(", "");
                 varTelWhatSapp = varTelWhatSapp.Replace(")", "");
                 varTelWhatSapp = varTelWhatSapp.Replace(".", "");
+                varTelWhatSapp = varTelWhatSapp.Replace(" ", "");
 
                 //valida se colocou o ddd se nao for 9 digitos tambem inclui ddd do rio no caso 21
                 if (varTelWhatSapp.Trim().ToString().Length > 0)
@@ -408,7 +405,7 @@ namespace ImoCorretor.Views.Imoveis
                 }
 
                 await navigation.PopModalAsync();
-                tcs.SetResult(result);
+                tcs.TrySetResult(result);
             });
 
             Button btnCancel = new Button { HorizontalOptions = LayoutOptions.EndAndExpand };
@@ -419,7 +416,7 @@ namespace ImoCorretor.Views.Imoveis
             btnCancel.Clicked += new EventHandler(async (s, e) =>
             {
                 await navigation.PopModalAsync();
-                tcs.SetResult("CANCELAR");
+                tcs.TrySetResult("CANCELAR");
             });
 
             StackLayout btns = new StackLayout { Orientation = StackOrientation.Horizontal };
@@ -454,12 +451,12 @@ namespace ImoCorretor.Views.Imoveis
 
             string varSqlAtualizaImovel = "";
             varSqlAtualizaImovel = "UPDATE `imoveis_venda` SET `data_atualizacao`='" + varData + "'";
-            varSqlAtualizaImovel = varSqlAtualizaImovel + ", Operacao='" + EscapaSql(StatusImovel) + "'";
-            varSqlAtualizaImovel = varSqlAtualizaImovel + ", atualizado_por='" + EscapaSql(NomeUsuario) + "'";
+            varSqlAtualizaImovel = varSqlAtualizaImovel + ", Operacao=@status";
+            varSqlAtualizaImovel = varSqlAtualizaImovel + ", atualizado_por=@usuario";
             varSqlAtualizaImovel = varSqlAtualizaImovel + " WHERE id = " + ImovelSelecionado.Id.ToString();
 
             WebServiceWill FuncaoWebService = new WebServiceWill();
-            string varSalvaWS = await FuncaoWebService.InsertUpdateDeleteWebService(varSqlAtualizaImovel);
+            string varSalvaWS = await FuncaoWebService.InsertUpdateDeleteWebService(varSqlAtualizaImovel, new Dictionary<string, object> { { "status", StatusImovel }, { "usuario", NomeUsuario } });
 
             //avalia retorno de sucesso do serviço
             try
@@ -475,15 +472,14 @@ namespace ImoCorretor.Views.Imoveis
             }
             catch (Exception ex)
             {
-
-
+                await DisplayAlert("PROBLEMA COM WEBSERVICE", varSalvaWS, "OK");
             }
 
         }     
 
         private async void ClickTelefone2(object sender, EventArgs e)
         {
-            var varTelefone = imovel.ProprietarioTelefoneCelular.ToString();
+            var varTelefone = imovel.ProprietarioTelefoneCelular?.ToString() ?? "";
 
             var action = await this.DisplayActionSheet("O que deseja fazer com número: " + varTelefone, "CANCELA", null, "WHATSAPP", "SMS", "LIGAR");
 
@@ -721,7 +717,7 @@ namespace ImoCorretor.Views.Imoveis
 
         private async void ClickEmail(object sender, EventArgs e)
         {
-            var varEmail = imovel.ProprietarioEmail.ToString();
+            var varEmail = imovel.ProprietarioEmail?.ToString() ?? "";
 
             var varListhEmail = new List<string> { varEmail };
 

@@ -52,23 +52,18 @@ namespace ImoCorretor.Views.Imoveis
                 UsuarioPoderVerProprietarioTodosImoveis = Application.Current.Properties["PoderVerProprietarioTodosImoveis"]?.ToString() ?? "";
                 NomeUsuario = Application.Current.Properties["Login"]?.ToString() ?? "";
 
-                UsuarioPerfilImovel = Application.Current.Properties["UsuarioPerfilImovel"].ToString() ?? "";
+                UsuarioPerfilImovel = Application.Current.Properties["UsuarioPerfilImovel"]?.ToString() ?? "";
 
                 LoadDadosImovel(VarCodigoImovel);
             }
         }
 
         #region "Processamento"
-        private static string EscaparSql(string valor)
-        {
-            return (valor ?? "").Replace("\\", "\\\\").Replace("'", "''");
-        }
-
         public async void LoadDadosImovel(string VarCodigoImovel)
         {
             string WhereStatement = "tbIMO.`Operacao`<>'EXCLUIDO'";
             WhereStatement += " AND (tbIMO.`aprovado_por`<>'' and not tbIMO.`aprovado_por` is null)";
-            WhereStatement += " AND tbIMO.Codigo = '" + EscaparSql(VarCodigoImovel) + "'";
+            WhereStatement += " AND tbIMO.Codigo = @codigo";
 
             string WhereStatement2 = WhereStatement.Replace("tbIMO.", "tbIMO2.");
 
@@ -127,7 +122,7 @@ namespace ImoCorretor.Views.Imoveis
             strQuery += ",tbIMO.`Referencia Localizacao` as Localizacao, tbIMO.gleba as Gleba";
 
 
-            strQuery += ",(SELECT CONCAT('" + EscaparSql(FotosLaudosDiretorioURL) + "',tbFoto.nome_foto) FROM foto_imoveis tbFoto WHERE tbFoto.codigo_imovel = tbIMO.Codigo ORDER BY ordem LIMIT 1) as FotoPrincipal";
+            strQuery += ",(SELECT CONCAT(@url,tbFoto.nome_foto) FROM foto_imoveis tbFoto WHERE tbFoto.codigo_imovel = tbIMO.Codigo ORDER BY ordem LIMIT 1) as FotoPrincipal";
             strQuery += ",(Select count(tbIMO2.id) from imoveis_venda tbIMO2 where " + WhereStatement2 + ") as TotalRegistros";
             strQuery += " FROM `imoveis_venda` tbIMO ";
             strQuery += " WHERE " + WhereStatement;
@@ -140,6 +135,7 @@ namespace ImoCorretor.Views.Imoveis
             postData.Add(new KeyValuePair<string, string>("Pass", (Pass ?? "")));
             postData.Add(new KeyValuePair<string, string>("TipoConsulta", "Generica"));
             postData.Add(new KeyValuePair<string, string>("Query", strQuery));
+            postData.Add(new KeyValuePair<string, string>("Parametros", JsonConvert.SerializeObject(new Dictionary<string, object> { { "codigo", VarCodigoImovel ?? "" }, { "url", FotosLaudosDiretorioURL } })));
 
             try
             {

@@ -57,7 +57,7 @@ namespace ImoCorretor.Views.Imoveis
         }
         private async void txtCep_Unfocused(object sender, FocusEventArgs e)
         {
-            if (txtCep.Text.ToString().Trim() != "")
+            if (!string.IsNullOrWhiteSpace(txtCep.Text))
             {
                 var wc = new HttpClient() ;
 

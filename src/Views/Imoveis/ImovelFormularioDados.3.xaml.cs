@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using System.Threading.Tasks;
@@ -48,6 +49,7 @@ namespace ImoCorretor.Views.Imoveis
             string Valores = "";
             string varInsertUpdate = "";
             string SentencaUpdate = "";
+            var ValoresTexto = new Dictionary<string, object>();
 
 
             PropertyInfo[] properties = typeof(Imovel).GetProperties(); // < -returns an array of PropertyInfo  
@@ -136,7 +138,8 @@ namespace ImoCorretor.Views.Imoveis
                         }
                         else
                         {
-                            ValorAtual = "'" + Convert.ToString(ValorDaPropriedade).ToUpper().Replace("\\", "\\\\").Replace("'", "''") + "'";
+                            ValorAtual = "@" + NomeDaPropriedade;
+                            ValoresTexto[NomeDaPropriedade] = Convert.ToString(ValorDaPropriedade).ToUpper();
                         }
                         break;
                 }
@@ -191,7 +194,7 @@ namespace ImoCorretor.Views.Imoveis
 
 
             WebServiceWill varWebService = new WebServiceWill();
-            string varRetornoInsertUpdade = await varWebService.InsertUpdateDeleteWebService(varInsertUpdate);
+            string varRetornoInsertUpdade = await varWebService.InsertUpdateDeleteWebService(varInsertUpdate, ValoresTexto);
 
             try
             {
@@ -229,9 +232,9 @@ namespace ImoCorretor.Views.Imoveis
         private async Task<bool> AtualizaNovoCodigoNoLaudo(int varId, string varNovoCodigo)
         {
             bool GravacaoSucesso = true;
-            string varInsertUpdate = "UPDATE `imoveis_venda` SET Codigo='" + (varNovoCodigo ?? "").Replace("\\", "\\\\").Replace("'", "''") + "' WHERE `id`= " + varId.ToString() + "";
+            string varInsertUpdate = "UPDATE `imoveis_venda` SET Codigo=@codigo WHERE `id`= " + varId.ToString() + "";
             WebServiceWill varWebService = new WebServiceWill();
-            string varRetornoInsertUpdade = await varWebService.InsertUpdateDeleteWebService(varInsertUpdate);
+            string varRetornoInsertUpdade = await varWebService.InsertUpdateDeleteWebService(varInsertUpdate, new Dictionary<string, object> { { "codigo", varNovoCodigo ?? "" } });
 
             try
             {
@@ -358,7 +361,7 @@ namespace ImoCorretor.Views.Imoveis
                 {
                     return _iDLaudo.ToString();
                 }
-                return "";
+                return _iDLaudo.ToString();
             }
             catch (Exception ex)
             {
@@ -366,7 +369,7 @@ namespace ImoCorretor.Views.Imoveis
                 await this.DisplayActionSheet("PROBLEMA COM CONEXÃO DE INTERNET: " + ex.ToString(), "OK", null);
                 varImovelJaExiste = false;
                 fraAvisoEndRepetido.IsVisible = false;
-                return "";
+                return _iDLaudo.ToString();
             }
         }
 
@@ -510,18 +513,18 @@ namespace ImoCorretor.Views.Imoveis
         }
         void txtValor_Unfocused(object sender, FocusEventArgs e)
         {
-            string value = txtValor.Text.ToString();
-            SourceLaudoImovel.ValorSemTaxas = Convert.ToDouble(value); 
+            double.TryParse(txtValor.Text, NumberStyles.Float, CultureInfo.InvariantCulture, out double value);
+            SourceLaudoImovel.ValorSemTaxas = value;
         }
         void txtCondominio_Unfocused(object sender, FocusEventArgs e)
         {
-            string value = txtCondominio.Text.ToString();
-            SourceLaudoImovel.ValorCondominio = Convert.ToDouble(value);
+            double.TryParse(txtCondominio.Text, NumberStyles.Float, CultureInfo.InvariantCulture, out double value);
+            SourceLaudoImovel.ValorCondominio = value;
         }
         void txtIptu_Unfocused(object sender, FocusEventArgs e)
         {
-            string value = txtIptu.Text.ToString();
-            SourceLaudoImovel.ValorIptu = Convert.ToDouble(value);
+            double.TryParse(txtIptu.Text, NumberStyles.Float, CultureInfo.InvariantCulture, out double value);
+            SourceLaudoImovel.ValorIptu = value;
         }
 
         void txtSetor_Focused(object sender, FocusEventArgs e)

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Threading.Tasks;
@@ -10,32 +11,35 @@ namespace ImoCorretor.Views.Imoveis
 {
     public partial class ImovelFormularioDados : ContentPage
     {
-        private static string EscapaValorSql(string valor)
-        {
-            return valor?.Replace("\\", "\\\\").Replace("'", "''");
-        }
-
         //******************************************************
         //VERIFICO SE O ENDEREÇO JA FOI CADASTRADO PREVIAMENTE
         //******************************************************
         private async Task<string> VerificaEnderecoCadastrado()
         {
             //VERIFICO INICIALMENTE SE O ENDEREÇO JA EXISTE
-            string varStrCondicoes = "Codigo<>" + "'" + EscapaValorSql(SourceLaudoImovel.Codigo?.Trim()) + "'";
-            varStrCondicoes = varStrCondicoes + " AND `setor`=" + "'" + EscapaValorSql(SourceLaudoImovel.Setor?.Trim()) + "'";
+            var varValores = new Dictionary<string, object>
+            {
+                { "codigo", SourceLaudoImovel.Codigo?.Trim() ?? "" }, { "setor", SourceLaudoImovel.Setor?.Trim() ?? "" }, { "cep", SourceLaudoImovel.Cep?.Trim() ?? "" },
+                { "numero", SourceLaudoImovel.endereco_numero?.Trim() ?? "" }, { "bloco", SourceLaudoImovel.endereco_bloco?.Trim() ?? "" }, { "apto", SourceLaudoImovel.endereco_apto?.Trim() ?? "" },
+                { "cobertura", SourceLaudoImovel.endereco_cobertura?.Trim() ?? "" }, { "sala", SourceLaudoImovel.endereco_sala?.Trim() ?? "" }, { "casa", SourceLaudoImovel.endereco_casa?.Trim() ?? "" },
+                { "loja", SourceLaudoImovel.endereco_loja?.Trim() ?? "" }, { "lote", SourceLaudoImovel.endereco_lote?.Trim() ?? "" }, { "quadra", SourceLaudoImovel.endereco_quadra?.Trim() ?? "" },
+                { "bairro", SourceLaudoImovel.Bairro?.Trim() ?? "" }
+            };
+            string varStrCondicoes = "Codigo<>@codigo";
+            varStrCondicoes = varStrCondicoes + " AND `setor`=@setor";
             varStrCondicoes = varStrCondicoes + " AND `OPERACAO`<>'EXCLUIDO'";
             varStrCondicoes = varStrCondicoes + " AND (`aprovado_por`<>'' and not `aprovado_por` is null)"; //ANALISO APENAS IMOVEIS QUE ESTÃO APROVADOS PARA NAO PERDER LAUDOS EM ANDAMENTO
-            varStrCondicoes = varStrCondicoes + " AND `cep` = '" + EscapaValorSql(SourceLaudoImovel.Cep?.Trim()) + "'";
-            varStrCondicoes = varStrCondicoes + " AND `endereco_numero` = '" + EscapaValorSql(SourceLaudoImovel.endereco_numero?.Trim()) + "'";
-            varStrCondicoes = varStrCondicoes + " AND `endereco_bloco` = '" + EscapaValorSql(SourceLaudoImovel.endereco_bloco?.Trim()) + "'";
-            varStrCondicoes = varStrCondicoes + " AND `endereco_apto` = '" + EscapaValorSql(SourceLaudoImovel.endereco_apto?.Trim()) + "'";
-            varStrCondicoes = varStrCondicoes + " AND `endereco_cobertura` = '" + EscapaValorSql(SourceLaudoImovel.endereco_cobertura?.Trim()) + "'";
-            varStrCondicoes = varStrCondicoes + " AND `endereco_sala` = '" + EscapaValorSql(SourceLaudoImovel.endereco_sala?.Trim()) + "'";
-            varStrCondicoes = varStrCondicoes + " AND `endereco_casa` = '" + EscapaValorSql(SourceLaudoImovel.endereco_casa?.Trim()) + "'";
-            varStrCondicoes = varStrCondicoes + " AND `endereco_loja` = '" + EscapaValorSql(SourceLaudoImovel.endereco_loja?.Trim()) + "'";
-            varStrCondicoes = varStrCondicoes + " AND `endereco_lote` = '" + EscapaValorSql(SourceLaudoImovel.endereco_lote?.Trim()) + "'";
-            varStrCondicoes = varStrCondicoes + " AND `endereco_quadra` = '" + EscapaValorSql(SourceLaudoImovel.endereco_quadra?.Trim()) + "'";
-            varStrCondicoes = varStrCondicoes + " AND `Bairro` = '" + EscapaValorSql(SourceLaudoImovel.Bairro?.Trim()) + "'";
+            varStrCondicoes = varStrCondicoes + " AND `cep` = @cep";
+            varStrCondicoes = varStrCondicoes + " AND `endereco_numero` = @numero";
+            varStrCondicoes = varStrCondicoes + " AND `endereco_bloco` = @bloco";
+            varStrCondicoes = varStrCondicoes + " AND `endereco_apto` = @apto";
+            varStrCondicoes = varStrCondicoes + " AND `endereco_cobertura` = @cobertura";
+            varStrCondicoes = varStrCondicoes + " AND `endereco_sala` = @sala";
+            varStrCondicoes = varStrCondicoes + " AND `endereco_casa` = @casa";
+            varStrCondicoes = varStrCondicoes + " AND `endereco_loja` = @loja";
+            varStrCondicoes = varStrCondicoes + " AND `endereco_lote` = @lote";
+            varStrCondicoes = varStrCondicoes + " AND `endereco_quadra` = @quadra";
+            varStrCondicoes = varStrCondicoes + " AND `Bairro` = @bairro";
 
             string varStrSelectSincOrcCad = "SELECT id,tipo,Codigo,CONCAT(Endereco,', ',endereco_numero,' ',complemento) as EnderecoCompleto,OPERACAO,`Valor Aluguel` as ValorSemTaxas";
 
@@ -51,7 +55,7 @@ namespace ImoCorretor.Views.Imoveis
 
             try
             {
-                string varStrResultadoImoveis = await Busca.ConsultaGenericaWebService(varStrSelectSincOrcCad);
+                string varStrResultadoImoveis = await Busca.ConsultaGenericaWebService(varStrSelectSincOrcCad, varValores);
 
                 Imovel[] varResultadoRequisicoesImoveis = JsonConvert.DeserializeObject<Imovel[]>(varStrResultadoImoveis);
 
@@ -199,7 +203,7 @@ namespace ImoCorretor.Views.Imoveis
 
             string CondicoesAutenticaUsuario = "(`status`<>'EXCLUIDO' or `status` IS NULL) and bloqueado='N'";
 
-            CondicoesAutenticaUsuario = CondicoesAutenticaUsuario + " AND `Nome do Usuario`='" + EscapaValorSql(varUsuarioAutenticado) + "' AND `senha_app_imogerencia`='" + EscapaValorSql(varSenhaAutenticado) + "'";
+            CondicoesAutenticaUsuario = CondicoesAutenticaUsuario + " AND `Nome do Usuario`=@usuario AND `senha_app_imogerencia`=@senha";
 
             if (TipoAutenticacao == "CONFERÊNCIA LAUDO")
             {
@@ -228,7 +232,7 @@ namespace ImoCorretor.Views.Imoveis
             WebServiceWill buscaInfoImoveis = new WebServiceWill();
 
 
-            string varStrResultadoAutenticacao = await buscaInfoImoveis.ConsultaGenericaWebService(varStrSelectAutenticaUsuario);
+            string varStrResultadoAutenticacao = await buscaInfoImoveis.ConsultaGenericaWebService(varStrSelectAutenticaUsuario, new Dictionary<string, object> { { "usuario", varUsuarioAutenticado ?? "" }, { "senha", varSenhaAutenticado ?? "" } });
 
             try
             {
@@ -269,6 +273,7 @@ namespace ImoCorretor.Views.Imoveis
                     "Usuário ou Senha INVÁLIDO",
                     "OK",
                     null);
+                    return false;
                 }
             }
             catch (Exception ex)
@@ -279,6 +284,7 @@ namespace ImoCorretor.Views.Imoveis
                 "PROBLEMA COM CONEXÃO DE INTERNET: " + ex,
                 "OK",
                 null);
+                return false;
             }
 
 
@@ -309,13 +315,13 @@ namespace ImoCorretor.Views.Imoveis
 
 
             varStrSelectNFotos = "tbFOT.excluido='N'";
-            varStrSelectNFotos = varStrSelectNFotos + " AND tbFOT.codigo_imovel='" + EscapaValorSql(this.SourceLaudoImovel.Codigo) + "'";
+            varStrSelectNFotos = varStrSelectNFotos + " AND tbFOT.codigo_imovel=@codigo";
 
             string varStrSelect = "";
 
 
             varStrSelect = "SELECT 0 as PosicaoFoto,'N' as selecionar, tbFOT.id_foto as IdFoto,tbFOT.codigo_imovel as CodigoImovel,tbFOT.nome_foto as NomeFoto,tbFOT.Status,tbFOT.titulo_grupo as TituloGrupo";
-            varStrSelect = varStrSelect + ",CONCAT('" + FotosLaudosDiretorioURL + "',tbFOT.nome_foto) as UrlFoto";
+            varStrSelect = varStrSelect + ",CONCAT(@url,tbFOT.nome_foto) as UrlFoto";
 
             varStrSelect = varStrSelect + " FROM `foto_imoveis` tbFOT ";
             varStrSelect = varStrSelect + " WHERE " + varStrSelectNFotos;
@@ -325,7 +331,7 @@ namespace ImoCorretor.Views.Imoveis
 
 
 
-            string varStrResultado = await Busca.ConsultaGenericaWebService(varStrSelect);
+            string varStrResultado = await Busca.ConsultaGenericaWebService(varStrSelect, new Dictionary<string, object> { { "codigo", this.SourceLaudoImovel.Codigo ?? "" }, { "url", FotosLaudosDiretorioURL ?? "" } });
 
             try
             {
@@ -369,13 +375,13 @@ namespace ImoCorretor.Views.Imoveis
 
                 string varStrSelect = "SELECT tbMOV.id,tbMOV.tipo,tbMOV.registro_data,tbMOV.data,tbMOV.obs,tbMOV.setor,tbMOV.nome_usuario as id_usuario,tbUSU.`Nome do Usuario` as usuario,tbMOV.numero_chave,tbMOV.codigo_imovel FROM movimentacao_chaves tbMOV";
                 varStrSelect = varStrSelect + " LEFT JOIN usuario tbUSU ON tbUSU.id=tbMOV.nome_usuario";
-                varStrSelect = varStrSelect + " WHERE tbMOV.codigo_imovel='" + EscapaValorSql(this.SourceLaudoImovel.Codigo) + "' AND tbMOV.numero_chave=" + this.SourceLaudoImovel.chaves_numero + " AND tbMOV.setor='" + EscapaValorSql(varSetorImovel) + "' order BY ID DESC LIMIT 1";
+                varStrSelect = varStrSelect + " WHERE tbMOV.codigo_imovel=@codigo AND tbMOV.numero_chave=" + this.SourceLaudoImovel.chaves_numero + " AND tbMOV.setor=@setor order BY ID DESC LIMIT 1";
 
 
 
 
 
-                string varStrResultado = await Busca.ConsultaGenericaWebService(varStrSelect);
+                string varStrResultado = await Busca.ConsultaGenericaWebService(varStrSelect, new Dictionary<string, object> { { "codigo", this.SourceLaudoImovel.Codigo ?? "" }, { "setor", varSetorImovel } });
 
                 try
                 {
