@@ -16,7 +16,8 @@ namespace ASApi.Utils
         {
             try
             {
-                var resposta = await new HttpClient().GetAsync(EnderecosServico.Api + controller + "/" + action + "/" + parametro);
+                using var cliente = new HttpClient();
+                using var resposta = await cliente.GetAsync(EnderecosServico.Api + controller + "/" + action + "/" + parametro);
                 return (resposta.IsSuccessStatusCode, await resposta.Content.ReadAsStringAsync());
             }
             catch (Exception ex)

@@ -96,9 +96,9 @@ namespace ImoCorretor.Classes
 
             try
             {
-                var cliente = new HttpClient();
+                using var cliente = new HttpClient();
                 cliente.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
-                var resposta = await cliente.PostAsync(EnderecosServico.WebService + "ConsultasGenericas.php", new FormUrlEncodedContent(tabela));
+                using var resposta = await cliente.PostAsync(EnderecosServico.WebService + "ConsultasGenericas.php", new FormUrlEncodedContent(tabela));
                 return await resposta.Content.ReadAsStringAsync();
             }
             catch (Exception ex)

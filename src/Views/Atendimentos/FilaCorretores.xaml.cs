@@ -165,11 +165,11 @@ namespace ImoCorretor.Views.Atendimentos
 
             try
             {
-                var cliente = new HttpClient();
+                using var cliente = new HttpClient();
                 cliente.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
 
                 var cont = new FormUrlEncodedContent(tabela);
-                var response3 = await cliente.PostAsync(EnderecosServico.WebService + "ConsultasGenericas.php", cont);
+                using var response3 = await cliente.PostAsync(EnderecosServico.WebService + "ConsultasGenericas.php", cont);
                 if (response3.IsSuccessStatusCode)
                 {
                     var somedata = Newtonsoft.Json.JsonConvert.DeserializeObject<CamposFilaCorretores[]>(response3.Content.ReadAsStringAsync().Result);
@@ -254,11 +254,11 @@ namespace ImoCorretor.Views.Atendimentos
 
             try
             {
-                var cliente = new HttpClient();
+                using var cliente = new HttpClient();
                 cliente.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
 
                 var cont = new FormUrlEncodedContent(tabela);
-                var response3 = await cliente.PostAsync(EnderecosServico.WebService + "ConsultasGenericas.php", cont);
+                using var response3 = await cliente.PostAsync(EnderecosServico.WebService + "ConsultasGenericas.php", cont);
                 if (response3.IsSuccessStatusCode)
                 {
                     var somedata = Newtonsoft.Json.JsonConvert.DeserializeObject<CamposFilaCorretores[]>(response3.Content.ReadAsStringAsync().Result);

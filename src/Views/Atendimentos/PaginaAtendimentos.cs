@@ -340,13 +340,15 @@ namespace ImoCorretor.Views.Atendimentos
                 await Email.ComposeAsync(message);
 
             }
-            catch (FeatureNotSupportedException)
+            catch (FeatureNotSupportedException ex)
             {
                 // Sem suporte
+                await DisplayAlert("Falhou !!!", "O envio de E-mail não é suportado neste dispositivo." + ex.Message, "OK");
             }
-            catch (Exception)
+            catch (Exception ex)
             {
                 // Algum outro erro ocorreu.
+                await DisplayAlert("Falhou !!!", ex.Message, "OK");
             }
         }
 

@@ -115,10 +115,10 @@ namespace ImoCorretor.Views.Atendimentos {
                     parametros2.Add(new KeyValuePair<string, string>("Parametros", ParametrosFiltro()));
 
                     try {
-                        HttpClient httpClient2 = new HttpClient();
+                        using HttpClient httpClient2 = new HttpClient();
                         httpClient2.DefaultRequestHeaders.Accept.Add(new System.Net.Http.Headers.MediaTypeWithQualityHeaderValue("application/json"));
                         var content2 = new FormUrlEncodedContent(parametros2);
-                        var response2 = await httpClient2.PostAsync(EnderecosServico.WebService + "ConsultasGenericas.php", content2);
+                        using var response2 = await httpClient2.PostAsync(EnderecosServico.WebService + "ConsultasGenericas.php", content2);
                         if (response2.IsSuccessStatusCode) {
                             var json2 = response2.Content.ReadAsStringAsync().Result;
                             tabelamsgusuario = JsonConvert.DeserializeObject<ObservableCollection<TabelaMsgUsuarios>>(json2);
@@ -161,11 +161,13 @@ namespace ImoCorretor.Views.Atendimentos {
                         else {
                             IEnumerable<TabelaMsgUsuarios> lastUpdates1 = Enumerable.Empty<TabelaMsgUsuarios>();
                             lstAtendimentoPorStatus.ItemsSource = lastUpdates1;
+                            await DisplayAlert("PROBLEMA COM WEBSERVICE", await response2.Content.ReadAsStringAsync(), "OK");
                         }
                     }
                     catch (Exception ex) {
                         IEnumerable<TabelaMsgUsuarios> lastUpdates1 = Enumerable.Empty<TabelaMsgUsuarios>();
                         lstAtendimentoPorStatus.ItemsSource = lastUpdates1;
+                        await DisplayAlert("Falhou !!!", ex.Message, "OK");
                     }
                     popupLoadingView.IsVisible = false;
                     activityIndicator.IsRunning = false;
@@ -266,10 +268,10 @@ namespace ImoCorretor.Views.Atendimentos {
                     parametros2.Add(new KeyValuePair<string, string>("Parametros", ParametrosFiltro()));
 
                     try {
-                        HttpClient httpClient2 = new HttpClient();
+                        using HttpClient httpClient2 = new HttpClient();
                         httpClient2.DefaultRequestHeaders.Accept.Add(new System.Net.Http.Headers.MediaTypeWithQualityHeaderValue("application/json"));
                         var content2 = new FormUrlEncodedContent(parametros2);
-                        var response2 = await httpClient2.PostAsync(EnderecosServico.WebService + "ConsultasGenericas.php", content2);
+                        using var response2 = await httpClient2.PostAsync(EnderecosServico.WebService + "ConsultasGenericas.php", content2);
                         if (response2.IsSuccessStatusCode) {
                             var json2 = response2.Content.ReadAsStringAsync().Result;
                             
@@ -296,6 +298,7 @@ namespace ImoCorretor.Views.Atendimentos {
                             lstConsultaSimples.ItemsSource = lastUpdates1;
                             LblTotalAtendimentos.Text = "Nenhum atendimento foi realizado!!";
                             ImagemTituloConsultaSimples.Source = "chorando36.png";
+                            await DisplayAlert("PROBLEMA COM WEBSERVICE", await response2.Content.ReadAsStringAsync(), "OK");
                         }
                     }
                     catch (Exception ex) {
@@ -303,6 +306,7 @@ namespace ImoCorretor.Views.Atendimentos {
                         lstConsultaSimples.ItemsSource = lastUpdates1;
                         LblTotalAtendimentos.Text = "Nenhum atendimento foi realizado!!";
                         ImagemTituloConsultaSimples.Source = "chorando36.png";
+                        await DisplayAlert("Falhou !!!", ex.Message, "OK");
                     }
                     AgrupandoAtendimentosTotaisSinteticos();
                     popupLoadingView.IsVisible = false;

@@ -110,16 +110,16 @@ namespace ImoCorretor.Views.Atendimentos
 
                     try
                     {
-                        HttpClient httpClient = new HttpClient();
+                        using HttpClient httpClient = new HttpClient();
                         httpClient.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
                         var req = new FormUrlEncodedContent(keyValues);
-                        var response = await httpClient.PostAsync(EnderecosServico.WebService + "ConsultasGenericas.php", req);
+                        using var response = await httpClient.PostAsync(EnderecosServico.WebService + "ConsultasGenericas.php", req);
 
                         if (response.IsSuccessStatusCode)
                         {
                             var consulta = JsonConvert.DeserializeObject<Atendimento[]>(response.Content.ReadAsStringAsync().Result);
                             ItensListagemAtendimento = new ObservableCollection<Atendimento>();
-                            if (consulta == null)
+                            if (consulta == null || consulta.Length == 0)
                             {
                                 lstAtendimentoMeioContato.ItemsSource = ItensListagemAtendimento.OrderBy(c => c.MeioContato).ThenBy(c => c.TipoAcesso).GroupBy(c => c.MeioContato).Select(meioscontatos => new Group<string, Atendimento>(meioscontatos.Key, meioscontatos.ToList<Atendimento>()));
                                 ImagemTituloMeioContato.Source = "chorando36.png";
@@ -137,6 +137,7 @@ namespace ImoCorretor.Views.Atendimentos
                             lstAtendimentoMeioContato.ItemsSource = Enumerable.Empty<Atendimento>();
                             ImagemTituloMeioContato.Source = "chorando36.png";
                             LblTotalAtendimentosMeioContato.Text = "Nenhum atendimento foi realizado!";
+                            await DisplayAlert("PROBLEMA COM WEBSERVICE", await response.Content.ReadAsStringAsync(), "OK");
                         }
                     }
                     catch (Exception ex)
@@ -144,6 +145,7 @@ namespace ImoCorretor.Views.Atendimentos
                         lstAtendimentoMeioContato.ItemsSource = Enumerable.Empty<Atendimento>();
                         ImagemTituloMeioContato.Source = "chorando36.png";
                         LblTotalAtendimentosMeioContato.Text = "Nenhum atendimento foi realizado!";
+                        await DisplayAlert("Falhou !!!", ex.Message, "OK");
                         
                         popupLoadingView.IsVisible = false;
                         activityIndicator.IsRunning = false;
@@ -260,16 +262,16 @@ namespace ImoCorretor.Views.Atendimentos
 
                     try
                     {
-                        HttpClient httpClient = new HttpClient();
+                        using HttpClient httpClient = new HttpClient();
                         httpClient.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
                         var req = new FormUrlEncodedContent(keyValues);
-                        var response = await httpClient.PostAsync(EnderecosServico.WebService + "ConsultasGenericas.php", req);
+                        using var response = await httpClient.PostAsync(EnderecosServico.WebService + "ConsultasGenericas.php", req);
 
                         if (response.IsSuccessStatusCode)
                         {
                             var consulta = JsonConvert.DeserializeObject<Atendimento[]>(response.Content.ReadAsStringAsync().Result);
                             ItensListagemAtendimento = new ObservableCollection<Atendimento>();
-                            if (consulta == null)
+                            if (consulta == null || consulta.Length == 0)
                             {
                                 lstAtendimentoPorCorretor.ItemsSource = ItensListagemAtendimento.OrderBy(c => c.Corretor).ThenBy(c => c.MeioContato).GroupBy(c => c.Corretor).Select(corretor => new Group<string, Atendimento>(corretor.Key, corretor.ToList<Atendimento>()));
                                 ImagemTituloPorCorretor.Source = "chorando36.png";
@@ -287,6 +289,7 @@ namespace ImoCorretor.Views.Atendimentos
                             lstAtendimentoPorCorretor.ItemsSource = Enumerable.Empty<Atendimento>();
                             ImagemTituloPorCorretor.Source = "chorando36.png";
                             LblTotalAtendimentosPorCorretor.Text = "Nenhum atendimento foi realizado!";
+                            await DisplayAlert("PROBLEMA COM WEBSERVICE", await response.Content.ReadAsStringAsync(), "OK");
                         }
                     }
                     catch (Exception ex)
@@ -294,6 +297,7 @@ namespace ImoCorretor.Views.Atendimentos
                         lstAtendimentoPorCorretor.ItemsSource = Enumerable.Empty<Atendimento>();
                         ImagemTituloPorCorretor.Source = "chorando36.png";
                         LblTotalAtendimentosPorCorretor.Text = "Nenhum atendimento foi realizado!";
+                        await DisplayAlert("Falhou !!!", ex.Message, "OK");
                         
                         popupLoadingView.IsVisible = false;
                         activityIndicator.IsRunning = false;

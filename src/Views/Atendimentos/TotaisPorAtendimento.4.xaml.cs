@@ -108,18 +108,18 @@ namespace ImoCorretor.Views.Atendimentos
 
                     try
                     {
-                        var client = new HttpClient();
+                        using var client = new HttpClient();
                         client.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
 
                         var contento = new FormUrlEncodedContent(parametros);
 
-                        var response1 = await client.PostAsync(EnderecosServico.WebService + "ConsultasGenericas.php", contento);
+                        using var response1 = await client.PostAsync(EnderecosServico.WebService + "ConsultasGenericas.php", contento);
                         if (response1.IsSuccessStatusCode)
                         {
                             Classes.Atendimento[] ListaFeita = JsonConvert.DeserializeObject<Classes.Atendimento[]>(response1.Content.ReadAsStringAsync().Result);
                             ItensListagemAtendimento = new ObservableCollection<Classes.Atendimento>();
 
-                            if (ListaFeita == null)
+                            if (ListaFeita == null || ListaFeita.Length == 0)
                             {
                                 lstAtendimentoPorRecepcionista.ItemsSource = from c1 in ItensListagemAtendimento
                                                                              orderby c1.Corretor, c1.MeioContato
@@ -147,13 +147,15 @@ namespace ImoCorretor.Views.Atendimentos
                             lstAtendimentoPorRecepcionista.ItemsSource = Enumerable.Empty<Atendimento>();
                             ImagemTituloPorRecepcionista.Source = "chorando36.png";
                             LblTotalAtendimentosPorRecepcionista.Text = "Nenhum atendimento foi realizado!";
+                            await DisplayAlert("PROBLEMA COM WEBSERVICE", await response1.Content.ReadAsStringAsync(), "OK");
                         }
                     }
-                    catch (Exception)
+                    catch (Exception ex)
                     {
                         lstAtendimentoPorRecepcionista.ItemsSource = Enumerable.Empty<Atendimento>();
                         ImagemTituloPorRecepcionista.Source = "chorando36.png";
                         LblTotalAtendimentosPorRecepcionista.Text = "Nenhum atendimento foi realizado!";
+                        await DisplayAlert("Falhou !!!", ex.Message, "OK");
 
                         popupLoadingView.IsVisible = false;
                         activityIndicator.IsRunning = false;

@@ -353,10 +353,10 @@ namespace ImoCorretor.Views.Atendimentos
       nameValueCollection.Add(new KeyValuePair<string, string>("Query", query));
       try
       {
-        var httpClient = new HttpClient();
+        using var httpClient = new HttpClient();
         httpClient.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
         FormUrlEncodedContent content1 = new FormUrlEncodedContent(nameValueCollection);
-        HttpResponseMessage response1 = await httpClient.PostAsync(EnderecosServico.WebService + "ConsultasGenericas.php", content1);
+        using HttpResponseMessage response1 = await httpClient.PostAsync(EnderecosServico.WebService + "ConsultasGenericas.php", content1);
 
         if (response1.IsSuccessStatusCode)
         {

@@ -680,10 +680,12 @@ namespace ImoCorretor.Views.Imoveis
             catch (FeatureNotSupportedException fbsEx)
             {
                 // Email is not supported on this device
+                await DisplayAlert("Falhou !!!", "O envio de E-mail não é suportado neste dispositivo." + fbsEx.Message, "OK");
             }
             catch (Exception ex)
             {
                 // Some other exception occurred
+                await DisplayAlert("Falhou !!!", ex.Message, "OK");
             }
         }
 

@@ -298,13 +298,13 @@ namespace ImoCorretor.Views.Imoveis
             try
             {
                 //montagem do ws            
-                HttpClient client = new HttpClient();
+                using HttpClient client = new HttpClient();
                 client.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
 
                 //envia os valores por aqui 
                 var content = new FormUrlEncodedContent(dictionary);
                 //CONSULTAS
-                HttpResponseMessage Res = await client.PostAsync(EnderecosServico.WebService + "ConsultasGenericas.php", content);
+                using HttpResponseMessage Res = await client.PostAsync(EnderecosServico.WebService + "ConsultasGenericas.php", content);
 
                 //caso retorne com sucesso
                 if (Res.IsSuccessStatusCode)
@@ -329,11 +329,13 @@ namespace ImoCorretor.Views.Imoveis
                 else
                 {
                     Enumerable.Empty<ImovelFoto>();
+                    await DisplayAlert("PROBLEMA COM WEBSERVICE", await Res.Content.ReadAsStringAsync(), "OK");
                 }
             }
             catch (Exception ex)
             {
                 Enumerable.Empty<ImovelFoto>();
+                await DisplayAlert("Falhou !!!", ex.Message, "OK");
             }
         }
 
@@ -742,10 +744,12 @@ namespace ImoCorretor.Views.Imoveis
             catch (FeatureNotSupportedException fbsEx)
             {
                 // Email is not supported on this device
+                await DisplayAlert("Falhou !!!", "O envio de E-mail não é suportado neste dispositivo." + fbsEx.Message, "OK");
             }
             catch (Exception ex)
             {
                 // Some other exception occurred
+                await DisplayAlert("Falhou !!!", ex.Message, "OK");
             }
 
         }

@@ -139,11 +139,11 @@ namespace ImoCorretor.Views.Imoveis
 
             try
             {
-                HttpClient httpClient = new HttpClient();
+                using HttpClient httpClient = new HttpClient();
                 httpClient.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
 
                 var content = new FormUrlEncodedContent(postData);
-                var response = await httpClient.PostAsync(EnderecosServico.WebService + "ConsultasGenericas.php", content);
+                using var response = await httpClient.PostAsync(EnderecosServico.WebService + "ConsultasGenericas.php", content);
                 if (response.IsSuccessStatusCode)
                 {
                     var json = response.Content.ReadAsStringAsync().Result;
@@ -151,7 +151,7 @@ namespace ImoCorretor.Views.Imoveis
 
                     if (itemimovel != null)
                     {
-                        imovel = itemimovel[0];
+                        imovel = itemimovel.FirstOrDefault() ?? new Imovel();
 
                         if (imovel.Codigo != null)
                         {
@@ -171,10 +171,15 @@ namespace ImoCorretor.Views.Imoveis
                         imovel = null;
                     }
                 }
+                else
+                {
+                    await DisplayAlert("PROBLEMA COM WEBSERVICE", await response.Content.ReadAsStringAsync(), "OK");
+                }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
                 Enumerable.Empty<Imovel>();
+                await DisplayAlert("Falhou !!!", ex.Message, "OK");
             }
         }
         public void PermissoesParaVisualizarDados()

@@ -59,7 +59,7 @@ namespace ImoCorretor.Views.Imoveis
         {
             if (!string.IsNullOrWhiteSpace(txtCep.Text))
             {
-                var wc = new HttpClient() ;
+                using var wc = new HttpClient() ;
 
                 var cep = txtCep.Text.ToString();
 

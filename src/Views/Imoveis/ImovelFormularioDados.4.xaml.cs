@@ -352,6 +352,7 @@ namespace ImoCorretor.Views.Imoveis
             }
             catch (Exception)
             {
+                await DisplayAlert("PROBLEMA COM WEBSERVICE", varStrResultado, "OK");
             }
 
             return "";
@@ -444,6 +445,7 @@ namespace ImoCorretor.Views.Imoveis
                 catch (Exception ex)
                 {
                     ex.ToString();
+                    await DisplayAlert("PROBLEMA COM WEBSERVICE", varStrResultado, "OK");
                 }
             }
             else
