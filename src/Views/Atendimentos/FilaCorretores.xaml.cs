@@ -136,20 +136,20 @@ namespace ImoCorretor.Views.Atendimentos
             string agora1 = DateTime.Now.Date.Year.ToString()+"-"+ DateTime.Now.Date.Month.ToString() + "-" + DateTime.Now.Date.Day.ToString();
             string agora2 = DateTime.Now.Date.Year.ToString() + "-" + DateTime.Now.Date.Month.ToString() + "-" + DateTime.Now.Date.Day.ToString();
 
-            string x1 = "SELECT tbFILA.setor as Setor, tbFILA.nome_usuario as Corretor, tbFILA.fila as DescricaoFila, tbFILA.posicao as Posicao";
-            x1 += ", (SELECT COUNT(tbMSG1.id) as t1";
-            x1 += " FROM `msg_usuarios` tbMSG1";
-            x1 += " WHERE tbMSG1.setor=tbFILA.`setor` AND tbMSG1.fila_corretor=tbFILA.`fila` AND tbMSG1.`Data e Hora do Envio` BETWEEN '" + agora1 + " 00:00:00' AND '" + agora2 + " 23:59:59' AND tbMSG1.Para=tbFILA.nome_usuario AND tbMSG1.regra3='N'";
-            x1 += " ) as TotalAtendimentosNormais";
-            x1 += ", (SELECT COUNT(tbMSG1.id) as t1";
-            x1 += " FROM `msg_usuarios` tbMSG1";
-            x1 += " WHERE tbMSG1.setor=tbFILA.`setor` AND tbMSG1.fila_corretor=tbFILA.`fila` AND tbMSG1.`Data e Hora do Envio` BETWEEN '" + agora1 + " 00:00:00' AND '" + agora2 + " 23:59:59' AND tbMSG1.Para=tbFILA.nome_usuario AND tbMSG1.regra3='S'";
-            x1 += " ) as TotalAtendimentosRegra3";
-            x1 += ", (SELECT COUNT(tbBOLA.id) as t1";
-            x1 += " FROM `bola_atendimento` tbBOLA";
-            x1 += " WHERE tbBOLA.setor=tbFILA.`setor` AND tbBOLA.fila=tbFILA.`fila` AND tbBOLA.`data_hora` BETWEEN '" + agora1 + " 00:00:00' AND '" + agora2 + " 23:59:59' AND tbBOLA.nome_usuario=tbFILA.nome_usuario";
-            x1 += " ) as TomouBola";
-            x1 += " FROM `fila_corretores` tbFILA WHERE tbFILA.`setor`='LOCAÇÃO' ORDER BY tbFILA.`fila`,tbFILA.`posicao`,tbFILA.`id`";
+            string query = "SELECT tbFILA.setor as Setor, tbFILA.nome_usuario as Corretor, tbFILA.fila as DescricaoFila, tbFILA.posicao as Posicao";
+            query += ", (SELECT COUNT(tbMSG1.id) as t1";
+            query += " FROM `msg_usuarios` tbMSG1";
+            query += " WHERE tbMSG1.setor=tbFILA.`setor` AND tbMSG1.fila_corretor=tbFILA.`fila` AND tbMSG1.`Data e Hora do Envio` BETWEEN '" + agora1 + " 00:00:00' AND '" + agora2 + " 23:59:59' AND tbMSG1.Para=tbFILA.nome_usuario AND tbMSG1.regra3='N'";
+            query += " ) as TotalAtendimentosNormais";
+            query += ", (SELECT COUNT(tbMSG1.id) as t1";
+            query += " FROM `msg_usuarios` tbMSG1";
+            query += " WHERE tbMSG1.setor=tbFILA.`setor` AND tbMSG1.fila_corretor=tbFILA.`fila` AND tbMSG1.`Data e Hora do Envio` BETWEEN '" + agora1 + " 00:00:00' AND '" + agora2 + " 23:59:59' AND tbMSG1.Para=tbFILA.nome_usuario AND tbMSG1.regra3='S'";
+            query += " ) as TotalAtendimentosRegra3";
+            query += ", (SELECT COUNT(tbBOLA.id) as t1";
+            query += " FROM `bola_atendimento` tbBOLA";
+            query += " WHERE tbBOLA.setor=tbFILA.`setor` AND tbBOLA.fila=tbFILA.`fila` AND tbBOLA.`data_hora` BETWEEN '" + agora1 + " 00:00:00' AND '" + agora2 + " 23:59:59' AND tbBOLA.nome_usuario=tbFILA.nome_usuario";
+            query += " ) as TomouBola";
+            query += " FROM `fila_corretores` tbFILA WHERE tbFILA.`setor`='LOCAÇÃO' ORDER BY tbFILA.`fila`,tbFILA.`posicao`,tbFILA.`id`";
 
             int TotalNormais = 0;
             int TotalRegra3 = 0;
@@ -161,7 +161,7 @@ namespace ImoCorretor.Views.Atendimentos
             tabela.Add(new KeyValuePair<string, string>("Database", Database ?? ""));
             tabela.Add(new KeyValuePair<string, string>("Pass", Pass ?? ""));
             tabela.Add(new KeyValuePair<string, string>("TipoConsulta", "Generica"));
-            tabela.Add(new KeyValuePair<string, string>("Query", x1));
+            tabela.Add(new KeyValuePair<string, string>("Query", query));
 
             try
             {
@@ -172,16 +172,16 @@ namespace ImoCorretor.Views.Atendimentos
                 using var response3 = await cliente.PostAsync(EnderecosServico.WebService + "ConsultasGenericas.php", cont);
                 if (response3.IsSuccessStatusCode)
                 {
-                    var somedata = Newtonsoft.Json.JsonConvert.DeserializeObject<CamposFilaCorretores[]>(response3.Content.ReadAsStringAsync().Result);
+                    var consulta = Newtonsoft.Json.JsonConvert.DeserializeObject<CamposFilaCorretores[]>(response3.Content.ReadAsStringAsync().Result);
 
                     ItensListagemFilaLocacao = new ObservableCollection<CamposFilaCorretores>();
-                    if (somedata == null)
+                    if (consulta == null)
                     {
                         lstViewFilaLocacao.ItemsSource = (from c in ItensListagemFilaLocacao orderby c.Posicao group c by c.DescricaoFila into descricaofila select new Group<string, CamposFilaCorretores>(descricaofila.Key, descricaofila.ToList())).ToList();
                         return;
                     }
 
-                    foreach (var item in somedata)
+                    foreach (var item in consulta)
                     {
                         var addCamposFilaCorretores = new CamposFilaCorretores();
                         addCamposFilaCorretores.Setor = item.Setor;
@@ -225,20 +225,20 @@ namespace ImoCorretor.Views.Atendimentos
             string agora1 = DateTime.Now.Date.Year.ToString() + "-" + DateTime.Now.Date.Month.ToString() + "-" + DateTime.Now.Date.Day.ToString();
             string agora2 = DateTime.Now.Date.Year.ToString() + "-" + DateTime.Now.Date.Month.ToString() + "-" + DateTime.Now.Date.Day.ToString();
 
-            string x1 = "SELECT tbFILA.setor as Setor, tbFILA.nome_usuario as Corretor, tbFILA.fila as DescricaoFila, tbFILA.posicao as Posicao";
-            x1 += ", (SELECT COUNT(tbMSG1.id) as t1";
-            x1 += " FROM `msg_usuarios` tbMSG1";
-            x1 += " WHERE tbMSG1.setor=tbFILA.`setor` AND tbMSG1.fila_corretor=tbFILA.`fila` AND tbMSG1.`Data e Hora do Envio` BETWEEN '" + agora1 + " 00:00:00' AND '" + agora2 + " 23:59:59' AND tbMSG1.Para=tbFILA.nome_usuario AND tbMSG1.regra3='N'";
-            x1 += " ) as TotalAtendimentosNormais";
-            x1 += ", (SELECT COUNT(tbMSG1.id) as t1";
-            x1 += " FROM `msg_usuarios` tbMSG1";
-            x1 += " WHERE tbMSG1.setor=tbFILA.`setor` AND tbMSG1.fila_corretor=tbFILA.`fila` AND tbMSG1.`Data e Hora do Envio` BETWEEN '" + agora1 + " 00:00:00' AND '" + agora2 + " 23:59:59' AND tbMSG1.Para=tbFILA.nome_usuario AND tbMSG1.regra3='S'";
-            x1 += " ) as TotalAtendimentosRegra3";
-            x1 += ", (SELECT COUNT(tbBOLA.id) as t1";
-            x1 += " FROM `bola_atendimento` tbBOLA";
-            x1 += " WHERE tbBOLA.setor=tbFILA.`setor` AND tbBOLA.fila=tbFILA.`fila` AND tbBOLA.`data_hora` BETWEEN '" + agora1 + " 00:00:00' AND '" + agora2 + " 23:59:59' AND tbBOLA.nome_usuario=tbFILA.nome_usuario";
-            x1 += " ) as TomouBola";
-            x1 += " FROM `fila_corretores` tbFILA WHERE tbFILA.`setor`='CORRETAGEM' ORDER BY tbFILA.`fila`,tbFILA.`posicao`,tbFILA.`id`";
+            string query = "SELECT tbFILA.setor as Setor, tbFILA.nome_usuario as Corretor, tbFILA.fila as DescricaoFila, tbFILA.posicao as Posicao";
+            query += ", (SELECT COUNT(tbMSG1.id) as t1";
+            query += " FROM `msg_usuarios` tbMSG1";
+            query += " WHERE tbMSG1.setor=tbFILA.`setor` AND tbMSG1.fila_corretor=tbFILA.`fila` AND tbMSG1.`Data e Hora do Envio` BETWEEN '" + agora1 + " 00:00:00' AND '" + agora2 + " 23:59:59' AND tbMSG1.Para=tbFILA.nome_usuario AND tbMSG1.regra3='N'";
+            query += " ) as TotalAtendimentosNormais";
+            query += ", (SELECT COUNT(tbMSG1.id) as t1";
+            query += " FROM `msg_usuarios` tbMSG1";
+            query += " WHERE tbMSG1.setor=tbFILA.`setor` AND tbMSG1.fila_corretor=tbFILA.`fila` AND tbMSG1.`Data e Hora do Envio` BETWEEN '" + agora1 + " 00:00:00' AND '" + agora2 + " 23:59:59' AND tbMSG1.Para=tbFILA.nome_usuario AND tbMSG1.regra3='S'";
+            query += " ) as TotalAtendimentosRegra3";
+            query += ", (SELECT COUNT(tbBOLA.id) as t1";
+            query += " FROM `bola_atendimento` tbBOLA";
+            query += " WHERE tbBOLA.setor=tbFILA.`setor` AND tbBOLA.fila=tbFILA.`fila` AND tbBOLA.`data_hora` BETWEEN '" + agora1 + " 00:00:00' AND '" + agora2 + " 23:59:59' AND tbBOLA.nome_usuario=tbFILA.nome_usuario";
+            query += " ) as TomouBola";
+            query += " FROM `fila_corretores` tbFILA WHERE tbFILA.`setor`='CORRETAGEM' ORDER BY tbFILA.`fila`,tbFILA.`posicao`,tbFILA.`id`";
 
             int TotalNormais = 0;
             int TotalRegra3 = 0;
@@ -250,7 +250,7 @@ namespace ImoCorretor.Views.Atendimentos
             tabela.Add(new KeyValuePair<string, string>("Database", Database ?? ""));
             tabela.Add(new KeyValuePair<string, string>("Pass", Pass ?? ""));
             tabela.Add(new KeyValuePair<string, string>("TipoConsulta", "Generica"));
-            tabela.Add(new KeyValuePair<string, string>("Query", x1));
+            tabela.Add(new KeyValuePair<string, string>("Query", query));
 
             try
             {
@@ -261,16 +261,16 @@ namespace ImoCorretor.Views.Atendimentos
                 using var response3 = await cliente.PostAsync(EnderecosServico.WebService + "ConsultasGenericas.php", cont);
                 if (response3.IsSuccessStatusCode)
                 {
-                    var somedata = Newtonsoft.Json.JsonConvert.DeserializeObject<CamposFilaCorretores[]>(response3.Content.ReadAsStringAsync().Result);
+                    var consulta = Newtonsoft.Json.JsonConvert.DeserializeObject<CamposFilaCorretores[]>(response3.Content.ReadAsStringAsync().Result);
 
                     ItensListagemFilaVenda = new ObservableCollection<CamposFilaCorretores>();
-                    if (somedata == null)
+                    if (consulta == null)
                     {
                         lstViewFilaVenda.ItemsSource = (from c in ItensListagemFilaVenda orderby c.Posicao group c by c.DescricaoFila into descricaofila select new Group<string, CamposFilaCorretores>(descricaofila.Key, descricaofila.ToList())).ToList();
                         return;
                     }
 
-                    foreach (var item in somedata)
+                    foreach (var item in consulta)
                     {
                         var addCamposFilaCorretores = new CamposFilaCorretores();
                         addCamposFilaCorretores.Setor = item.Setor;

@@ -101,14 +101,14 @@ namespace ImoCorretor.Views.Atendimentos
                     // Any exception from here on, including a body that does not match
                     // ListaAtendimentos, lands in the catch below. There the list is emptied and
                     // the user is alerted.
-                    ListaAtendimentos _atendimentornar = Newtonsoft.Json.JsonConvert.DeserializeObject<ListaAtendimentos>(response.Item2.ToString());
+                    ListaAtendimentos atendimentosRetornados = Newtonsoft.Json.JsonConvert.DeserializeObject<ListaAtendimentos>(response.Item2.ToString());
 
                     // The last loaded list is kept in InformacoesYTelaAnterior.
-                    InformacoesYTelaAnterior.ListaAtendimentos = _atendimentornar;
-                    LblTotalAtendimentos.Text = "TOTAL DE " + _atendimentornar.Total + " CLIENTE(s)";
+                    InformacoesYTelaAnterior.ListaAtendimentos = atendimentosRetornados;
+                    LblTotalAtendimentos.Text = "TOTAL DE " + atendimentosRetornados.Total + " CLIENTE(s)";
 
                     lstConsultaSimples.ItemTemplate = ASApi.Utils.Adicionais.DataTemplateSelectors.ListViewCelulasDosAtendimentos();
-                    lstConsultaSimples.ItemsSource = _atendimentornar.Atendimentos;
+                    lstConsultaSimples.ItemsSource = atendimentosRetornados.Atendimentos;
                     LayoutGradeConsultaSimples.Span = 1;
                 }
                 catch (Exception)
@@ -183,52 +183,52 @@ namespace ImoCorretor.Views.Atendimentos
             {
                 try
                 {
-                    ListaAtendimentos _atendimentornar = Newtonsoft.Json.JsonConvert.DeserializeObject<ListaAtendimentos>(response.Item2.ToString());
+                    ListaAtendimentos atendimentosRetornados = Newtonsoft.Json.JsonConvert.DeserializeObject<ListaAtendimentos>(response.Item2.ToString());
                     //Verificando se vem apenas de uma consulta que não há nenhum filtro
                     if (NomeCliente == "" && Telefone == "")
                     {
-                        InformacoesYTelaAnterior.ListaAtendimentos = _atendimentornar;
-                        LblTotalAtendimentos.Text = "TOTAL DE " + _atendimentornar.Total + " CLIENTE(s)";
+                        InformacoesYTelaAnterior.ListaAtendimentos = atendimentosRetornados;
+                        LblTotalAtendimentos.Text = "TOTAL DE " + atendimentosRetornados.Total + " CLIENTE(s)";
 
                         lstConsultaSimples.ItemTemplate = ASApi.Utils.Adicionais.DataTemplateSelectors.ListViewCelulasDosAtendimentos();
-                        lstConsultaSimples.ItemsSource = _atendimentornar.Atendimentos;
+                        lstConsultaSimples.ItemsSource = atendimentosRetornados.Atendimentos;
                     }
                     else
                     {
-                        List<Atendimento> ListaRetornarCorretores = new List<Atendimento>();
+                        List<Atendimento> ListaRetornarAtendimentos = new List<Atendimento>();
 
                         // The name filter applies only when the phone is empty. If both are
                         // filled, the phone wins and the name is ignored.
                         if (NomeCliente != "" && Telefone == "")
                         {
-                            foreach (Atendimento item in _atendimentornar.Atendimentos)
+                            foreach (Atendimento item in atendimentosRetornados.Atendimentos)
                             {
                                 // Matching is a case-insensitive substring test. For example,
                                 // "silva" matches "JOÃO SILVA".
                                 if (item.Cliente.NomeCompleto.Contains(NomeCliente, StringComparison.OrdinalIgnoreCase))
                                 {
-                                    ListaRetornarCorretores.Add(item);
+                                    ListaRetornarAtendimentos.Add(item);
                                     // The total is rewritten on each match, so after the loop it
                                     // equals the number of matches.
-                                    LblTotalAtendimentos.Text = "TOTAL DE " + (ListaRetornarCorretores.Count) + " CLIENTE(s)";
+                                    LblTotalAtendimentos.Text = "TOTAL DE " + (ListaRetornarAtendimentos.Count) + " CLIENTE(s)";
                                 }
                             }
                         }
                         else
                         {
-                            foreach (Atendimento item in _atendimentornar.Atendimentos)
+                            foreach (Atendimento item in atendimentosRetornados.Atendimentos)
                             {
                                 if (item.Cliente.Telefone1.Contains(Telefone, StringComparison.OrdinalIgnoreCase))
                                 {
-                                    ListaRetornarCorretores.Add(item);
-                                    LblTotalAtendimentos.Text = "TOTAL DE " + (ListaRetornarCorretores.Count) + " CLIENTE(s)";
+                                    ListaRetornarAtendimentos.Add(item);
+                                    LblTotalAtendimentos.Text = "TOTAL DE " + (ListaRetornarAtendimentos.Count) + " CLIENTE(s)";
                                 }
                             }
                         }
-                        LblTotalAtendimentos.Text = "TOTAL DE " + (ListaRetornarCorretores.Count) + " CLIENTE(s)";
+                        LblTotalAtendimentos.Text = "TOTAL DE " + (ListaRetornarAtendimentos.Count) + " CLIENTE(s)";
 
                         lstConsultaSimples.ItemTemplate = ASApi.Utils.Adicionais.DataTemplateSelectors.ListViewCelulasDosAtendimentos();
-                        lstConsultaSimples.ItemsSource = ListaRetornarCorretores;
+                        lstConsultaSimples.ItemsSource = ListaRetornarAtendimentos;
                     }
 
                     LayoutGradeConsultaSimples.Span = 1;

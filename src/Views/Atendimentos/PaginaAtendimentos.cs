@@ -173,8 +173,8 @@ namespace ImoCorretor.Views.Atendimentos
         protected async void ClickTelefone1(object sender, EventArgs e)
         {
 
-            var MenuItem = ((Button)sender);
-            var param = MenuItem.CommandParameter;
+            var botao = (Button)sender;
+            var param = botao.CommandParameter;
 
             if (param != null)
             {
@@ -220,8 +220,8 @@ namespace ImoCorretor.Views.Atendimentos
         protected async void ClickTelefone2(object sender, EventArgs e)
         {
 
-            var MenuItem = ((Button)sender);
-            var param = MenuItem.CommandParameter;
+            var botao = (Button)sender;
+            var param = botao.CommandParameter;
 
             if (param != null)
             {
@@ -267,8 +267,8 @@ namespace ImoCorretor.Views.Atendimentos
         protected async void ClickTelefone3(object sender, EventArgs e)
         {
 
-            var MenuItem = ((Button)sender);
-            var param = MenuItem.CommandParameter;
+            var botao = (Button)sender;
+            var param = botao.CommandParameter;
 
             if (param != null)
             {
@@ -360,8 +360,8 @@ namespace ImoCorretor.Views.Atendimentos
             if (param != null)
             {
                 var codigoimovel = (param as TabelaMsgUsuarios2).codigo_imovel.ToString();
-                ImovelDetalhes Imv022 = new ImovelDetalhes( codigoimovel);
-                Navigation.PushAsync(Imv022);
+                ImovelDetalhes imovelDetalhes = new ImovelDetalhes( codigoimovel);
+                Navigation.PushAsync(imovelDetalhes);
             }
         }
     }

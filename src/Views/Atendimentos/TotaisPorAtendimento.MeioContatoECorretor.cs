@@ -15,7 +15,7 @@ namespace ImoCorretor.Views.Atendimentos
 {
     public partial class TotaisPorAtendimento : PaginaAtendimentos
     {
-        public async void LoadDataAtendimentos()
+        public async void LoadDataAtendimentosPorMeioContato()
         {
             string FazConsulta = "S";
             //------ Verificar conexão com internet ---------------
@@ -49,8 +49,8 @@ namespace ImoCorretor.Views.Atendimentos
                         ProcuraFiltroAtendimentosPadrao = ProcuraFiltroAtendimentosPadrao + " AND tbUSU.`Equipe`=@equipe";
                     }
 
-                    var varNum = TxtFiltroTelefone.Text.ToString().Trim();
-                    if (varNum != "")
+                    var TelefonePesquisa = TxtFiltroTelefone.Text.ToString().Trim();
+                    if (TelefonePesquisa != "")
                     {
                         ProcuraFiltroAtendimentosPadrao = ProcuraFiltroAtendimentosPadrao + " AND (tbMSG.`Telefone para Retorno` LIKE CONCAT('%', @telefone, '%') OR tbMSG.`telefone_retorno2` LIKE CONCAT('%', @telefone, '%') OR tbMSG.`telefone_retorno3` LIKE CONCAT('%', @telefone, '%')) ";
                     }
@@ -201,8 +201,8 @@ namespace ImoCorretor.Views.Atendimentos
                         ProcuraFiltroAtendimentosPadrao = ProcuraFiltroAtendimentosPadrao + " AND tbUSU.`Equipe`=@equipe";
                     }
 
-                    var varNum = TxtFiltroTelefone.Text.ToString().Trim();
-                    if (varNum != "")
+                    var TelefonePesquisa = TxtFiltroTelefone.Text.ToString().Trim();
+                    if (TelefonePesquisa != "")
                     {
                         ProcuraFiltroAtendimentosPadrao = ProcuraFiltroAtendimentosPadrao + " AND (tbMSG.`Telefone para Retorno` LIKE CONCAT('%', @telefone, '%') OR tbMSG.`telefone_retorno2` LIKE CONCAT('%', @telefone, '%') OR tbMSG.`telefone_retorno3` LIKE CONCAT('%', @telefone, '%')) ";
                     }

@@ -205,9 +205,9 @@ namespace ImoCorretor.Views.Atendimentos
 
         private void OnClickOkFiltro(object sender, EventArgs args)
         {
-            LoadDataAtendimentos2();
+            LoadDataConsultaSimples();
             LoadDataPorStatus();
-            LoadDataAtendimentos();
+            LoadDataAtendimentosPorMeioContato();
             LoadDataAtendimentosPorCorretor();
             LoadDataAtendimentosPorRecepcionista();
         }

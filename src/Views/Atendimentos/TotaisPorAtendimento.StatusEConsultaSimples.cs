@@ -59,8 +59,8 @@ namespace ImoCorretor.Views.Atendimentos {
                         ProcuraFiltroAtendimentosPadrao = ProcuraFiltroAtendimentosPadrao + " AND tbMSGUltimo.`Equipe`=@equipe";
                     }
 
-                    string TxTfILTROtelefone = TxtFiltroTelefone.Text.ToString().Trim();
-                    if (TxTfILTROtelefone != "") {
+                    string TelefonePesquisa = TxtFiltroTelefone.Text.ToString().Trim();
+                    if (TelefonePesquisa != "") {
                         ProcuraFiltroAtendimentosPadrao = ProcuraFiltroAtendimentosPadrao + " AND (tbMSGUltimo.`Telefone para Retorno` LIKE CONCAT('%', @telefone, '%') OR tbMSGUltimo.`telefone_retorno2` LIKE CONCAT('%', @telefone, '%') OR tbMSGUltimo.`telefone_retorno3` LIKE CONCAT('%', @telefone, '%')) ";
                     }
 
@@ -187,7 +187,7 @@ namespace ImoCorretor.Views.Atendimentos {
             }
         }
 
-        public async void LoadDataAtendimentos2() {
+        public async void LoadDataConsultaSimples() {
 
             string FazConsulta = "S";
 
@@ -216,8 +216,8 @@ namespace ImoCorretor.Views.Atendimentos {
                         ProcuraFiltroAtendimentosPadrao = ProcuraFiltroAtendimentosPadrao + " AND tbUSU.`Equipe`=@equipe";
                     }
 
-                    string TxTfILTROtelefone = TxtFiltroTelefone.Text.ToString().Trim();
-                    if (TxTfILTROtelefone != "") {
+                    string TelefonePesquisa = TxtFiltroTelefone.Text.ToString().Trim();
+                    if (TelefonePesquisa != "") {
                         ProcuraFiltroAtendimentosPadrao = ProcuraFiltroAtendimentosPadrao + " AND (tbMSG.`Telefone para Retorno` LIKE CONCAT('%', @telefone, '%') OR tbMSG.`telefone_retorno2` LIKE CONCAT('%', @telefone, '%') OR tbMSG.`telefone_retorno3` LIKE CONCAT('%', @telefone, '%')) ";
                     }
 

@@ -277,9 +277,9 @@ namespace ImoCorretor.Views.Atendimentos
 
       LoadDataPorStatus();
 
-      LoadDataAtendimentos2();
+      LoadDataConsultaSimples();
 
-      LoadDataAtendimentos();
+      LoadDataAtendimentosPorMeioContato();
       LoadDataAtendimentosPorCorretor();
 
       LoadDataAtendimentosPorRecepcionista();

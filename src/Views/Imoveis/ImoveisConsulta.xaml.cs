@@ -512,12 +512,12 @@ namespace ImoCorretor.Views.Imoveis
             CheckBox checkBox = (CheckBox)sender;
             bool checkBoxState = e.Value;
 
-            var myArray = checkBox.BindingContext;
+            var contexto = checkBox.BindingContext;
 
-            if (myArray != null)
+            if (contexto != null)
             {
                 // TRANSFORMA EM LIST AS INFORMACOES DO OBJETO JA SELECIONADO PARA SER ENVIADO A TELA DE LAUDOS
-                Imovel ImovelSelecionado = myArray as Imovel;
+                Imovel ImovelSelecionado = contexto as Imovel;
 
                 List<Imovel> itemSELECIONA = ListaSelecionado.Where(x => x.Codigo == ImovelSelecionado.Codigo).ToList();
 
@@ -630,10 +630,10 @@ namespace ImoCorretor.Views.Imoveis
             }
             else if (OpcaoSelecionada.Titulo == "Link por WhatsApp")
             {
-                var ReturnVoid = await InputBox(Navigation, LinkFotosImovelSite, CampoParaComplementoLinkFotosSite, ListaSelecionado);
-                if (ReturnVoid != "OK" && ReturnVoid != "CANCELAR")
+                var retorno = await InputBox(Navigation, LinkFotosImovelSite, CampoParaComplementoLinkFotosSite, ListaSelecionado);
+                if (retorno != "OK" && retorno != "CANCELAR")
                 {
-                    await DisplayAlert("Erro ao tentar abrir WHATSAPP", ReturnVoid, "OK");
+                    await DisplayAlert("Erro ao tentar abrir WHATSAPP", retorno, "OK");
                 }
             }
             else if (OpcaoSelecionada.Titulo == "LIMPAR LISTA")
@@ -795,7 +795,7 @@ namespace ImoCorretor.Views.Imoveis
 
 
             var btns = new StackLayout { Orientation = StackOrientation.Horizontal, Children = { btnOk, btnCancel } };
-            var shs = new StackLayout
+            var stackTela = new StackLayout
             {
                 Padding = new Thickness(0, 20, 0, 0),
                 VerticalOptions = LayoutOptions.StartAndExpand,
@@ -806,7 +806,7 @@ namespace ImoCorretor.Views.Imoveis
 
             var page = new ContentPage
             {
-                Content = shs
+                Content = stackTela
             };
 
             navigation.PushModalAsync(page);

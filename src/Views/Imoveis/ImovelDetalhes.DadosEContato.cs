@@ -341,8 +341,8 @@ namespace ImoCorretor.Views.Imoveis
 
         private void MostraFotosImovel(object sender, EventArgs e)
         {
-            ImovelFotos newPage1 = new ImovelFotos(itenslistagemfotos);
-            Navigation.PushAsync(newPage1);
+            ImovelFotos paginaFotos = new ImovelFotos(itenslistagemfotos);
+            Navigation.PushAsync(paginaFotos);
 
         }
 
@@ -432,12 +432,12 @@ namespace ImoCorretor.Views.Imoveis
             main.Children.Add(txtInputTexto);
             main.Children.Add(btns);
 
-            ContentPage CameraModal = new ContentPage
+            ContentPage paginaWhatsApp = new ContentPage
             {
                 Content = main
             };
 
-            navigation.PushModalAsync(CameraModal);
+            navigation.PushModalAsync(paginaWhatsApp);
             txtInputTelefone.Focus();
 
             // wait for user input...  
@@ -492,11 +492,9 @@ namespace ImoCorretor.Views.Imoveis
 
         private async void FuncaoTelefoneAposClick(string vartelefone, string actionSheet)
         {
-            var action = actionSheet;
+            var varStatusImovel = "";
 
-            var varStatusWHATSAPP = "";
-
-            switch (action)
+            switch (actionSheet)
             {
                 case "WHATSAPP":
                     //chama envio de WHATSAPP com digitação na caixa de texto
@@ -511,29 +509,27 @@ namespace ImoCorretor.Views.Imoveis
 
                     if (result == "OK" && imovel.Setor == "LOCAÇÃO")
                     {
-                        var action3 = await this.DisplayActionSheet("Após confirmar com o responsável o imóvel se encontra ?", "CANCELA", null, "Disponível p/LOCAÇÃO", "Alugado", "Fora de Aluguel", "Suspenso");
+                        varStatusImovel = await this.DisplayActionSheet("Após confirmar com o responsável o imóvel se encontra ?", "CANCELA", null, "Disponível p/LOCAÇÃO", "Alugado", "Fora de Aluguel", "Suspenso");
 
-                        varStatusWHATSAPP = action3;
-
-                        if (varStatusWHATSAPP != "CANCELA")
+                        if (varStatusImovel != "CANCELA")
                         {
-                            var result0222 = await DisplayAlert("Confirma?", "Atualização do IMÓVEL " + imovel.Codigo + " com STATUS: " + varStatusWHATSAPP.ToUpper(), "SIM", "NÃO");
+                            var confirmado = await DisplayAlert("Confirma?", "Atualização do IMÓVEL " + imovel.Codigo + " com STATUS: " + varStatusImovel.ToUpper(), "SIM", "NÃO");
 
-                            if (result0222)
+                            if (confirmado)
                             {
-                                if (varStatusWHATSAPP.ToUpper() == "DISPONÍVEL P/LOCAÇÃO")
+                                if (varStatusImovel.ToUpper() == "DISPONÍVEL P/LOCAÇÃO")
                                 {
                                     GravaAtualizacaoImovel(imovel, "P/ALUGUEL");
                                 }
-                                else if (varStatusWHATSAPP.ToUpper() == "ALUGADO")
+                                else if (varStatusImovel.ToUpper() == "ALUGADO")
                                 {
                                     GravaAtualizacaoImovel(imovel, "ALUGADO");
                                 }
-                                else if (varStatusWHATSAPP.ToUpper() == "FORA DE ALUGUEL")
+                                else if (varStatusImovel.ToUpper() == "FORA DE ALUGUEL")
                                 {
                                     GravaAtualizacaoImovel(imovel, "FORA DE LOCAÇÃO");
                                 }
-                                else if (varStatusWHATSAPP.ToUpper() == "SUSPENSO")
+                                else if (varStatusImovel.ToUpper() == "SUSPENSO")
                                 {
                                     GravaAtualizacaoImovel(imovel, "SUSPENSO");
                                 }
@@ -542,29 +538,27 @@ namespace ImoCorretor.Views.Imoveis
                     }
                     else if (result == "OK" && imovel.Setor != "LOCAÇÃO")
                     {
-                        var action3 = await this.DisplayActionSheet("Após confirmar com o responsável o imóvel se encontra ?", "CANCELA", null, "Disponível p/VENDA", "Vendido", "Fora de Venda", "Suspenso");
+                        varStatusImovel = await this.DisplayActionSheet("Após confirmar com o responsável o imóvel se encontra ?", "CANCELA", null, "Disponível p/VENDA", "Vendido", "Fora de Venda", "Suspenso");
 
-                        varStatusWHATSAPP = action3;
-
-                        if (varStatusWHATSAPP != "CANCELA")
+                        if (varStatusImovel != "CANCELA")
                         {
-                            var result0223 = await DisplayAlert("Confirma?", "Atualização do IMÓVEL " + imovel.Codigo + " com STATUS: " + varStatusWHATSAPP.ToUpper(), "SIM", "NÃO");
+                            var confirmado = await DisplayAlert("Confirma?", "Atualização do IMÓVEL " + imovel.Codigo + " com STATUS: " + varStatusImovel.ToUpper(), "SIM", "NÃO");
 
-                            if (result0223)
+                            if (confirmado)
                             {
-                                if (varStatusWHATSAPP.ToUpper() == "DISPONÍVEL P/VENDA")
+                                if (varStatusImovel.ToUpper() == "DISPONÍVEL P/VENDA")
                                 {
                                     GravaAtualizacaoImovel(imovel, "P/VENDA");
                                 }
-                                else if (varStatusWHATSAPP.ToUpper() == "VENDIDO")
+                                else if (varStatusImovel.ToUpper() == "VENDIDO")
                                 {
                                     GravaAtualizacaoImovel(imovel, "VENDIDO");
                                 }
-                                else if (varStatusWHATSAPP.ToUpper() == "FORA DE VENDA")
+                                else if (varStatusImovel.ToUpper() == "FORA DE VENDA")
                                 {
                                     GravaAtualizacaoImovel(imovel, "FORA DE VENDA");
                                 }
-                                else if (varStatusWHATSAPP.ToUpper() == "SUSPENSO")
+                                else if (varStatusImovel.ToUpper() == "SUSPENSO")
                                 {
                                     GravaAtualizacaoImovel(imovel, "SUSPENSO");
                                 }
@@ -579,29 +573,27 @@ namespace ImoCorretor.Views.Imoveis
                     
                     if (imovel.Setor == "LOCAÇÃO")
                     {
-                        var action2 = await this.DisplayActionSheet("Após confirmar com o responsável o imóvel se encontra ?", "CANCELA", null, "Disponível p/LOCAÇÃO", "Alugado", "Fora de Aluguel", "Suspenso");
+                        varStatusImovel = await this.DisplayActionSheet("Após confirmar com o responsável o imóvel se encontra ?", "CANCELA", null, "Disponível p/LOCAÇÃO", "Alugado", "Fora de Aluguel", "Suspenso");
 
-                        varStatusWHATSAPP = action2;
-
-                        if (varStatusWHATSAPP != "CANCELA")
+                        if (varStatusImovel != "CANCELA")
                         {
-                            var result022 = await DisplayAlert("Confirma?", "Atualização do IMÓVEL " + imovel.Codigo + " com STATUS: " + varStatusWHATSAPP.ToUpper(), "SIM", "NÃO");
+                            var confirmado = await DisplayAlert("Confirma?", "Atualização do IMÓVEL " + imovel.Codigo + " com STATUS: " + varStatusImovel.ToUpper(), "SIM", "NÃO");
 
-                            if (result022)
+                            if (confirmado)
                             {
-                                if (varStatusWHATSAPP.ToUpper() == "DISPONÍVEL P/LOCAÇÃO")
+                                if (varStatusImovel.ToUpper() == "DISPONÍVEL P/LOCAÇÃO")
                                 {
                                     GravaAtualizacaoImovel(imovel, "P/ALUGUEL");
                                 }
-                                else if (varStatusWHATSAPP.ToUpper() == "ALUGADO")
+                                else if (varStatusImovel.ToUpper() == "ALUGADO")
                                 {
                                     GravaAtualizacaoImovel(imovel, "ALUGADO");
                                 }
-                                else if (varStatusWHATSAPP.ToUpper() == "FORA DE ALUGUEL")
+                                else if (varStatusImovel.ToUpper() == "FORA DE ALUGUEL")
                                 {
                                     GravaAtualizacaoImovel(imovel, "FORA DE LOCAÇÃO");
                                 }
-                                else if (varStatusWHATSAPP.ToUpper() == "SUSPENSO")
+                                else if (varStatusImovel.ToUpper() == "SUSPENSO")
                                 {
                                     GravaAtualizacaoImovel(imovel, "SUSPENSO");
                                 }
@@ -611,29 +603,27 @@ namespace ImoCorretor.Views.Imoveis
                     }
                     else
                     {
-                        var action2 = await this.DisplayActionSheet("Após confirmar com o responsável o imóvel se encontra ?", "CANCELA", null, "Disponível p/VENDA", "Vendido", "Fora de Venda", "Suspenso");
+                        varStatusImovel = await this.DisplayActionSheet("Após confirmar com o responsável o imóvel se encontra ?", "CANCELA", null, "Disponível p/VENDA", "Vendido", "Fora de Venda", "Suspenso");
 
-                        varStatusWHATSAPP = action2;
-
-                        if (varStatusWHATSAPP != "CANCELA")
+                        if (varStatusImovel != "CANCELA")
                         {
-                            var result022 = await DisplayAlert("Confirma?", "Atualização do IMÓVEL " + imovel.Codigo + " com STATUS: " + varStatusWHATSAPP.ToUpper(), "SIM", "NÃO");
+                            var confirmado = await DisplayAlert("Confirma?", "Atualização do IMÓVEL " + imovel.Codigo + " com STATUS: " + varStatusImovel.ToUpper(), "SIM", "NÃO");
 
-                            if (result022)
+                            if (confirmado)
                             {
-                                if (varStatusWHATSAPP.ToUpper() == "DISPONÍVEL P/VENDA")
+                                if (varStatusImovel.ToUpper() == "DISPONÍVEL P/VENDA")
                                 {
                                     GravaAtualizacaoImovel(imovel, "P/VENDA");
                                 }
-                                else if (varStatusWHATSAPP.ToUpper() == "VENDIDO")
+                                else if (varStatusImovel.ToUpper() == "VENDIDO")
                                 {
                                     GravaAtualizacaoImovel(imovel, "VENDIDO");
                                 }
-                                else if (varStatusWHATSAPP.ToUpper() == "FORA DE VENDA")
+                                else if (varStatusImovel.ToUpper() == "FORA DE VENDA")
                                 {
                                     GravaAtualizacaoImovel(imovel, "FORA DE VENDA");
                                 }
-                                else if (varStatusWHATSAPP.ToUpper() == "SUSPENSO")
+                                else if (varStatusImovel.ToUpper() == "SUSPENSO")
                                 {
                                     GravaAtualizacaoImovel(imovel, "SUSPENSO");
                                 }
@@ -649,29 +639,27 @@ namespace ImoCorretor.Views.Imoveis
 
                     if (imovel.Setor == "LOCAÇÃO")
                     {
-                        var action4 = await this.DisplayActionSheet("Após confirmar com o responsável o imóvel se encontra ?", "CANCELA", null, "Disponível p/LOCAÇÃO", "Alugado", "Fora de Aluguel", "Suspenso");
+                        varStatusImovel = await this.DisplayActionSheet("Após confirmar com o responsável o imóvel se encontra ?", "CANCELA", null, "Disponível p/LOCAÇÃO", "Alugado", "Fora de Aluguel", "Suspenso");
 
-                        varStatusWHATSAPP = action4;
-
-                        if (varStatusWHATSAPP != "CANCELA")
+                        if (varStatusImovel != "CANCELA")
                         {
-                            var result023 = await DisplayAlert("Confirma?", "Atualização do IMÓVEL " + imovel.Codigo + " com STATUS: " + varStatusWHATSAPP.ToUpper(), "SIM", "NÃO");
+                            var confirmado = await DisplayAlert("Confirma?", "Atualização do IMÓVEL " + imovel.Codigo + " com STATUS: " + varStatusImovel.ToUpper(), "SIM", "NÃO");
 
-                            if (result023)
+                            if (confirmado)
                             {
-                                if (varStatusWHATSAPP.ToUpper() == "DISPONÍVEL P/LOCAÇÃO")
+                                if (varStatusImovel.ToUpper() == "DISPONÍVEL P/LOCAÇÃO")
                                 {
                                     GravaAtualizacaoImovel(imovel, "P/ALUGUEL");
                                 }
-                                else if (varStatusWHATSAPP.ToUpper() == "ALUGADO")
+                                else if (varStatusImovel.ToUpper() == "ALUGADO")
                                 {
                                     GravaAtualizacaoImovel(imovel, "ALUGADO");
                                 }
-                                else if (varStatusWHATSAPP.ToUpper() == "FORA DE ALUGUEL")
+                                else if (varStatusImovel.ToUpper() == "FORA DE ALUGUEL")
                                 {
                                     GravaAtualizacaoImovel(imovel, "FORA DE LOCAÇÃO");
                                 }
-                                else if (varStatusWHATSAPP.ToUpper() == "SUSPENSO")
+                                else if (varStatusImovel.ToUpper() == "SUSPENSO")
                                 {
                                     GravaAtualizacaoImovel(imovel, "SUSPENSO");
                                 }
@@ -680,29 +668,27 @@ namespace ImoCorretor.Views.Imoveis
                     }
                     else
                     {
-                        var action4 = await this.DisplayActionSheet("Após confirmar com o responsável o imóvel se encontra ?", "CANCELA", null, "Disponível p/VENDA", "Vendido", "Fora de Venda", "Suspenso");
+                        varStatusImovel = await this.DisplayActionSheet("Após confirmar com o responsável o imóvel se encontra ?", "CANCELA", null, "Disponível p/VENDA", "Vendido", "Fora de Venda", "Suspenso");
 
-                        varStatusWHATSAPP = action4;
-
-                        if (varStatusWHATSAPP != "CANCELA")
+                        if (varStatusImovel != "CANCELA")
                         {
-                            var result023 = await DisplayAlert("Confirma?", "Atualização do IMÓVEL " + imovel.Codigo + " com STATUS: " + varStatusWHATSAPP.ToUpper(), "SIM", "NÃO");
+                            var confirmado = await DisplayAlert("Confirma?", "Atualização do IMÓVEL " + imovel.Codigo + " com STATUS: " + varStatusImovel.ToUpper(), "SIM", "NÃO");
 
-                            if (result023)
+                            if (confirmado)
                             {
-                                if (varStatusWHATSAPP.ToUpper() == "DISPONÍVEL P/VENDA")
+                                if (varStatusImovel.ToUpper() == "DISPONÍVEL P/VENDA")
                                 {
                                     GravaAtualizacaoImovel(imovel, "P/VENDA");
                                 }
-                                else if (varStatusWHATSAPP.ToUpper() == "VENDIDO")
+                                else if (varStatusImovel.ToUpper() == "VENDIDO")
                                 {
                                     GravaAtualizacaoImovel(imovel, "VENDIDO");
                                 }
-                                else if (varStatusWHATSAPP.ToUpper() == "FORA DE VENDA")
+                                else if (varStatusImovel.ToUpper() == "FORA DE VENDA")
                                 {
                                     GravaAtualizacaoImovel(imovel, "FORA DE VENDA");
                                 }
-                                else if (varStatusWHATSAPP.ToUpper() == "SUSPENSO")
+                                else if (varStatusImovel.ToUpper() == "SUSPENSO")
                                 {
                                     GravaAtualizacaoImovel(imovel, "SUSPENSO");
                                 }

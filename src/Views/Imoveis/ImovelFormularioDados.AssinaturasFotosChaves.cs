@@ -108,10 +108,10 @@ namespace ImoCorretor.Views.Imoveis
             lblTipoAutent.HorizontalOptions = LayoutOptions.Center;
             lblTipoAutent.FontAttributes = FontAttributes.Bold;
 
-            var lbl = new Label { Text = "NOME DO USUÁRIO:" };
+            var lblUsuario = new Label { Text = "NOME DO USUÁRIO:" };
             var txtInputUsuario = new Entry { Text = Xamarin.Forms.Application.Current.Properties["Login"].ToString().ToUpper() ?? "" };
 
-            var lbl2 = new Label { Text = "Entre com a SENHA:" };
+            var lblSenha = new Label { Text = "Entre com a SENHA:" };
             var txtInputSenha = new Entry { Text = "", IsPassword = true };
 
             var btnOk = new Button
@@ -157,19 +157,19 @@ namespace ImoCorretor.Views.Imoveis
                 Children = { btnOk, btnCancel }
             };
 
-            var lblhorizontal = new StackLayout
+            var stackTela = new StackLayout
             {
                 Padding = new Thickness(0, 40, 0, 0),
                 Margin = new Thickness(20, 40, 20, 40),
                 VerticalOptions = LayoutOptions.StartAndExpand,
                 HorizontalOptions = LayoutOptions.CenterAndExpand,
                 Orientation = StackOrientation.Vertical,
-                Children = { lblTipoAutent, lbl, txtInputUsuario, lbl2, txtInputSenha, slButtons },
+                Children = { lblTipoAutent, lblUsuario, txtInputUsuario, lblSenha, txtInputSenha, slButtons },
             };
 
             // create and show page
             var page = new ContentPage();
-            page.Content = lblhorizontal;
+            page.Content = stackTela;
             navigation.PushModalAsync(page);
             // open keyboard
             txtInputSenha.Focus();

@@ -253,30 +253,30 @@ namespace ImoCorretor.Views.Imoveis
                     }
                     break;
 
-                // Sub holds the selected type and SubSub the selected sub-type. A missing
-                // selection becomes an empty string, so no pair below matches and the method
-                // returns without error.
+                // TipoImovel holds the selected type and SubTipoImovel the selected sub-type. A
+                // missing selection becomes an empty string, so no pair below matches and the
+                // method returns without error.
                 case "CATEGORIA":
-                    string Sub = "";
+                    string TipoImovel = "";
                 
                     if (optGrupoTipoImovel.SelectedItem != null)
                     {
-                        Sub = optGrupoTipoImovel.SelectedItem.ToString();
+                        TipoImovel = optGrupoTipoImovel.SelectedItem.ToString();
                     }
 
                     // Unlike the SUBTIPO branch, both selections are checked for null here, so
                     // this branch can be called before the user has chosen anything.
-                    string SubSub = "";
+                    string SubTipoImovel = "";
                     if (optGrupoSubTipoImovel.SelectedItem != null)
                     {
-                        SubSub = optGrupoSubTipoImovel.SelectedItem.ToString();
+                        SubTipoImovel = optGrupoSubTipoImovel.SelectedItem.ToString();
                     }
 
                     // Each pair is tested in turn, and the break inside a matching block leaves
                     // the switch, so at most one category list is built per call. The type and
                     // sub-type pairs are all distinct, so the order of these tests does not change
                     // the result.
-                    if (Sub.ToUpper() == "APARTAMENTO" && SubSub.ToUpper() == "LOFT")
+                    if (TipoImovel.ToUpper() == "APARTAMENTO" && SubTipoImovel.ToUpper() == "LOFT")
                     {
                         // Clearing happens only inside a matching block. When no pair matches, the
                         // category group keeps whatever it showed before this call.
@@ -307,7 +307,7 @@ namespace ImoCorretor.Views.Imoveis
                     // The sub-type Value contains an accented character. Upper-casing keeps the
                     // accent, so the stored Value and this literal must match character for
                     // character, accents included.
-                    if (Sub.ToUpper() == "APARTAMENTO" && SubSub.ToUpper() == "APARTAMENTO PADRÃO")
+                    if (TipoImovel.ToUpper() == "APARTAMENTO" && SubTipoImovel.ToUpper() == "APARTAMENTO PADRÃO")
                     {
                         optGrupoCategoria.Children.Clear();
 
@@ -346,7 +346,7 @@ namespace ImoCorretor.Views.Imoveis
                     }
 
                     // Kitchenette sub-types get only the single "PADRÃO" category.
-                    if (Sub.ToUpper() == "APARTAMENTO" && SubSub.ToUpper() == "KITCHENETTE/CONJUGADOS")
+                    if (TipoImovel.ToUpper() == "APARTAMENTO" && SubTipoImovel.ToUpper() == "KITCHENETTE/CONJUGADOS")
                     {
                         optGrupoCategoria.Children.Clear();
 
@@ -367,7 +367,7 @@ namespace ImoCorretor.Views.Imoveis
                     // The three "CASA" sub-types build identical category lists. Each block still
                     // creates its own controls, because one control instance cannot be a child of
                     // the group twice.
-                    if (Sub.ToUpper() == "CASA" && SubSub.ToUpper() == "CASA DE CONDOMÍNIO")
+                    if (TipoImovel.ToUpper() == "CASA" && SubTipoImovel.ToUpper() == "CASA DE CONDOMÍNIO")
                     {
                         optGrupoCategoria.Children.Clear();
 
@@ -393,7 +393,7 @@ namespace ImoCorretor.Views.Imoveis
                         break;
                     }
 
-                    if (Sub.ToUpper() == "CASA" && SubSub.ToUpper() == "CASA DE VILA")
+                    if (TipoImovel.ToUpper() == "CASA" && SubTipoImovel.ToUpper() == "CASA DE VILA")
                     {
                         optGrupoCategoria.Children.Clear();
 
@@ -419,7 +419,7 @@ namespace ImoCorretor.Views.Imoveis
                         break;
                     }
 
-                    if (Sub.ToUpper() == "CASA" && SubSub.ToUpper() == "CASA PADRÃO")
+                    if (TipoImovel.ToUpper() == "CASA" && SubTipoImovel.ToUpper() == "CASA PADRÃO")
                     {
                         optGrupoCategoria.Children.Clear();
 
@@ -449,7 +449,7 @@ namespace ImoCorretor.Views.Imoveis
                     // Every "TERRENO" and "RURAL" sub-type offers only "PADRÃO". They are still
                     // listed pair by pair, so a sub-type missing from these tests gets no category
                     // list at all.
-                    if (Sub.ToUpper() == "TERRENO" && SubSub.ToUpper() == "TERRENO PADRÃO")
+                    if (TipoImovel.ToUpper() == "TERRENO" && SubTipoImovel.ToUpper() == "TERRENO PADRÃO")
                     {
                         optGrupoCategoria.Children.Clear();
 
@@ -466,7 +466,7 @@ namespace ImoCorretor.Views.Imoveis
                         break;
                     }
 
-                    if (Sub.ToUpper() == "TERRENO" && SubSub.ToUpper() == "LOTEAMENTO/CONDOMÍNIO")
+                    if (TipoImovel.ToUpper() == "TERRENO" && SubTipoImovel.ToUpper() == "LOTEAMENTO/CONDOMÍNIO")
                     {
                         optGrupoCategoria.Children.Clear();
 
@@ -484,7 +484,7 @@ namespace ImoCorretor.Views.Imoveis
                         break;
                     }
 
-                    if (Sub.ToUpper() == "RURAL" && SubSub.ToUpper() == "CHÁCARA")
+                    if (TipoImovel.ToUpper() == "RURAL" && SubTipoImovel.ToUpper() == "CHÁCARA")
                     {
                         optGrupoCategoria.Children.Clear();
 
@@ -502,7 +502,7 @@ namespace ImoCorretor.Views.Imoveis
                         break;
                     }
 
-                    if (Sub.ToUpper() == "RURAL" && SubSub.ToUpper() == "SÍTIO")
+                    if (TipoImovel.ToUpper() == "RURAL" && SubTipoImovel.ToUpper() == "SÍTIO")
                     {
                         optGrupoCategoria.Children.Clear();
 
@@ -520,7 +520,7 @@ namespace ImoCorretor.Views.Imoveis
                         break;
                     }
 
-                    if (Sub.ToUpper() == "RURAL" && SubSub.ToUpper() == "FAZENDA")
+                    if (TipoImovel.ToUpper() == "RURAL" && SubTipoImovel.ToUpper() == "FAZENDA")
                     {
                         optGrupoCategoria.Children.Clear();
 
@@ -538,7 +538,7 @@ namespace ImoCorretor.Views.Imoveis
                         break;
                     }
 
-                    if (Sub.ToUpper() == "RURAL" && SubSub.ToUpper() == "HARAS")
+                    if (TipoImovel.ToUpper() == "RURAL" && SubTipoImovel.ToUpper() == "HARAS")
                     {
                         optGrupoCategoria.Children.Clear();
 
@@ -558,7 +558,7 @@ namespace ImoCorretor.Views.Imoveis
 
                     // The type literal must equal the Value from the TIPO branch exactly, slash
                     // included: "FLAT/APARTHOTEL".
-                    if (Sub.ToUpper() == "FLAT/APARTHOTEL" && SubSub.ToUpper() == "FLAT")
+                    if (TipoImovel.ToUpper() == "FLAT/APARTHOTEL" && SubTipoImovel.ToUpper() == "FLAT")
                     {
                         optGrupoCategoria.Children.Clear();
 
@@ -593,7 +593,7 @@ namespace ImoCorretor.Views.Imoveis
                         break;
                     }
 
-                    if (Sub.ToUpper() == "COMERCIAL/INDUSTRIAL" && SubSub.ToUpper() == "BOX/GARAGEM")
+                    if (TipoImovel.ToUpper() == "COMERCIAL/INDUSTRIAL" && SubTipoImovel.ToUpper() == "BOX/GARAGEM")
                     {
                         optGrupoCategoria.Children.Clear();
 
@@ -611,7 +611,7 @@ namespace ImoCorretor.Views.Imoveis
                         break;
                     }
 
-                    if (Sub.ToUpper() == "COMERCIAL/INDUSTRIAL" && SubSub.ToUpper() == "PRÉDIO INTEIRO")
+                    if (TipoImovel.ToUpper() == "COMERCIAL/INDUSTRIAL" && SubTipoImovel.ToUpper() == "PRÉDIO INTEIRO")
                     {
                         optGrupoCategoria.Children.Clear();
 
@@ -629,7 +629,7 @@ namespace ImoCorretor.Views.Imoveis
                         break;
                     }
 
-                    if (Sub.ToUpper() == "COMERCIAL/INDUSTRIAL" && SubSub.ToUpper() == "CONJUNTO COMERCIAL/SALA")
+                    if (TipoImovel.ToUpper() == "COMERCIAL/INDUSTRIAL" && SubTipoImovel.ToUpper() == "CONJUNTO COMERCIAL/SALA")
                     {
                         optGrupoCategoria.Children.Clear();
 
@@ -649,7 +649,7 @@ namespace ImoCorretor.Views.Imoveis
 
                     // This is the only commercial sub-type with more than one category. The others
                     // below all offer only "PADRÃO".
-                    if (Sub.ToUpper() == "COMERCIAL/INDUSTRIAL" && SubSub.ToUpper() == "CASA COMERCIAL")
+                    if (TipoImovel.ToUpper() == "COMERCIAL/INDUSTRIAL" && SubTipoImovel.ToUpper() == "CASA COMERCIAL")
                     {
                         optGrupoCategoria.Children.Clear();
 
@@ -675,7 +675,7 @@ namespace ImoCorretor.Views.Imoveis
                         break;
                     }
 
-                    if (Sub.ToUpper() == "COMERCIAL/INDUSTRIAL" && SubSub.ToUpper() == "LOJA DE SHOPPING/CENTRO COMERCIAL")
+                    if (TipoImovel.ToUpper() == "COMERCIAL/INDUSTRIAL" && SubTipoImovel.ToUpper() == "LOJA DE SHOPPING/CENTRO COMERCIAL")
                     {
                         optGrupoCategoria.Children.Clear();
 
@@ -693,7 +693,7 @@ namespace ImoCorretor.Views.Imoveis
                         break;
                     }
 
-                    if (Sub.ToUpper() == "COMERCIAL/INDUSTRIAL" && SubSub.ToUpper() == "LOJA/SALÃO")
+                    if (TipoImovel.ToUpper() == "COMERCIAL/INDUSTRIAL" && SubTipoImovel.ToUpper() == "LOJA/SALÃO")
                     {
                         optGrupoCategoria.Children.Clear();
 
@@ -711,7 +711,7 @@ namespace ImoCorretor.Views.Imoveis
                         break;
                     }
 
-                    if (Sub.ToUpper() == "COMERCIAL/INDUSTRIAL" && SubSub.ToUpper() == "GALPÃO/DEPÓSITO/ARMAZÉM")
+                    if (TipoImovel.ToUpper() == "COMERCIAL/INDUSTRIAL" && SubTipoImovel.ToUpper() == "GALPÃO/DEPÓSITO/ARMAZÉM")
                     {
                         optGrupoCategoria.Children.Clear();
 
@@ -729,7 +729,7 @@ namespace ImoCorretor.Views.Imoveis
                         break;
                     }
 
-                    if (Sub.ToUpper() == "COMERCIAL/INDUSTRIAL" && SubSub.ToUpper() == "STUDIO")
+                    if (TipoImovel.ToUpper() == "COMERCIAL/INDUSTRIAL" && SubTipoImovel.ToUpper() == "STUDIO")
                     {
                         optGrupoCategoria.Children.Clear();
 
@@ -747,7 +747,7 @@ namespace ImoCorretor.Views.Imoveis
                         break;
                     }
 
-                    if (Sub.ToUpper() == "COMERCIAL/INDUSTRIAL" && SubSub.ToUpper() == "HOTEL")
+                    if (TipoImovel.ToUpper() == "COMERCIAL/INDUSTRIAL" && SubTipoImovel.ToUpper() == "HOTEL")
                     {
                         optGrupoCategoria.Children.Clear();
 
@@ -765,7 +765,7 @@ namespace ImoCorretor.Views.Imoveis
                         break;
                     }
 
-                    if (Sub.ToUpper() == "COMERCIAL/INDUSTRIAL" && SubSub.ToUpper() == "MOTEL")
+                    if (TipoImovel.ToUpper() == "COMERCIAL/INDUSTRIAL" && SubTipoImovel.ToUpper() == "MOTEL")
                     {
                         optGrupoCategoria.Children.Clear();
 
@@ -783,7 +783,7 @@ namespace ImoCorretor.Views.Imoveis
                         break;
                     }
 
-                    if (Sub.ToUpper() == "COMERCIAL/INDUSTRIAL" && SubSub.ToUpper() == "POUSADA/CHALÉ")
+                    if (TipoImovel.ToUpper() == "COMERCIAL/INDUSTRIAL" && SubTipoImovel.ToUpper() == "POUSADA/CHALÉ")
                     {
                         optGrupoCategoria.Children.Clear();
 
@@ -803,7 +803,7 @@ namespace ImoCorretor.Views.Imoveis
 
                     // The label name repeats the one in the warehouse block. That works because
                     // each variable is scoped to its own if-block.
-                    if (Sub.ToUpper() == "COMERCIAL/INDUSTRIAL" && SubSub.ToUpper() == "INDÚSTRIA")
+                    if (TipoImovel.ToUpper() == "COMERCIAL/INDUSTRIAL" && SubTipoImovel.ToUpper() == "INDÚSTRIA")
                     {
                         optGrupoCategoria.Children.Clear();
 

@@ -39,14 +39,14 @@ namespace ImoCorretor.Views.Imoveis
                 FotosLaudosDiretorioURL = Application.Current.Properties["FotosLaudosDiretorioURL"]?.ToString() ?? "";
 
                 // Apresentacao das fotos
-                var categorias = ItensListagemFotos.OrderBy(c => c.PosicaoFoto);
+                var fotos = ItensListagemFotos.OrderBy(c => c.PosicaoFoto);
                 // The carousel gets a sorted enumerable, not the observable collection, so later
                 // changes to the photos do not reach it.
-                carListaFotos.ItemsSource = categorias;
+                carListaFotos.ItemsSource = fotos;
 
                 // Needs at least one photo for index 0; e.g. five photos give "5 fotos - Ref.: "
                 // plus that photo's code.
-                Title = (categorias.Count()).ToString() + " fotos - Ref.: " + VarItensListagemFotos[0].CodigoImovel;
+                Title = (fotos.Count()).ToString() + " fotos - Ref.: " + VarItensListagemFotos[0].CodigoImovel;
             }
         }
     }
