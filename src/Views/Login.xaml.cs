@@ -137,7 +137,7 @@ namespace ImoCorretor.Views
             catch (Exception ex)
             {
                 IsBusy = false;
-                await DisplayActionSheet("PROBLEMA COM WEBSERVICE => " + ex.Message.ToString(), "OK", null);
+                await DisplayActionSheet("PROBLEMA COM WEBSERVICE => " + ex.Message, "OK", null);
                 return false;
             }
 

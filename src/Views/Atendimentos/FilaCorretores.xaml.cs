@@ -202,9 +202,9 @@ namespace ImoCorretor.Views.Atendimentos
                         TotalGeralBola += item.TomouBola;
 
                     }
-                    btn1TotalLocacao.Text = TotalNormais.ToString() ?? "";
-                    btn2TotalLocacao.Text = TotalRegra3.ToString() ?? "";
-                    btn3TotalLocacao.Text = TotalBola.ToString() ?? "";
+                    btn1TotalLocacao.Text = TotalNormais.ToString();
+                    btn2TotalLocacao.Text = TotalRegra3.ToString();
+                    btn3TotalLocacao.Text = TotalBola.ToString();
 
                     lstViewFilaLocacao.ItemsSource = (from c in ItensListagemFilaLocacao orderby c.Posicao group c by c.DescricaoFila into descricaofila select new Group<string, CamposFilaCorretores>(descricaofila.Key, descricaofila.ToList())).ToList();
                 }
@@ -291,9 +291,9 @@ namespace ImoCorretor.Views.Atendimentos
                         TotalGeralBola += item.TomouBola;
                     }
 
-                    btn1TotalVenda.Text = TotalNormais.ToString() ?? "";
-                    btn2TotalVenda.Text = TotalRegra3.ToString() ?? "";
-                    btn3TotalVenda.Text = TotalBola.ToString() ?? "";
+                    btn1TotalVenda.Text = TotalNormais.ToString();
+                    btn2TotalVenda.Text = TotalRegra3.ToString();
+                    btn3TotalVenda.Text = TotalBola.ToString();
 
                     lstViewFilaVenda.ItemsSource = (from c in ItensListagemFilaVenda orderby c.Posicao group c by c.DescricaoFila into descricaofila select new Group<string, CamposFilaCorretores>(descricaofila.Key, descricaofila.ToList())).ToList();
                 }

@@ -6,7 +6,6 @@ using System.Threading.Tasks;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using System.Collections.ObjectModel;
 using ImoCorretor.Classes;
 
 namespace ImoCorretor.Views.Atendimentos
@@ -90,20 +89,20 @@ namespace ImoCorretor.Views.Atendimentos
                 var dadosfiltrados = tabelamsgusuario.OrderByDescending(c => c.IdMsgUsuario);
 
 
-                var strNomeCliente = TxtFiltroNomeCliente.Text.Trim().ToString();
-                var strTelefone = TxtFiltroTelefone.Text.Trim().ToString();
+                var strNomeCliente = TxtFiltroNomeCliente.Text.Trim();
+                var strTelefone = TxtFiltroTelefone.Text.Trim();
 
 
                 if (strNomeCliente != "")
                 {
-                    dadosfiltrados = dadosfiltrados.Where(c => c.NomeCliente.Contains(TxtFiltroNomeCliente.Text.Trim().ToString(), StringComparison.OrdinalIgnoreCase)).OrderByDescending(c => c.IdMsgUsuario);
+                    dadosfiltrados = dadosfiltrados.Where(c => c.NomeCliente.Contains(TxtFiltroNomeCliente.Text.Trim(), StringComparison.OrdinalIgnoreCase)).OrderByDescending(c => c.IdMsgUsuario);
                 }
 
                 if (strTelefone != "")
                 {
-                    dadosfiltrados = dadosfiltrados.Where(c => c.Telefone1.Contains(TxtFiltroTelefone.Text.Trim().ToString(), StringComparison.OrdinalIgnoreCase) 
-                    || c.Telefone2.Contains(TxtFiltroTelefone.Text.Trim().ToString(), StringComparison.OrdinalIgnoreCase)
-                    || c.Telefone3.Contains(TxtFiltroTelefone.Text.Trim().ToString(), StringComparison.OrdinalIgnoreCase)
+                    dadosfiltrados = dadosfiltrados.Where(c => c.Telefone1.Contains(TxtFiltroTelefone.Text.Trim(), StringComparison.OrdinalIgnoreCase) 
+                    || c.Telefone2.Contains(TxtFiltroTelefone.Text.Trim(), StringComparison.OrdinalIgnoreCase)
+                    || c.Telefone3.Contains(TxtFiltroTelefone.Text.Trim(), StringComparison.OrdinalIgnoreCase)
                     ).OrderByDescending(c => c.IdMsgUsuario);
                 }
 
@@ -113,7 +112,6 @@ namespace ImoCorretor.Views.Atendimentos
                     var newdadosfiltrados = new ObservableCollection<TabelaMsgUsuarios2>(dadosfiltrados);
 
                     lstConsultaSimples.ItemsSource = newdadosfiltrados;
-                    var VarStatus = newdadosfiltrados[0].DescricaoFase?.ToString();
                     LblTotalAtendimentos.Text = "Total de " + newdadosfiltrados.Count().ToString() + " cliente(s)";
                 }
                 else

@@ -101,7 +101,7 @@ namespace ImoCorretor.Views.Atendimentos
                     // Any exception from here on, including a body that does not match
                     // ListaAtendimentos, lands in the catch below. There the list is emptied and
                     // the user is alerted.
-                    ListaAtendimentos atendimentosRetornados = Newtonsoft.Json.JsonConvert.DeserializeObject<ListaAtendimentos>(response.Item2.ToString());
+                    ListaAtendimentos atendimentosRetornados = Newtonsoft.Json.JsonConvert.DeserializeObject<ListaAtendimentos>(response.Item2);
 
                     // The last loaded list is kept in InformacoesYTelaAnterior.
                     InformacoesYTelaAnterior.ListaAtendimentos = atendimentosRetornados;
@@ -183,7 +183,7 @@ namespace ImoCorretor.Views.Atendimentos
             {
                 try
                 {
-                    ListaAtendimentos atendimentosRetornados = Newtonsoft.Json.JsonConvert.DeserializeObject<ListaAtendimentos>(response.Item2.ToString());
+                    ListaAtendimentos atendimentosRetornados = Newtonsoft.Json.JsonConvert.DeserializeObject<ListaAtendimentos>(response.Item2);
                     //Verificando se vem apenas de uma consulta que não há nenhum filtro
                     if (NomeCliente == "" && Telefone == "")
                     {

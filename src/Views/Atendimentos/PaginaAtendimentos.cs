@@ -91,9 +91,9 @@ namespace ImoCorretor.Views.Atendimentos
                 strTelefone = strTelefone.Replace(")", "");
                 strTelefone = strTelefone.Replace(".", "");
 
-                if (strTelefone.Trim().ToString().Length > 0)
+                if (strTelefone.Trim().Length > 0)
                 {
-                    if (strTelefone.Trim().ToString().Length <= 9)
+                    if (strTelefone.Trim().Length <= 9)
                     {
                         strTelefone = "+5521" + strTelefone;
                     }
@@ -204,7 +204,7 @@ namespace ImoCorretor.Views.Atendimentos
 
                     case "SMS": // tela de SMS
 
-                        FuncaoPreparaEnvioSMS(vartelefone.ToString());
+                        FuncaoPreparaEnvioSMS(vartelefone);
 
                         break;
 
@@ -251,7 +251,7 @@ namespace ImoCorretor.Views.Atendimentos
 
                     case "SMS": // tela de SMS
 
-                        FuncaoPreparaEnvioSMS(vartelefone.ToString());
+                        FuncaoPreparaEnvioSMS(vartelefone);
 
                         break;
 
@@ -298,7 +298,7 @@ namespace ImoCorretor.Views.Atendimentos
 
                     case "SMS": // tela de SMS
 
-                        FuncaoPreparaEnvioSMS(vartelefone.ToString());
+                        FuncaoPreparaEnvioSMS(vartelefone);
                         break;
 
                     case "LIGAR":

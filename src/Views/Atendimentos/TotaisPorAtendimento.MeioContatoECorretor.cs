@@ -49,7 +49,7 @@ namespace ImoCorretor.Views.Atendimentos
                         ProcuraFiltroAtendimentosPadrao = ProcuraFiltroAtendimentosPadrao + " AND tbUSU.`Equipe`=@equipe";
                     }
 
-                    var TelefonePesquisa = TxtFiltroTelefone.Text.ToString().Trim();
+                    var TelefonePesquisa = TxtFiltroTelefone.Text.Trim();
                     if (TelefonePesquisa != "")
                     {
                         ProcuraFiltroAtendimentosPadrao = ProcuraFiltroAtendimentosPadrao + " AND (tbMSG.`Telefone para Retorno` LIKE CONCAT('%', @telefone, '%') OR tbMSG.`telefone_retorno2` LIKE CONCAT('%', @telefone, '%') OR tbMSG.`telefone_retorno3` LIKE CONCAT('%', @telefone, '%')) ";
@@ -68,7 +68,7 @@ namespace ImoCorretor.Views.Atendimentos
 
                     ProcuraFiltroAtendimentosPadrao = ProcuraFiltroAtendimentosPadrao + " AND tbMSG.`Data e Hora do Envio` BETWEEN '" + varIniDate + " 00:00:00' AND '" + varFinDate + " 23:59:59'";
 
-                    if (TxtFiltroId.Text.Trim().ToString() != "" )
+                    if (TxtFiltroId.Text.Trim() != "" )
                     {
                         ProcuraFiltroAtendimentosPadrao = "tbMSG.`status`<>'EXCLUIDO' AND tbMSG.id = @id";
                         if (CorretorSelecionadoNoFiltro != "<TODOS>")
@@ -95,7 +95,7 @@ namespace ImoCorretor.Views.Atendimentos
                     Sql_Geral = Sql_Geral + ",(SELECT count(*) as total from msg_usuarios tbMSG ";
                     Sql_Geral = Sql_Geral + " LEFT JOIN  `usuario` tbUSU ON tbUSU.`Nome do Usuario`= tbMSG.`Para`";
                     Sql_Geral = Sql_Geral + " WHERE " + ProcuraFiltroAtendimentosPadrao + ") total";
-                    Sql_Geral = Sql_Geral + " WHERE " + @ProcuraFiltroAtendimentosPadrao;
+                    Sql_Geral = Sql_Geral + " WHERE " + ProcuraFiltroAtendimentosPadrao;
                     Sql_Geral = Sql_Geral + " GROUP BY tbMSG.`meio_contato`,tbMSG.`Acesso`";
                     Sql_Geral = Sql_Geral + " ORDER BY tbMSG.`meio_contato`,tbMSG.`Acesso`";
 
@@ -201,7 +201,7 @@ namespace ImoCorretor.Views.Atendimentos
                         ProcuraFiltroAtendimentosPadrao = ProcuraFiltroAtendimentosPadrao + " AND tbUSU.`Equipe`=@equipe";
                     }
 
-                    var TelefonePesquisa = TxtFiltroTelefone.Text.ToString().Trim();
+                    var TelefonePesquisa = TxtFiltroTelefone.Text.Trim();
                     if (TelefonePesquisa != "")
                     {
                         ProcuraFiltroAtendimentosPadrao = ProcuraFiltroAtendimentosPadrao + " AND (tbMSG.`Telefone para Retorno` LIKE CONCAT('%', @telefone, '%') OR tbMSG.`telefone_retorno2` LIKE CONCAT('%', @telefone, '%') OR tbMSG.`telefone_retorno3` LIKE CONCAT('%', @telefone, '%')) ";
@@ -220,7 +220,7 @@ namespace ImoCorretor.Views.Atendimentos
 
                     ProcuraFiltroAtendimentosPadrao = ProcuraFiltroAtendimentosPadrao + " AND tbMSG.`Data e Hora do Envio` BETWEEN '" + varIniDate + " 00:00:00' AND '" + varFinDate + " 23:59:59'";
 
-                    if (TxtFiltroId.Text.Trim().ToString() != "" )
+                    if (TxtFiltroId.Text.Trim() != "" )
                     {
                         ProcuraFiltroAtendimentosPadrao = "tbMSG.`status`<>'EXCLUIDO' AND tbMSG.id = @id";
                         if (CorretorSelecionadoNoFiltro != "<TODOS>")
@@ -247,7 +247,7 @@ namespace ImoCorretor.Views.Atendimentos
                     Sql_Geral = Sql_Geral + ",(SELECT count(*) as total from msg_usuarios tbMSG ";
                     Sql_Geral = Sql_Geral + " LEFT JOIN  `usuario` tbUSU ON tbUSU.`Nome do Usuario`= tbMSG.`Para`";
                     Sql_Geral = Sql_Geral + " WHERE " + ProcuraFiltroAtendimentosPadrao + ") total";
-                    Sql_Geral = Sql_Geral + " WHERE " + @ProcuraFiltroAtendimentosPadrao;
+                    Sql_Geral = Sql_Geral + " WHERE " + ProcuraFiltroAtendimentosPadrao;
                     Sql_Geral = Sql_Geral + " GROUP BY tbMSG.`Para`,tbMSG.`meio_contato`";
                     Sql_Geral = Sql_Geral + " ORDER BY tbMSG.`Para`,tbMSG.`meio_contato`";
 

@@ -25,7 +25,7 @@ namespace ImoCorretor.Views.Atendimentos
             {
                 FazConsulta = "N";
                 await DisplayAlert("INTERNET OFFLINE", "VOCÊ ESTÁ SEM CONEXÃO COM A INTERNET!, NÃO SERÁ EFETUADO O FILTRO DE DADOS.", "OK");
-            };
+            }
             switch (FazConsulta)
             {
                 case "S":
@@ -48,7 +48,7 @@ namespace ImoCorretor.Views.Atendimentos
                         ProcuraFiltroAtendimentosPadrao = ProcuraFiltroAtendimentosPadrao + " AND tbUSU.`Equipe`=@equipe";
                     }
 
-                    string TelefonePesquisa = TxtFiltroTelefone.Text.ToString().Trim();
+                    string TelefonePesquisa = TxtFiltroTelefone.Text.Trim();
                     if (TelefonePesquisa != "")
                     {
                         ProcuraFiltroAtendimentosPadrao = ProcuraFiltroAtendimentosPadrao + " AND (tbMSG.`Telefone para Retorno` LIKE CONCAT('%', @telefone, '%') OR tbMSG.`telefone_retorno2` LIKE CONCAT('%', @telefone, '%') OR tbMSG.`telefone_retorno3` LIKE CONCAT('%', @telefone, '%')) ";
@@ -62,10 +62,10 @@ namespace ImoCorretor.Views.Atendimentos
                     ProcuraFiltroAtendimentosPadrao = ProcuraFiltroAtendimentosPadrao + " AND tbMSG.SETOR =@setor";
                     ProcuraFiltroAtendimentosPadrao = ProcuraFiltroAtendimentosPadrao + " AND tbMSG.`Data e Hora do Envio` BETWEEN '" + VarDataInicial + " 00:00:00' AND '" + VarDataFinal + " 23:59:59'";
 
-                    if (TxtFiltroId.Text.Trim().ToString() != "")
+                    if (TxtFiltroId.Text.Trim() != "")
                     {
                         long IdFiltro;
-                        long.TryParse(TxtFiltroId.Text.Trim().ToString(), out IdFiltro);
+                        long.TryParse(TxtFiltroId.Text.Trim(), out IdFiltro);
                         ProcuraFiltroAtendimentosPadrao = "tbMSG.`status`<>'EXCLUIDO' AND tbMSG.id = " + IdFiltro.ToString();
                         if (CorretorSelecionadoNoFiltro != "<TODOS>")
                         {

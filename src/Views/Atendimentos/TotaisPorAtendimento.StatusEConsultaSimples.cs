@@ -21,7 +21,7 @@ namespace ImoCorretor.Views.Atendimentos {
         private string ParametrosFiltro() {
             return JsonConvert.SerializeObject(new Dictionary<string, object> {
                 { "setor", VarSetor ?? "" }, { "corretor", CorretorSelecionadoNoFiltro ?? "" }, { "equipe", VarEquipe ?? "" },
-                { "telefone", TxtFiltroTelefone.Text.ToString().Trim() }, { "nome", TxtFiltroNomeCliente.Text.ToString() }, { "id", TxtFiltroId.Text.Trim().ToString() }
+                { "telefone", TxtFiltroTelefone.Text.Trim() }, { "nome", TxtFiltroNomeCliente.Text.ToString() }, { "id", TxtFiltroId.Text.Trim() }
             });
         }
 
@@ -59,7 +59,7 @@ namespace ImoCorretor.Views.Atendimentos {
                         ProcuraFiltroAtendimentosPadrao = ProcuraFiltroAtendimentosPadrao + " AND tbMSGUltimo.`Equipe`=@equipe";
                     }
 
-                    string TelefonePesquisa = TxtFiltroTelefone.Text.ToString().Trim();
+                    string TelefonePesquisa = TxtFiltroTelefone.Text.Trim();
                     if (TelefonePesquisa != "") {
                         ProcuraFiltroAtendimentosPadrao = ProcuraFiltroAtendimentosPadrao + " AND (tbMSGUltimo.`Telefone para Retorno` LIKE CONCAT('%', @telefone, '%') OR tbMSGUltimo.`telefone_retorno2` LIKE CONCAT('%', @telefone, '%') OR tbMSGUltimo.`telefone_retorno3` LIKE CONCAT('%', @telefone, '%')) ";
                     }
@@ -71,7 +71,7 @@ namespace ImoCorretor.Views.Atendimentos {
                     string ProcuraFiltroAtendimentosPadrao2 = "tbMSG2.`status`<>'EXCLUIDO'";
                     ProcuraFiltroAtendimentosPadrao2 = ProcuraFiltroAtendimentosPadrao2 + " AND ((tbMSG2.`Data Retorno` BETWEEN '" + dataIncial + " 00:00:00' AND '" + dataFinal + " 23:59:59') or (tbMSG2.`Data e Hora do Envio` BETWEEN '" + dataIncial + " 00:00:00' AND '" + dataFinal + " 23:59:59' and tbMSG2.`Data Retorno` is NULL))";
 
-                    if (TxtFiltroId.Text.Trim().ToString() != "") {
+                    if (TxtFiltroId.Text.Trim() != "") {
                         ProcuraFiltroAtendimentosPadrao2 = "tbMSG2.`status`<>'EXCLUIDO' AND tbMSG2.id = @id";
                         if (CorretorSelecionadoNoFiltro != "<TODOS>") {
                             ProcuraFiltroAtendimentosPadrao = ProcuraFiltroAtendimentosPadrao + " AND tbMSGUltimo.`Para`=@corretor";
@@ -159,14 +159,12 @@ namespace ImoCorretor.Views.Atendimentos {
 
                         }
                         else {
-                            IEnumerable<TabelaMsgUsuarios> lastUpdates1 = Enumerable.Empty<TabelaMsgUsuarios>();
-                            lstAtendimentoPorStatus.ItemsSource = lastUpdates1;
+                            lstAtendimentoPorStatus.ItemsSource = Enumerable.Empty<TabelaMsgUsuarios>();
                             await DisplayAlert("PROBLEMA COM WEBSERVICE", await response2.Content.ReadAsStringAsync(), "OK");
                         }
                     }
                     catch (Exception ex) {
-                        IEnumerable<TabelaMsgUsuarios> lastUpdates1 = Enumerable.Empty<TabelaMsgUsuarios>();
-                        lstAtendimentoPorStatus.ItemsSource = lastUpdates1;
+                        lstAtendimentoPorStatus.ItemsSource = Enumerable.Empty<TabelaMsgUsuarios>();
                         await DisplayAlert("Falhou !!!", ex.Message, "OK");
                     }
                     popupLoadingView.IsVisible = false;
@@ -216,7 +214,7 @@ namespace ImoCorretor.Views.Atendimentos {
                         ProcuraFiltroAtendimentosPadrao = ProcuraFiltroAtendimentosPadrao + " AND tbUSU.`Equipe`=@equipe";
                     }
 
-                    string TelefonePesquisa = TxtFiltroTelefone.Text.ToString().Trim();
+                    string TelefonePesquisa = TxtFiltroTelefone.Text.Trim();
                     if (TelefonePesquisa != "") {
                         ProcuraFiltroAtendimentosPadrao = ProcuraFiltroAtendimentosPadrao + " AND (tbMSG.`Telefone para Retorno` LIKE CONCAT('%', @telefone, '%') OR tbMSG.`telefone_retorno2` LIKE CONCAT('%', @telefone, '%') OR tbMSG.`telefone_retorno3` LIKE CONCAT('%', @telefone, '%')) ";
                     }
@@ -228,7 +226,7 @@ namespace ImoCorretor.Views.Atendimentos {
                     ProcuraFiltroAtendimentosPadrao = ProcuraFiltroAtendimentosPadrao + " AND tbMSG.SETOR =@setor";
                     ProcuraFiltroAtendimentosPadrao = ProcuraFiltroAtendimentosPadrao + " AND tbMSG.`Data e Hora do Envio` BETWEEN '" + dataIncial + " 00:00:00' AND '" + dataFinal + " 23:59:59'";
 
-                    if (TxtFiltroId.Text.Trim().ToString() != "") {
+                    if (TxtFiltroId.Text.Trim() != "") {
                         ProcuraFiltroAtendimentosPadrao = "tbMSG.`status`<>'EXCLUIDO' AND tbMSG.id = @id";
                         if (CorretorSelecionadoNoFiltro != "<TODOS>") {
                             ProcuraFiltroAtendimentosPadrao = ProcuraFiltroAtendimentosPadrao + " AND tbMSG.`Para`=@corretor";
@@ -286,24 +284,21 @@ namespace ImoCorretor.Views.Atendimentos {
                                 ImagemTituloConsultaSimples.Source = "feliz36.png";
                             }
                             else {
-                                IEnumerable<TabelaMsgUsuarios2> lastUpdates1 = Enumerable.Empty<TabelaMsgUsuarios2>();
-                                lstConsultaSimples.ItemsSource = lastUpdates1;
+                                lstConsultaSimples.ItemsSource = Enumerable.Empty<TabelaMsgUsuarios2>();
                                 LblTotalAtendimentos.Text = "Nenhum atendimento foi realizado!!";
                                 ImagemTituloConsultaSimples.Source = "chorando36.png";
                             }
 
                         }
                         else {
-                            IEnumerable<TabelaMsgUsuarios2> lastUpdates1 = Enumerable.Empty<TabelaMsgUsuarios2>();
-                            lstConsultaSimples.ItemsSource = lastUpdates1;
+                            lstConsultaSimples.ItemsSource = Enumerable.Empty<TabelaMsgUsuarios2>();
                             LblTotalAtendimentos.Text = "Nenhum atendimento foi realizado!!";
                             ImagemTituloConsultaSimples.Source = "chorando36.png";
                             await DisplayAlert("PROBLEMA COM WEBSERVICE", await response2.Content.ReadAsStringAsync(), "OK");
                         }
                     }
                     catch (Exception ex) {
-                        IEnumerable<TabelaMsgUsuarios2> lastUpdates1 = Enumerable.Empty<TabelaMsgUsuarios2>();
-                        lstConsultaSimples.ItemsSource = lastUpdates1;
+                        lstConsultaSimples.ItemsSource = Enumerable.Empty<TabelaMsgUsuarios2>();
                         LblTotalAtendimentos.Text = "Nenhum atendimento foi realizado!!";
                         ImagemTituloConsultaSimples.Source = "chorando36.png";
                         await DisplayAlert("Falhou !!!", ex.Message, "OK");

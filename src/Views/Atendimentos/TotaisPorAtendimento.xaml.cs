@@ -178,7 +178,7 @@ namespace ImoCorretor.Views.Atendimentos
         else
         {
           btnAvisoCliente.IsVisible = true;
-          btnAvisoCliente.Text = varvaloratua.ToString() ?? "";
+          btnAvisoCliente.Text = varvaloratua.ToString();
         }
       });
 
@@ -373,16 +373,12 @@ namespace ImoCorretor.Views.Atendimentos
         }
         else
         {
-          var listaprovisoria = Enumerable.Empty<Corretores>();
-
-          GradeCorretores.ItemsSource = listaprovisoria;
+          GradeCorretores.ItemsSource = Enumerable.Empty<Corretores>();
         }
       }
       catch (Exception)
       {
-        var listaprovisoria = Enumerable.Empty<Corretores>();
-
-        GradeCorretores.ItemsSource = listaprovisoria;
+        GradeCorretores.ItemsSource = Enumerable.Empty<Corretores>();
       }
     }
   }

@@ -254,7 +254,7 @@ namespace ImoCorretor.Views.Imoveis
                         strSQL += " AND tbIMO.terreno_especial ='N'";
                     }
 
-                    FiltroSetor = filtros.Setor?.ToString();
+                    FiltroSetor = filtros.Setor;
                     if (FiltroSetor == "VENDA")
                         strSQL += " AND tbIMO.setor ='CORRETAGEM'";
                     if (FiltroSetor == "LOCAÇÃO")
@@ -265,42 +265,42 @@ namespace ImoCorretor.Views.Imoveis
 
                     if (!string.IsNullOrWhiteSpace(filtros.Tipo))
                     {
-                        strSQL += " AND `Tipo`='" + ProtegeTextoSql(filtros.Tipo.ToString()) + "'";
+                        strSQL += " AND `Tipo`='" + ProtegeTextoSql(filtros.Tipo) + "'";
                     }
 
                     if (!string.IsNullOrWhiteSpace(filtros.SubTipo))
                     {
-                        strSQL += " AND `subtipo`='" + ProtegeTextoSql(filtros.SubTipo.ToString()) + "'";
+                        strSQL += " AND `subtipo`='" + ProtegeTextoSql(filtros.SubTipo) + "'";
                     }
 
                     if (!string.IsNullOrWhiteSpace(filtros.Categoria))
                     {
-                        strSQL += " AND `categoria`='" + ProtegeTextoSql(filtros.Categoria.ToString()) + "'";
+                        strSQL += " AND `categoria`='" + ProtegeTextoSql(filtros.Categoria) + "'";
                     }
 
                     if (!string.IsNullOrWhiteSpace(filtros.Logradouro))
                     {
-                        strSQL += " AND `Endereco` LIKE '%" + ProtegeTextoSql(filtros.Logradouro.Trim().ToString()) + "%'";
+                        strSQL += " AND `Endereco` LIKE '%" + ProtegeTextoSql(filtros.Logradouro.Trim()) + "%'";
                     }
 
                     if (!string.IsNullOrWhiteSpace(filtros.endereco_numero))
                     {
-                        strSQL += " AND `endereco_numero` = '" + ProtegeTextoSql(filtros.endereco_numero.Trim().ToString()) + "'";
+                        strSQL += " AND `endereco_numero` = '" + ProtegeTextoSql(filtros.endereco_numero.Trim()) + "'";
                     }
 
                     if (!string.IsNullOrWhiteSpace(filtros.complemento))
                     {
-                        strSQL += " AND `complemento` LIKE '%" + ProtegeTextoSql(filtros.complemento.Trim().ToString()) + "%'";
+                        strSQL += " AND `complemento` LIKE '%" + ProtegeTextoSql(filtros.complemento.Trim()) + "%'";
                     }
 
                     if (!string.IsNullOrWhiteSpace(filtros.Bairro))
                     {
-                        strSQL += " AND `Bairro` LIKE '" + ProtegeTextoSql(filtros.Bairro.Trim().ToString()) + "%'";
+                        strSQL += " AND `Bairro` LIKE '" + ProtegeTextoSql(filtros.Bairro.Trim()) + "%'";
                     }
 
                     if (!string.IsNullOrWhiteSpace(filtros.Cidade))
                     {
-                        strSQL += " AND `Cidade` LIKE '" + ProtegeTextoSql(filtros.Cidade.Trim().ToString()) + "%'";
+                        strSQL += " AND `Cidade` LIKE '" + ProtegeTextoSql(filtros.Cidade.Trim()) + "%'";
                     }
 
                     if (filtros.NumeroQuartos > 0)
@@ -364,15 +364,15 @@ namespace ImoCorretor.Views.Imoveis
 
                     if (!string.IsNullOrWhiteSpace(filtros.Codigo))
                     {
-                        strSQL += " AND (tbIMO.Codigo = '"+ ProtegeTextoSql(filtros.Codigo.Trim().ToString()) + "' OR tbIMO.Codigo2 = '" + ProtegeTextoSql(filtros.Codigo.Trim().ToString()) + "')";
+                        strSQL += " AND (tbIMO.Codigo = '"+ ProtegeTextoSql(filtros.Codigo.Trim()) + "' OR tbIMO.Codigo2 = '" + ProtegeTextoSql(filtros.Codigo.Trim()) + "')";
                     }
 
                     if (!string.IsNullOrWhiteSpace(filtros.opcionista1))
                     {
-                        strSQL += " AND (`Opcionista1` = '" + ProtegeTextoSql(filtros.opcionista1.Trim().ToString()) + "'";
-                        strSQL += " OR   `Opcionista2` = '" + ProtegeTextoSql(filtros.opcionista1.Trim().ToString()) + "'";
-                        strSQL += " OR  `Opcionista3` = '" + ProtegeTextoSql(filtros.opcionista1.Trim().ToString()) + "'";
-                        strSQL += " OR  `Opcionista4` = '" + ProtegeTextoSql(filtros.opcionista1.Trim().ToString()) + "')";
+                        strSQL += " AND (`Opcionista1` = '" + ProtegeTextoSql(filtros.opcionista1.Trim()) + "'";
+                        strSQL += " OR   `Opcionista2` = '" + ProtegeTextoSql(filtros.opcionista1.Trim()) + "'";
+                        strSQL += " OR  `Opcionista3` = '" + ProtegeTextoSql(filtros.opcionista1.Trim()) + "'";
+                        strSQL += " OR  `Opcionista4` = '" + ProtegeTextoSql(filtros.opcionista1.Trim()) + "')";
                     }
 
 
@@ -753,9 +753,9 @@ namespace ImoCorretor.Views.Imoveis
                 strFone = strFone.Replace(")", "");
                 strFone = strFone.Replace(".", "");
 
-                if (strFone.Trim().ToString().Length > 0)
+                if (strFone.Trim().Length > 0)
                 {
-                    if (strFone.Trim().ToString().Length <= 9)
+                    if (strFone.Trim().Length <= 9)
                     {
                         strFone = "+5521" + strFone;
                     }

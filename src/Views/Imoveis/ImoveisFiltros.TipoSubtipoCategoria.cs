@@ -76,13 +76,13 @@ namespace ImoCorretor.Views.Imoveis
 
                     // Only the displayed Text is upper-cased. Value keeps its mixed case, because
                     // the subtype switch below matches those exact strings.
-                    RbTipoTodos.Text = RbTipoTodos.Text.ToString().ToUpper();
-                    RbApartamento.Text = RbApartamento.Text.ToString().ToUpper();
-                    RbCasa.Text = RbCasa.Text.ToString().ToUpper();                    
-                    RbTerreno.Text = RbTerreno.Text.ToString().ToUpper();
-                    RbRural.Text = RbRural.Text.ToString().ToUpper();
-                    RbFlat.Text = RbFlat.Text.ToString().ToUpper();
-                    RbComercial.Text = RbComercial.Text.ToString().ToUpper();
+                    RbTipoTodos.Text = RbTipoTodos.Text.ToUpper();
+                    RbApartamento.Text = RbApartamento.Text.ToUpper();
+                    RbCasa.Text = RbCasa.Text.ToUpper();                    
+                    RbTerreno.Text = RbTerreno.Text.ToUpper();
+                    RbRural.Text = RbRural.Text.ToUpper();
+                    RbFlat.Text = RbFlat.Text.ToUpper();
+                    RbComercial.Text = RbComercial.Text.ToUpper();
 
                     // The label is added first, so it sits above the options in the group's child
                     // list.

@@ -93,7 +93,6 @@ namespace ImoCorretor.Views.Imoveis
                 if (ListaCorretores != null)
                 {
                     ListaCorretores.Add(new User {Id = 0, Nome = ""});
-                    var customerNames = ListaCorretores.Select(x => x.Nome).ToList();
                     comOpcionista1.ItemsSource = ListaCorretores;
                     comOpcionista1.SelectedItem = ListaCorretores.FirstOrDefault(x => x.Nome == SourceFiltroImovel.opcionista1);
 

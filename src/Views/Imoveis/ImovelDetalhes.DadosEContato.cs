@@ -328,13 +328,11 @@ namespace ImoCorretor.Views.Imoveis
                 }
                 else
                 {
-                    Enumerable.Empty<ImovelFoto>();
                     await DisplayAlert("PROBLEMA COM WEBSERVICE", await Res.Content.ReadAsStringAsync(), "OK");
                 }
             }
             catch (Exception ex)
             {
-                Enumerable.Empty<ImovelFoto>();
                 await DisplayAlert("Falhou !!!", ex.Message, "OK");
             }
         }
@@ -384,9 +382,9 @@ namespace ImoCorretor.Views.Imoveis
                 varTelWhatSapp = varTelWhatSapp.Replace(" ", "");
 
                 //valida se colocou o ddd se nao for 9 digitos tambem inclui ddd do rio no caso 21
-                if (varTelWhatSapp.Trim().ToString().Length > 0)
+                if (varTelWhatSapp.Trim().Length > 0)
                 {
-                    if (varTelWhatSapp.Trim().ToString().Length > 0 && varTelWhatSapp.Trim().ToString().Length <= 9)
+                    if (varTelWhatSapp.Trim().Length > 0 && varTelWhatSapp.Trim().Length <= 9)
                     {
                         varTelWhatSapp = "+5521" + varTelWhatSapp;
                     }
@@ -481,7 +479,7 @@ namespace ImoCorretor.Views.Imoveis
 
         private async void ClickTelefone2(object sender, EventArgs e)
         {
-            var varTelefone = imovel.ProprietarioTelefoneCelular?.ToString() ?? "";
+            var varTelefone = imovel.ProprietarioTelefoneCelular ?? "";
 
             var action = await this.DisplayActionSheet("O que deseja fazer com número: " + varTelefone, "CANCELA", null, "WHATSAPP", "SMS", "LIGAR");
 
@@ -569,7 +567,7 @@ namespace ImoCorretor.Views.Imoveis
                     break;
                 case "SMS":
                     //chama função para mandar sms
-                    FuncaoPreparaEnvioSMS(vartelefone.ToString());
+                    FuncaoPreparaEnvioSMS(vartelefone);
                     
                     if (imovel.Setor == "LOCAÇÃO")
                     {
@@ -705,7 +703,7 @@ namespace ImoCorretor.Views.Imoveis
 
         private async void ClickEmail(object sender, EventArgs e)
         {
-            var varEmail = imovel.ProprietarioEmail?.ToString() ?? "";
+            var varEmail = imovel.ProprietarioEmail ?? "";
 
             var varListhEmail = new List<string> { varEmail };
 

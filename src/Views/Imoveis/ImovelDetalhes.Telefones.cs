@@ -37,7 +37,7 @@ namespace ImoCorretor.Views.Imoveis
         /// </summary>
         private async void ClickTelefone1(object sender, EventArgs e)
         {
-            var vartelefone = imovel.ProprietarioTelefoneResidencial?.ToString() ?? "";
+            var vartelefone = imovel.ProprietarioTelefoneResidencial ?? "";
             string action = await DisplayActionSheet("O que deseja fazer com número: "+ vartelefone, "CANCELA", null, "WHATSAPP", "SMS", "LIGAR");
             // action is "CANCELA" on cancel, or null when the sheet is dismissed, and is passed
             // through unchanged.
@@ -46,7 +46,7 @@ namespace ImoCorretor.Views.Imoveis
 
         private async void ClickTelefone3(object sender, EventArgs e)
         {
-            var vartelefone = imovel.ProprietarioTelefoneComercial?.ToString() ?? "";
+            var vartelefone = imovel.ProprietarioTelefoneComercial ?? "";
             string action = await DisplayActionSheet("O que deseja fazer com número: " + vartelefone, "CANCELA", null, "WHATSAPP", "SMS", "LIGAR");
             FuncaoTelefoneAposClick(vartelefone, action);
         }

@@ -155,7 +155,7 @@ namespace ImoCorretor.Views.Imoveis
 
                         if (imovel.Codigo != null)
                         {
-                            if (imovel.Setor.ToString().ToUpper() == "CORRETAGEM")
+                            if (imovel.Setor.ToUpper() == "CORRETAGEM")
                             {
                                 imovel.Setor = "VENDA";
                             }
@@ -178,7 +178,6 @@ namespace ImoCorretor.Views.Imoveis
             }
             catch (Exception ex)
             {
-                Enumerable.Empty<Imovel>();
                 await DisplayAlert("Falhou !!!", ex.Message, "OK");
             }
         }

@@ -130,7 +130,7 @@ namespace ImoCorretor.Views.Imoveis
 
                 await navigation.PopModalAsync();
                 // pass result
-                tcs.SetResult(result.ToString().ToUpper());
+                tcs.SetResult(result.ToUpper());
             };
 
             var btnCancel = new Button
@@ -371,7 +371,7 @@ namespace ImoCorretor.Views.Imoveis
             if (this.SourceLaudoImovel.chaves_numero > 0)
             {
                 WebServiceWill Busca = new WebServiceWill();
-                string varSetorImovel = this.SourceLaudoImovel.Setor.ToUpper().ToString();
+                string varSetorImovel = this.SourceLaudoImovel.Setor.ToUpper();
                 varSetorImovel = varSetorImovel.Replace("VENDA", "CORRETAGEM");
 
                 string varStrSelect = "SELECT tbMOV.id,tbMOV.tipo,tbMOV.registro_data,tbMOV.data,tbMOV.obs,tbMOV.setor,tbMOV.nome_usuario as id_usuario,tbUSU.`Nome do Usuario` as usuario,tbMOV.numero_chave,tbMOV.codigo_imovel FROM movimentacao_chaves tbMOV";
@@ -444,7 +444,6 @@ namespace ImoCorretor.Views.Imoveis
                 }
                 catch (Exception ex)
                 {
-                    ex.ToString();
                     await DisplayAlert("PROBLEMA COM WEBSERVICE", varStrResultado, "OK");
                 }
             }

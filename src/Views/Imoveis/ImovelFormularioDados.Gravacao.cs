@@ -57,7 +57,7 @@ namespace ImoCorretor.Views.Imoveis
             foreach (PropertyInfo i in properties)
             {
                 string NomeDaPropriedade = i.Name;
-                string TipoDoCampo = i.PropertyType.Name.ToString();
+                string TipoDoCampo = i.PropertyType.Name;
 
                 var regs = varCampos.Where(x => x.NomeNoForm == NomeDaPropriedade).ToList();
                 string NomeDoCampoNoBD = "";
@@ -587,7 +587,7 @@ namespace ImoCorretor.Views.Imoveis
 
         void txtFixoResidencialProprietario_Unfocused(object sender, FocusEventArgs e)
         {
-            if (SourceLaudoImovel.ProprietarioTelefoneResidencial.ToString().Trim() == "21")
+            if (SourceLaudoImovel.ProprietarioTelefoneResidencial.Trim() == "21")
             {
                 SourceLaudoImovel.ProprietarioTelefoneResidencial = "";
             }
@@ -603,7 +603,7 @@ namespace ImoCorretor.Views.Imoveis
 
         void txtFixoComercialProprietario_Unfocused(object sender, FocusEventArgs e)
         {
-            if (SourceLaudoImovel.ProprietarioTelefoneComercial.ToString().Trim() == "21")
+            if (SourceLaudoImovel.ProprietarioTelefoneComercial.Trim() == "21")
             {
                 SourceLaudoImovel.ProprietarioTelefoneComercial = "";
             }
@@ -619,7 +619,7 @@ namespace ImoCorretor.Views.Imoveis
 
         void txtCelularProprietario_Unfocused(object sender, FocusEventArgs e)
         {
-            if (SourceLaudoImovel.ProprietarioTelefoneCelular.ToString().Trim() == "21")
+            if (SourceLaudoImovel.ProprietarioTelefoneCelular.Trim() == "21")
             {
                 SourceLaudoImovel.ProprietarioTelefoneCelular = "";
             }

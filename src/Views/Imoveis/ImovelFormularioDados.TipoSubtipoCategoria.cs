@@ -49,12 +49,12 @@ namespace ImoCorretor.Views.Imoveis
 
                     // Converting the display text to upper case makes each Text equal its Value.
                     // For example, "Flat/Aparthotel" becomes "FLAT/APARTHOTEL".
-                    rBtnApartamento.Text = rBtnApartamento.Text.ToString().ToUpper();
-                    rBtnCasa.Text = rBtnCasa.Text.ToString().ToUpper();
-                    rBtnTerreno.Text = rBtnTerreno.Text.ToString().ToUpper();
-                    rBtnRural.Text = rBtnRural.Text.ToString().ToUpper();
-                    rBtnFlat.Text = rBtnFlat.Text.ToString().ToUpper();
-                    rBtnIndustrial.Text = rBtnIndustrial.Text.ToString().ToUpper();
+                    rBtnApartamento.Text = rBtnApartamento.Text.ToUpper();
+                    rBtnCasa.Text = rBtnCasa.Text.ToUpper();
+                    rBtnTerreno.Text = rBtnTerreno.Text.ToUpper();
+                    rBtnRural.Text = rBtnRural.Text.ToUpper();
+                    rBtnFlat.Text = rBtnFlat.Text.ToUpper();
+                    rBtnIndustrial.Text = rBtnIndustrial.Text.ToUpper();
 
                     // The heading is added before the buttons so it is always the first child and
                     // sits above them.

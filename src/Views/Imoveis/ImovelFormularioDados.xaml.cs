@@ -62,7 +62,6 @@ namespace ImoCorretor.Views.Imoveis
 
         private void AdicionaCampos()
         {
-            var origemDados = new NomesCamposMysql();
             //Campos de venda
             varCampos.Add(new NomesCamposMysql()
             {
