@@ -4,7 +4,6 @@ using Xamarin.Forms.Xaml;
 
 namespace ImoCorretor.Views.Atendimentos
 {
-	[XamlFilePath("Views\\Atendimentos\\FilaCorretores.xaml")]
 	public partial class FilaCorretores : ContentPage
 	{
 		/// <summary>
