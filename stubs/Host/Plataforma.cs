@@ -5,6 +5,7 @@
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net.Http;
@@ -32,6 +33,7 @@ namespace ImoCorretor.Host
         readonly Thread threadUi;
         readonly string arquivoPropriedades;
         int pendentes;
+        int pedidos;  // the app's HTTP requests still waiting for their answer
 
         public ConcurrentQueue<Dialogo> Dialogos { get; } = new ConcurrentQueue<Dialogo>();
         public event Action<Exception> Erro;
@@ -41,6 +43,17 @@ namespace ImoCorretor.Host
             this.arquivoPropriedades = arquivoPropriedades;
             threadUi = new Thread(Laco) { IsBackground = true, Name = "UI" };
             threadUi.Start();
+            DiagnosticListener.AllListeners.Subscribe(new Observador<DiagnosticListener>(fonte =>
+            {
+                if (fonte.Name == "HttpHandlerDiagnosticListener")
+                    fonte.Subscribe(new Observador<KeyValuePair<string, object>>(evento =>
+                    {
+                        if (evento.Key == "System.Net.Http.HttpRequestOut.Start")
+                            Interlocked.Increment(ref pedidos);
+                        else if (evento.Key == "System.Net.Http.HttpRequestOut.Stop")
+                            Interlocked.Decrement(ref pedidos);
+                    }));
+            }));
             Executar(() =>
             {
                 Device.PlatformServices = this;
@@ -79,6 +92,15 @@ namespace ImoCorretor.Host
             }
         }
 
+        class Observador<T> : IObserver<T>
+        {
+            readonly Action<T> acao;
+            public Observador(Action<T> acao) { this.acao = acao; }
+            public void OnNext(T valor) => acao(valor);
+            public void OnError(Exception erro) { }
+            public void OnCompleted() { }
+        }
+
         class ContextoUi : SynchronizationContext
         {
             readonly Plataforma plataforma;
@@ -109,7 +131,7 @@ namespace ImoCorretor.Host
             return resultado;
         }
 
-        /// <summary>Waits until the UI thread has had nothing to do for quieto ms (at most limite ms).</summary>
+        /// <summary>Waits until the UI thread has had nothing to do and no HTTP request was open for quieto ms (at most limite ms).</summary>
         public void AguardarQuieto(int quieto = 400, int limite = 10000)
         {
             var inicio = DateTime.Now;
@@ -117,7 +139,7 @@ namespace ImoCorretor.Host
             while ((DateTime.Now - inicio).TotalMilliseconds < limite)
             {
                 Thread.Sleep(50);
-                if (Volatile.Read(ref pendentes) > 0)
+                if (Volatile.Read(ref pendentes) > 0 || Volatile.Read(ref pedidos) > 0)
                     ultimaAtividade = DateTime.Now;
                 else if ((DateTime.Now - ultimaAtividade).TotalMilliseconds >= quieto)
                     return;

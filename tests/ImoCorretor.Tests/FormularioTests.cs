@@ -181,8 +181,9 @@ namespace ImoCorretor.Tests
             // each field that loses focus runs the check; let each answer arrive before the next
             ambiente.Tela.Digitar("txtCep", "20040020");
             ambiente.EsperarTela(5, "txtBairro: [Centro]");
+            ambiente.Plataforma.AguardarQuieto();
             ambiente.Tela.Digitar("endereco_numero", "101");
-            System.Threading.Thread.Sleep(500);
+            ambiente.Plataforma.AguardarQuieto();
             Assert.DoesNotContain("ESTE ENDEREÇO JÁ ESTÁ CADASTRADO", ambiente.Tela.Desenhar());
             ambiente.Tela.Digitar("endereco_numero", "100");
             ambiente.EsperarTela(5, "ESTE ENDEREÇO JÁ ESTÁ CADASTRADO");
