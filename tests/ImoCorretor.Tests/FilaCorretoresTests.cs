@@ -52,7 +52,7 @@ namespace ImoCorretor.Tests
             ambiente.EsperarTela(15, "btn1TotalVenda: 1\n");
             ambiente.Plataforma.Executar(() => Application.Current.MainPage = new ContentPage { Title = "OUTRA" });
             ambiente.EsperarTela(5, "=== OUTRA ===");
-            System.Threading.Thread.Sleep(1000);
+            ambiente.Plataforma.AguardarQuieto();
             var escondida = ambiente.Plataforma.Executar(() => fila.ItensListagemFilaVenda);
             System.Threading.Thread.Sleep(6000);
             Assert.Same(escondida, ambiente.Plataforma.Executar(() => fila.ItensListagemFilaVenda));
